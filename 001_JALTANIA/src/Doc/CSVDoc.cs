@@ -1,0 +1,187 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace JALTANIA.Doc
+{
+    public class CSVDoc
+    {
+        List<string> items = new List<string>();
+        int m_maxX = -1;
+        int m_maxY = -1;
+        /// <summary>
+        /// 表格行数
+        /// </summary>
+        public int rowCount { get { return m_maxY; } }
+        /// <summary>
+        /// 表格列数
+        /// </summary>
+        public int coloumCount { get { return m_maxX; } }
+        public string this[int x, int y]
+        {
+            get { return items[x + y * m_maxX]; }
+            set
+            {
+                items[x + y * m_maxX] = value;
+            }
+        }
+
+        public CSVDoc() { }
+        public CSVDoc(int rowCapacity, int coloumCapacity)
+        {
+            items = new List<string>();
+            for (int i = 0; i < rowCapacity * coloumCapacity; i++)
+            {
+                items.Add(null);
+            }
+            m_maxX = coloumCapacity;
+            m_maxY = rowCapacity;
+        }
+
+        public static CSVDoc ReadFile(string FilePath)
+        {
+            string context = File.ReadAllText(FilePath);
+            CSVDoc cSVDoc = new CSVDoc();
+            cSVDoc.ReadCSV(context, ',');
+            return cSVDoc;
+        }
+
+        public CSVItem[] GetCSVItems()
+        {
+            CSVItem[] cSVItems = new CSVItem[items.Count];
+            for (int j = 0; j < m_maxY; j++)
+            {
+                for (int i = 0; i < m_maxX;i++)
+                {
+                    cSVItems[i + j * m_maxX] = new CSVItem(i, j, items[i + j * m_maxX]);
+                }
+            }
+            return cSVItems;
+        }
+
+        public bool ReadCSV(string text, char delimitter)
+        {
+            items.Clear();
+            int currentMaxX = 0;
+            int currentMaxY = 0;
+            int length = text.Length;
+            int start = 0;
+            bool decorated = false;
+            for (int i = 0; i < length; i++)
+            {
+                char printChar = text[i];
+                if (printChar == '\"')
+                {
+                    if (!decorated)
+                    {
+                        decorated = true;
+                        start = i + 1;
+                        continue;
+                    }
+                    else
+                    {
+                        bool currentValueoutC = i + 1 < length && text[i + 1] == delimitter;
+                        bool currentValuoutCTailRow = i + 1 >= length || text[i + 1] == '\r';
+                        if (currentValueoutC || currentValuoutCTailRow)
+                        {
+                            items.Add(text.Substring(start, i - start).Replace("\"\"","\""));
+                            if (currentValueoutC)
+                            {
+                                currentMaxX++;
+                            }
+                            else if (currentValuoutCTailRow)
+                            {
+                                currentMaxY++;
+                                if (currentMaxX > m_maxX)
+                                {
+                                    m_maxX = currentMaxX;
+                                }
+                                currentMaxX = 0;
+                                i++;
+                            }                            
+                            decorated = false;
+
+                            i++;
+                            start = i + 1;
+                            continue;
+                        }
+                    }
+                }
+
+                if (printChar==delimitter && !decorated)
+                {
+                    currentMaxX++;
+                    items.Add(text.Substring(start, i - start));
+                    start = i+1;
+                }
+                if (printChar == '\n' && !decorated)
+                {
+
+                    currentMaxY++;
+                    int end = (i > start && text[i - 1] == '\r') ? i - 1 : i;
+                    items.Add(text.Substring(start, end - start));
+                    if (currentMaxX > m_maxX)
+                    {
+                        m_maxX = currentMaxX;
+                    }
+                    currentMaxX = 0;
+                    
+                    start = i + 1;
+                }
+            }
+
+            if (currentMaxY > m_maxY)
+            {
+                m_maxY = currentMaxY;
+            }
+            m_maxX++;
+            return true;
+        }
+
+        public  bool WriteCSV(char delimitter, out string csvText)
+        {
+            StringBuilder stringBuilder = new StringBuilder();
+            for (int j = 0; j < m_maxY; j++)
+            {
+                for (int i=0;i<m_maxX; i++)
+                {
+                    string printItem = items[i + j * m_maxX];
+                    if (!string.IsNullOrEmpty(printItem))
+                    {
+                        printItem = printItem.Replace("\"", "\"\"");
+                        if (printItem.Contains("\"") || printItem.Contains(delimitter.ToString()))
+                        {
+                            printItem = "\"" + printItem + "\"";
+                        }
+                    }
+                    
+                    if (i == m_maxX - 1)
+                    {
+                        stringBuilder.Append(printItem);
+                    }
+                    else
+                    {
+                        stringBuilder.Append(printItem + delimitter);
+                    }
+                }
+                stringBuilder.AppendLine();
+            }
+            csvText = stringBuilder.ToString();
+            return true;
+        }
+    }
+
+
+    public struct CSVItem {
+        public string value;
+        public int x;
+        public int y;
+
+        public CSVItem(int x,int y,string value)
+        {
+            this.x = x;
+            this.y = y;
+            this.value = value;
+        }
+    }
+}

@@ -1,0 +1,162 @@
+/*
+ * Gives the 3×3 and 4×4 float structs their four arithmetic operators without doing any arithmetic
+ * here. Each operator builds a zeroed result, then passes the Ptr of both operands and of the
+ * result to a UMath routine. It also passes an element count, 9 or 16, equal to the number of
+ * float fields. Correctness rests on two things kept in step: the fields being declared in a fixed
+ * order, and the count matching how many there are.
+ */
+namespace JALTANIA
+{
+    using Math;
+
+    [System.Serializable]
+    public partial struct Matrix3x3
+    {
+        /// <summary>
+        /// The nine fields are declared v00 to v22 in three groups of three. A struct's default
+        /// sequential layout keeps this order in memory, which matters to any code that reaches
+        /// them through a pointer.
+        /// </summary>
+        public float v00;
+        public float v01;
+        public float v02;
+
+        public float v10;
+        public float v11;
+        public float v12;
+
+        public float v20;
+        public float v21;
+        public float v22;
+
+        /// <summary>
+        /// 矩阵相加
+        /// </summary>
+        /// <param name="a">矩阵A</param>
+        /// <param name="b">矩阵B</param>
+        /// <returns></returns>
+        public static unsafe Matrix3x3 operator +(Matrix3x3 a, Matrix3x3 b)
+        {
+            // new Matrix3x3() sets all nine fields to zero, and c goes to UMath as the third
+            // pointer, after the two operands.
+            Matrix3x3 c = new Matrix3x3();
+            UMath.MassAdd(a.Ptr, b.Ptr, c.Ptr, 9);
+            return c;
+        }
+        /// <summary>
+        /// 矩阵相减
+        /// </summary>
+        /// <param name="a">矩阵A</param>
+        /// <param name="b">矩阵B</param>
+        /// <returns></returns>
+        public static unsafe Matrix3x3 operator -(Matrix3x3 a, Matrix3x3 b)
+        {
+            Matrix3x3 c = new Matrix3x3();
+            UMath.MassSubtract(a.Ptr, b.Ptr, c.Ptr, 9);
+            return c;
+        }
+        /// <summary>
+        /// 矩阵相乘
+        /// </summary>
+        /// <param name="a">矩阵A</param>
+        /// <param name="b">矩阵B</param>
+        /// <returns></returns>
+        public static unsafe Matrix3x3 operator *(Matrix3x3 a, Matrix3x3 b)
+        {
+            Matrix3x3 c = new Matrix3x3();
+            // The UMath call receives only three pointers and a count, with no row or column size,
+            // so * pairs up fields by position instead of forming a row-by-column product.
+            UMath.MassMultiply(a.Ptr, b.Ptr, c.Ptr, 9);
+            return c;
+        }
+        /// <summary>
+        /// 矩阵相除
+        /// </summary>
+        /// <param name="a">矩阵A</param>
+        /// <param name="b">矩阵B</param>
+        /// <returns></returns>
+        public static unsafe Matrix3x3 operator /(Matrix3x3 a, Matrix3x3 b)
+        {
+            Matrix3x3 c = new Matrix3x3();
+            UMath.MassDivided(a.Ptr, b.Ptr, c.Ptr, 9);
+            return c;
+        }
+    }
+
+    [System.Serializable]
+    public partial struct Matrix4x4
+    {
+        public float v00;
+        public float v01;
+        public float v02;
+        public float v03;
+
+        public float v10;
+        public float v11;
+        public float v12;
+        public float v13;
+
+        public float v20;
+        public float v21;
+        public float v22;
+        public float v23;
+
+        public float v30;
+        public float v31;
+        public float v32;
+        public float v33;
+
+        /// <summary>
+        /// 矩阵相加
+        /// </summary>
+        /// <param name="a">矩阵A</param>
+        /// <param name="b">矩阵B</param>
+        /// <returns></returns>
+        public static unsafe Matrix4x4 operator +(Matrix4x4 a, Matrix4x4 b)
+        {
+            // As in Matrix3x3, c starts at zero and 16 is the field count, spanning v00 through
+            // v33.
+            Matrix4x4 c = new Matrix4x4();
+            UMath.MassAdd(a.Ptr, b.Ptr, c.Ptr, 16);
+            return c;
+        }
+        /// <summary>
+        /// 矩阵相减
+        /// </summary>
+        /// <param name="a">矩阵A</param>
+        /// <param name="b">矩阵B</param>
+        /// <returns></returns>
+        public static unsafe Matrix4x4 operator -(Matrix4x4 a, Matrix4x4 b)
+        {
+            Matrix4x4 c = new Matrix4x4();
+            UMath.MassSubtract(a.Ptr, b.Ptr, c.Ptr, 16);
+            return c;
+        }
+        /// <summary>
+        /// 矩阵相乘
+        /// </summary>
+        /// <param name="a">矩阵A</param>
+        /// <param name="b">矩阵B</param>
+        /// <returns></returns>
+        public static unsafe Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
+        {
+            Matrix4x4 c = new Matrix4x4();
+            UMath.MassMultiply(a.Ptr, b.Ptr, c.Ptr, 16);
+            return c;
+        }
+        /// <summary>
+        /// 矩阵相除
+        /// </summary>
+        /// <param name="a">矩阵A</param>
+        /// <param name="b">矩阵B</param>
+        /// <returns></returns>
+        public static unsafe Matrix4x4 operator /(Matrix4x4 a, Matrix4x4 b)
+        {
+            Matrix4x4 c = new Matrix4x4();
+            // Any zero element in b is handled entirely by UMath.MassDivided; this operator adds
+            // no check of its own.
+            UMath.MassDivided(a.Ptr, b.Ptr, c.Ptr, 16);
+            return c;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace CardGame.UI
+{
+	public class FriendWindow : BaseWindow
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace DigitalRuby.Tween
+{
+    public enum TweenStopBehavior
+    {
+        DoNotModify,
+
+        Complete
+    }
+}

@@ -1,0 +1,9 @@
+using SolvoZo.Locale.Messages;
+
+namespace SolvoZo.Enums
+{
+    public enum Locale
+    {
+        Id, En,
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using SmartFoxClientAPI;
+using UnityEngine.UI;
+using SmartFoxClientAPI.Data;
+
+namespace SolvoZo.Game.QQ
+{
+    public enum QqCommand
+    {
+        Null,
+        Start,
+        Sit,
+        Stand,
+        Idle,
+        Ready,
+        Pot,
+        Deal,
+        Wait,
+        Bid,
+        Call,
+        Raise,
+        Fold,
+        AllIn,
+        Shuffle,
+        LastBid,
+        Confirm,
+        Win,
+        Lose
+    }
+}

@@ -1,0 +1,7 @@
+namespace SolvoZo.Main.Interfaces
+{
+    public interface IListener
+    {
+        bool Alive { get; }
+    }
+}

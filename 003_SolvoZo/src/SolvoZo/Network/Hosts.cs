@@ -1,0 +1,9 @@
+namespace SolvoZo.Network
+{
+    public enum Hosts
+    {
+        Localhost,
+        Aws,
+        Production
+    }
+}
