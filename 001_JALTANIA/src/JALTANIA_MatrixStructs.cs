@@ -30,6 +30,11 @@ namespace JALTANIA
         public float v22;
 
         /// <summary>
+        /// The address of v00, the first of the fields in memory.
+        /// </summary>
+        public unsafe float* Ptr { get { fixed (float* p = &v00) return p; } }
+
+        /// <summary>
         /// 矩阵相加
         /// </summary>
         /// <param name="a">矩阵A</param>
@@ -105,6 +110,11 @@ namespace JALTANIA
         public float v31;
         public float v32;
         public float v33;
+
+        /// <summary>
+        /// The address of v00, the first of the fields in memory.
+        /// </summary>
+        public unsafe float* Ptr { get { fixed (float* p = &v00) return p; } }
 
         /// <summary>
         /// 矩阵相加

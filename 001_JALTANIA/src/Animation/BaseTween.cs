@@ -131,7 +131,7 @@ namespace JALTANIA.Animation
 		{
 			// Returns early unless the tween is playing, which also keeps a zero duration out of
 			// the division.
-			if(this.m_status != TweenStatus.Play || this.m_duration == 0)
+			if(this.m_status != TweenStatus.Tween || this.m_duration == 0)
 			{
 				return;
 			}

@@ -25,6 +25,17 @@ namespace JALTANIA.Animation {
   }
 
   /// <summary>
+  /// Easing curves that jaltaniaAnim_Tween computes; LinearTween is another name for Linear.
+  /// </summary>
+  public enum TweenType {
+    Linear,
+    LinearTween = Linear,
+    EaseIn,
+    EaseOut,
+    EaseInOut
+  }
+
+  /// <summary>
   /// 表示Tween的模式
   /// </summary>
   public enum TweenMode {

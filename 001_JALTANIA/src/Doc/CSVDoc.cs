@@ -81,7 +81,7 @@ namespace JALTANIA.Doc
                     else
                     {
                         bool currentValueoutC = i + 1 < length && text[i + 1] == delimitter;
-                        bool currentValuoutCTailRow = i + 1 >= length || text[i + 1] == '\r';
+                        bool currentValuoutCTailRow = i + 1 >= length || text[i + 1] == '\r' || text[i + 1] == '\n';
                         if (currentValueoutC || currentValuoutCTailRow)
                         {
                             items.Add(text.Substring(start, i - start).Replace("\"\"","\""));
@@ -97,7 +97,7 @@ namespace JALTANIA.Doc
                                     m_maxX = currentMaxX;
                                 }
                                 currentMaxX = 0;
-                                i++;
+                                if (i + 1 < length && text[i + 1] == '\r') i++;
                             }                            
                             decorated = false;
 
@@ -130,6 +130,16 @@ namespace JALTANIA.Doc
                 }
             }
 
+            // A last line without a newline still makes a row.
+            if (start < length)
+            {
+                currentMaxY++;
+                items.Add(text.Substring(start));
+                if (currentMaxX > m_maxX)
+                {
+                    m_maxX = currentMaxX;
+                }
+            }
             if (currentMaxY > m_maxY)
             {
                 m_maxY = currentMaxY;

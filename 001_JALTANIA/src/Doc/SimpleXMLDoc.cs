@@ -1,5 +1,4 @@
 using System.Text;
-using JALTANIA.Container;
 
 namespace JALTANIA.Doc
 {

@@ -126,8 +126,7 @@ namespace JALTANIA.Drawing
         }
         public virtual void Translate(float x, float y, bool includeChildren)
         {
-            m_rect.x += x;
-            m_rect.y += y;
+            m_rect = new Rectf(m_rect.x + x, m_rect.y + y, m_rect.width, m_rect.height);
             if (includeChildren) {
                 translateAll(m_childs, x, y);
             }
@@ -135,11 +134,11 @@ namespace JALTANIA.Drawing
         public virtual void Resize(float newWidth, float newHeight, bool includeChildren) {
             float diff = (newWidth - m_rect.width);
             float percent = UMath.LerpPercent(anchorPosition.x, m_rect.x, m_rect.xMax);
-            m_rect.x += diff * percent;
+            m_rect.x -= diff * percent;
             m_rect.xMax += diff * (1 - percent);
             diff = (newHeight- m_rect.height);
             percent = UMath.LerpPercent(anchorPosition.y,m_rect.y,m_rect.yMax);
-            m_rect.y += diff * percent;
+            m_rect.y -= diff * percent;
             m_rect.yMax += diff * (1 - percent);
             if (includeChildren)
                 resizeAll(m_childs, newWidth, newHeight);
@@ -203,13 +202,13 @@ namespace JALTANIA.Drawing
             {
                 if (item.m_rect.x < newRect.x) newRect.x = item.m_rect.x;
                 if (item.m_rect.y < newRect.y) newRect.y = item.m_rect.y;
-                if (item.m_rect.width > newRect.width) newRect.width = item.m_rect.width;
-                if (item.m_rect.height > newRect.height) newRect.height = item.m_rect.height;
+                if (item.m_rect.xMax > newRect.xMax) newRect.xMax = item.m_rect.xMax;
+                if (item.m_rect.yMax > newRect.yMax) newRect.yMax = item.m_rect.yMax;
                 Rectf memRect = calcBound(item.m_childs, newRect);
                 if (memRect.x < newRect.x) newRect.x = memRect.x;
                 if (memRect.y < newRect.y) newRect.y = memRect.y;
-                if (memRect.width > newRect.width) newRect.width = memRect.width;
-                if (memRect.height > newRect.height) newRect.height = memRect.height;
+                if (memRect.xMax > newRect.xMax) newRect.xMax = memRect.xMax;
+                if (memRect.yMax > newRect.yMax) newRect.yMax = memRect.yMax;
             }
             return newRect;
 

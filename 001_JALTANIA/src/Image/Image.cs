@@ -70,7 +70,7 @@ namespace JALTANIA.Image
 
     public unsafe class UImage
     {
-        internal unsafe byte* m_dataPtr = null;
+        public unsafe byte* imgData = null;
         byte[] m_data;
         private readonly int m_width = 0;
         private readonly int m_height = 0;
@@ -83,10 +83,10 @@ namespace JALTANIA.Image
             this.m_height = height;
             this.m_length = m_width * m_height;
             this.m_format = imageFormat;
-            this.m_data = new byte[this.m_length * (int)m_format];
+            this.m_data = GC.AllocateArray<byte>(this.m_length * (int)m_format, true);
             fixed (byte* ptr=&this.m_data[0])
             {
-                this.m_dataPtr = ptr;
+                this.imgData = ptr;
             }
         }
 
@@ -98,10 +98,10 @@ namespace JALTANIA.Image
             this.m_format = imageFormat;
             if (createData)
             {
-                this.m_data = new byte[this.m_length * (int)m_format];
+                this.m_data = GC.AllocateArray<byte>(this.m_length * (int)m_format, true);
                 fixed (byte* ptr = &this.m_data[0])
                 {
-                    this.m_dataPtr = ptr;
+                    this.imgData = ptr;
                 }
             }
         }
@@ -137,7 +137,7 @@ namespace JALTANIA.Image
         internal void SetImgPtr(byte* ptr)
         {
             this.m_data = null;
-            this.m_dataPtr = ptr;
+            this.imgData = ptr;
         }
 
         public virtual UImage Copy()

@@ -5,6 +5,8 @@
  * are read-only; only the dst size and pixel format can be set.
  */
 using JALTANIA.Utility;
+using MediaType = JALTANIA.Lib.FFMPEG.AVMediaType;
+using PixelFormat = JALTANIA.Lib.FFMPEG.AVPixelFormat;
 
 namespace JALTANIA.Media {
     public struct MediaStreamInfo {
@@ -137,4 +139,11 @@ namespace JALTANIA.Media {
 			}
 		}
     }
+
+	/// <summary>
+	/// Codec IDs, as FFmpeg numbers them.
+	/// </summary>
+	public enum MediaCodecID {
+		NONE
+	}
 }

@@ -8,8 +8,6 @@ namespace JALTANIA.Utility
 {
     using System.Collections.Generic;
 
-    using Exception;
-
     public class JALTANIALog
     {
         private Log log;
@@ -87,5 +85,13 @@ namespace JALTANIA.Utility
             Write("[" + nowDateTime + "] " + procName + "..." + isSucc_failed);
             procList.RemoveAt(procList.Count - 1);
         }
+    }
+
+    public enum LogType
+    {
+        None,
+        Note,
+        Warning,
+        Error
     }
 }

@@ -29,6 +29,7 @@ namespace JALTANIA.Utility
         private FileInfo myFile;
         private bool autoCompile;
         private Encoding encoder;
+        private encodingMode mode;
 
         /// <summary>
         /// Defaults chain through the constructors: path Log/log.txt, autoCompile on, Unicode
@@ -42,7 +43,7 @@ namespace JALTANIA.Utility
         {
             this.myFile = new FileInfo(file);
             this.autoCompile = useAutoCompile;
-            this.encoder = GetEncoding(EncodingMode);
+            this.encoder = GetEncoding(this.mode = EncodingMode);
         }
 
         public bool Read(string file)
@@ -112,7 +113,7 @@ namespace JALTANIA.Utility
             // Clears the buffer, so the file ends up holding only textArray.
             this.Reset();
             this.Write(textArray);
-            this.encoder = GetEncoding(mode);
+            this.encoder = GetEncoding(this.mode = mode);
             this.CompileToFile();
         }
 
@@ -122,12 +123,12 @@ namespace JALTANIA.Utility
         }
         public bool CompileToFile()
         {
-            // Both short overloads pass Unicode, which also replaces the encoder field.
-            return this.CompileToFile(this.myFile.FullName, encodingMode.Unicode);
+            // Both short overloads write with the encoding chosen last.
+            return this.CompileToFile(this.myFile.FullName, this.mode);
         }
         public bool CompileToFile(string file)
         {
-            return this.CompileToFile(file, encodingMode.Unicode);
+            return this.CompileToFile(file, this.mode);
         }
         public bool CompileToFile(string file, encodingMode encoding)
         {
@@ -140,7 +141,7 @@ namespace JALTANIA.Utility
                 {
                     Directory.CreateDirectory(myFile.Directory.FullName);
                 }
-                this.encoder = GetEncoding(encoding);
+                this.encoder = GetEncoding(this.mode = encoding);
                 // WriteAllLines overwrites any existing file. A null encoder, from a mode outside
                 // the enum, makes it throw, and like any IO error that is caught and reported as
                 // false.
@@ -194,7 +195,7 @@ namespace JALTANIA.Utility
         }
         public encodingMode EncodingMode
         {
-            get { return (encodingMode)Enum.Parse(typeof(encodingMode), this.encoder.EncodingName); }
+            get { return this.mode; }
         }
         public int LogTextCount
         {

@@ -5,7 +5,7 @@ namespace JALTANIA.Unity.CV
 {
     public class CVImage : UImage
     {
-        public CVImage(int width, int height) : base(width, height, ImageFormat.JALTANIA_IMAGE_RGBA32)
+        public CVImage(int width, int height) : base(width, height, ImageFormat.RGBA)
         {
 
         }
@@ -15,7 +15,7 @@ namespace JALTANIA.Unity.CV
             
         }
 
-        public CVImage(Texture2D texture) : base(texture.width, texture.height, ImageFormat.JALTANIA_IMAGE_RGBA32)
+        public CVImage(Texture2D texture) : base(texture.width, texture.height, ImageFormat.RGBA)
         {
             CVUtility.SetPixels32(this, texture.GetPixels32());
         }

@@ -15,7 +15,7 @@ namespace JALTANIA.Unity.CV
             {
 
                 JALTANIAImage.UnsafeCopyImage(
-                    ImageFormat.JALTANIA_IMAGE_RGBA32,
+                    ImageFormat.RGBA,
                     img.imgFmt,
                     (byte*)ptr,
                     img.imgData,
@@ -32,7 +32,7 @@ namespace JALTANIA.Unity.CV
             {
                 JALTANIAImage.UnsafeCopyImage(
                     img.imgFmt,
-                    ImageFormat.JALTANIA_IMAGE_RGBA32,
+                    ImageFormat.RGBA,
                     img.imgData,
                     (byte*)ptr,
                     img.length);

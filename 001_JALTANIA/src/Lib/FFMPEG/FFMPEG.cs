@@ -25,6 +25,18 @@ namespace JALTANIA.Lib.FFMPEG
   };
 
   /// <summary>
+  /// Stream types, as FFmpeg numbers them.
+  /// </summary>
+  public enum AVMediaType {
+    UNKNOWN = -1,
+    VIDEO,
+    AUDIO,
+    DATA,
+    SUBTITLE,
+    ATTACHMENT
+  }
+
+  /// <summary>
   /// Pixel formats as ints. FFMPEGOutputParam stores one and is passed to native code by pointer,
   /// so the library receives each member's integer value, not its name. Values are implicit and
   /// follow declaration order, so inserting, removing or reordering a member silently renumbers

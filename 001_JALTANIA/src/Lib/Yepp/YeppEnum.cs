@@ -124,4 +124,21 @@ namespace JALTANIA.Lib.Yepp {
         /// </summary>
         SPARCSystemFeature = 0x306
     }
+
+    /// <summary>
+    /// Status codes that the native functions return.
+    /// </summary>
+    public enum YeppStatus : int {
+        Ok = 0,
+        NullPointer = 1,
+        MisalignedPointer = 2,
+        InvalidArgument = 3,
+        InvalidData = 4,
+        InvalidState = 5,
+        UnsupportedHardware = 6,
+        UnsupportedSoftware = 7,
+        InsufficientBuffer = 8,
+        OutOfMemory = 9,
+        SystemError = 10
+    }
 }

@@ -26,7 +26,7 @@ namespace JALTANIA.Utility.OpenCV {
             // as bytes per pixel; the Mat's buffer must hold at least that many bytes.
             UnsafeTool.memcopy(
                 m.data,
-                img.m_dataPtr,
+                img.imgData,
                 img.length * (int)img.imgFmt
             );
 
@@ -55,7 +55,7 @@ namespace JALTANIA.Utility.OpenCV {
 
             UnsafeTool.memcopy(
                 m.data,
-                img.m_dataPtr,
+                img.imgData,
                 img.length * (int)img.imgFmt
             );
 
@@ -78,7 +78,7 @@ namespace JALTANIA.Utility.OpenCV {
             // Bytes are copied exactly as stored in the Mat, without the channel swap or flip that
             // ToMat applies.
             UnsafeTool.memcopy(
-                img.m_dataPtr,
+                img.imgData,
                 mat.data,
                 img.length * (int)img.imgFmt
             );
@@ -90,7 +90,7 @@ namespace JALTANIA.Utility.OpenCV {
             if(mat.type == MatType.U8C1 || mat.type == MatType.U8C3 || mat.type == MatType.U8C4){
                 var img = new UImage(mat.width,mat.height,MatType2ImgFmt((int)mat.type));
                 UnsafeTool.memcopy(
-                    img.m_dataPtr,
+                    img.imgData,
                     mat.data,
                     mat.width * mat.height * (int)MatType2ImgFmt((int)mat.type)
                 );
