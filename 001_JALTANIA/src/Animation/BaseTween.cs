@@ -168,12 +168,12 @@ namespace JALTANIA.Animation
 					}
 					break;
 				case TweenMode.Loop:
-					// Progress restarts at 0 and the overshoot is dropped; the direction stays the
-					// same.
+					// Progress restarts at its start (0 forward, 1 reverse) and the overshoot is
+					// dropped; the direction stays the same.
 					if(this.m_time > 1 || this.m_time < 0)
 					{
 						// Cycle end
-						this.m_time = 0;
+						this.m_time = this.m_dir == TweenDirection.Reverse ? 1 : 0;
 						// Invoke if has
 						if(this.m_OnLoop != null)
 						{
@@ -202,7 +202,7 @@ namespace JALTANIA.Animation
 		//  ==
 
 		// Trigger
-		internal TweenDirection m_dir;
+		internal TweenDirection m_dir = TweenDirection.Forward;
 		internal float m_time;
 		internal TweenType m_type;
 

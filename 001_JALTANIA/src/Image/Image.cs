@@ -5,10 +5,10 @@ namespace JALTANIA.Image
 {
     public struct Pixel
     {
-        public byte b;
-        public byte a;
         public byte r;
         public byte g;
+        public byte b;
+        public byte a;
         public Pixel(byte r,byte g,byte b)
         {
             this.r = r;

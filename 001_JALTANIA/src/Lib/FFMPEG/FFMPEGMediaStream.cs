@@ -39,9 +39,12 @@ namespace JALTANIA.Lib.FFMPEG
                 throw new FFMPEGExeption(FFMPEGLib.errorText);
         }
 
-        public unsafe void GetFrame(ref FFMPEGFrameData data)
+        /// <summary>
+        /// False at the end of the stream or on an error (FFMPEGLib.errorText says which).
+        /// </summary>
+        public unsafe bool GetFrame(ref FFMPEGFrameData data)
         {
-            ffmpeg.jaltaniaFFMPEG_MediaStream_DecodeNextFrame(m_srcHandle, m_handle, data.data, data.lineSize);
+            return ffmpeg.jaltaniaFFMPEG_MediaStream_DecodeNextFrame(m_srcHandle, m_handle, data.data, data.lineSize) >= 0;
         }
 
     }

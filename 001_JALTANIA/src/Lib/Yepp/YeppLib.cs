@@ -29,6 +29,7 @@ namespace JALTANIA.Lib.Yepp
 
 		static YeppLib()
 		{
+			log = new YeppLog();
 			Initialize();
 		}
 
@@ -79,7 +80,7 @@ namespace JALTANIA.Lib.Yepp
 			_libAvailable = false;
 			if (Native.SetDllDirectory(libPath))
 			{
-				Initialize();
+				_libAvailable = Initialize() && CheckLib();
 			}
 			return _libAvailable;
 		}
@@ -90,7 +91,7 @@ namespace JALTANIA.Lib.Yepp
 			_libHandle = Native.LoadLibrary(libPath + "\\yeppp.dll");
 			if (_libHandle != IntPtr.Zero)
 			{
-				Initialize();
+				_libAvailable = Initialize() && CheckLib();
 			}
 			return _libAvailable;
 		}

@@ -1,0 +1,169 @@
+using System;
+using System.IO;
+using JALTANIA;
+using JALTANIA.Animation;
+using JALTANIA.Image;
+using JALTANIA.Lib;
+using JALTANIA.Lib.Yepp;
+using Xunit;
+
+// L1, L8–L11, L17: the 001_JALTANIA jobs that run on the native replacements (stubs/native).
+public unsafe class NativeLibTests
+{
+    static byte[] Bytes(UImage img) => new ReadOnlySpan<byte>(img.imgData, img.length * (int)img.imgFmt).ToArray();
+
+    [Fact]
+    public void Tweener_EasesOverFramesLoopsPingPongsReversesPausesStops()
+    {
+        Tweener<float> tw = new Tweener<float>() { type = TweenType.EaseIn };
+        int loops = 0, pingPongs = 0;
+        tw.tweenDelegate = (ref float v) => v = Tween.DoTween(0, 10, tw.progress, tw.type);
+        tw.OnLoop = () => loops++;
+        tw.OnPingPong = () => pingPongs++;
+        tw.Start();
+        tw.Update(0.5f);
+        Assert.Equal(2.5f, tw.value, 3);
+        tw.Pause();
+        tw.Update(0.3f);
+        tw.Start();
+        tw.Update(0.25f);
+        Assert.Equal(0.75f, tw.progress, 3);
+        tw.Update(0.5f);
+        Assert.Equal((TweenStatus.Stop, 10f), (tw.status, tw.value));
+
+        tw.mode = TweenMode.Loop;
+        tw.StartReverse();
+        tw.Update(0.6f);
+        tw.Update(0.6f);
+        tw.Update(0.25f);
+        Assert.Equal((1, 0.75f), (loops, tw.progress));
+
+        tw.mode = TweenMode.PingPong;
+        tw.Start();
+        tw.Update(0.75f);
+        tw.Update(0.5f);
+        tw.Update(0.25f);
+        Assert.Equal((1, TweenDirection.Reverse, 0.75f), (pingPongs, tw.direction, tw.progress));
+        tw.Stop();
+        tw.Update(0.5f);
+        Assert.Equal((TweenStatus.Stop, 0f), (tw.status, tw.progress));
+
+        TweenAgent agent = new TweenAgent(2f, null) { status = TweenStatus.Tween };
+        agent.Update(0.5f);
+        Assert.Equal(0.25f, agent.progress, 3);
+    }
+
+    [Theory]
+    [InlineData(TweenType.Linear, 0.25f, 2.5f)]
+    [InlineData(TweenType.EaseIn, 0.5f, 2.5f)]
+    [InlineData(TweenType.EaseOut, 0.5f, 7.5f)]
+    [InlineData(TweenType.EaseInOut, 0.25f, 1.25f)]
+    [InlineData(TweenType.EaseInOut, 0.75f, 8.75f)]
+    public void Tween_EasesByType(TweenType type, float t, float expected)
+    {
+        Assert.Equal(expected, Tween.DoTween(0, 10, t, type), 3);
+        float* start = stackalloc float[] { 0, 10 }, end = stackalloc float[] { 10, 0 }, result = stackalloc float[2];
+        Tween.DoMassTween(start, end, t, type, 2, result);
+        Assert.Equal(new[] { expected, 10 - expected }, new ReadOnlySpan<float>(result, 2).ToArray());
+    }
+
+    [Fact]
+    public void Math_ArrayOpsSumsTrigAndMatrices()
+    {
+        float* x = stackalloc float[] { 1, -2, 3 }, y = stackalloc float[] { 4, 5, 6 }, r = stackalloc float[3];
+        JALTANIAMath.Add(x, y, r, 3);
+        JALTANIAMath.Subtract(20f, r, 3);
+        JALTANIAMath.Multiply(r, y, 3);
+        JALTANIAMath.Divided(r, 2f, 3);
+        Assert.Equal(new[] { 30f, 42.5f, 33f }, new ReadOnlySpan<float>(r, 3).ToArray());
+        int* n = stackalloc int[] { 7, -9 };
+        JALTANIAMath.Divided(n, 2, 2);
+        Assert.Equal((3, -4), (n[0], n[1]));
+        Assert.Equal((2f, 6f, 14f), (JALTANIAMath.Sum(x, 3), JALTANIAMath.SumAbs(x, 3), JALTANIAMath.SumSqr(x, 3)));
+        Assert.Equal((1f, 1f, 4f, 1024f), (JALTANIAMath.Sin(MathF.PI / 2), JALTANIAMath.Cos(0), JALTANIAMath.Sqrt(16), JALTANIAMath.Pow(2, 10)));
+
+        Matrix3x3 a = new Matrix3x3 { v00 = 1, v11 = 2, v22 = 3 }, b = new Matrix3x3 { v00 = 4, v11 = 5, v21 = 6 };
+        Matrix3x3 sum = JALTANIAMath.AddMatrix(a, b);
+        Assert.Equal((5f, 7f, 6f, 3f), (sum.v00, sum.v11, sum.v21, sum.v22));
+        Assert.Equal(sum, a + b);
+        Assert.Equal((4f, 10f, 0f), ((a * b).v00, (a * b).v11, (a * b).v21));
+        Assert.Equal((-3f, -6f), ((a - b).v00, (a - b).v21));
+        Matrix4x4 m = new Matrix4x4 { v00 = 8, v33 = 9 }, d = new Matrix4x4 { v00 = 2, v33 = 3 };
+        Assert.Equal((4f, 3f, 27f, 9f), ((m / d).v00, (m / d).v33, (m * d).v33, (m + m - m).v33));
+    }
+
+    [Fact]
+    public void Util_MemCopy()
+    {
+        byte* src = stackalloc byte[] { 1, 2, 3, 4 }, dst = stackalloc byte[4];
+        JALTANIAUtil.memCopy(dst, src, 3);
+        Assert.Equal(new byte[] { 1, 2, 3, 0 }, new ReadOnlySpan<byte>(dst, 4).ToArray());
+    }
+
+    [Fact]
+    public void Image_ConvertsScalesCopiesChannelsCountsReplacesGraysAndThresholds()
+    {
+        UImage rgb = new UImage(2, 1, ImageFormat.RGB);
+        new byte[] { 255, 0, 0, 10, 20, 30 }.CopyTo(new Span<byte>(rgb.imgData, 6));
+        UImage rgba = new UImage(2, 1, ImageFormat.RGBA);
+        JALTANIAImage.CopyImage(rgb, rgba);
+        Assert.Equal(new byte[] { 255, 0, 0, 255, 10, 20, 30, 255 }, Bytes(rgba));
+
+        UImage big = new UImage(4, 2, ImageFormat.RGBA);
+        JALTANIAImage.ScaleImage(rgba, big, ImageScale.PointScale);
+        Assert.Equal(4, JALTANIAImage.CountMatchedColor(new Pixel(255, 0, 0), big));
+        Assert.Equal(4, JALTANIAImage.CountAndReplaceMatchColor(new Pixel(10, 20, 30), new Pixel(1, 2, 3, 4), big));
+        Assert.Equal(4, JALTANIAImage.CountMatchedColorRange(new Pixel(0, 0, 0, 0), new Pixel(9, 9, 9, 9), big));
+        byte[] red = new byte[8];
+        JALTANIAImage.ExtractChannel(0, big, red);
+        Assert.Equal(new byte[] { 255, 255, 1, 1, 255, 255, 1, 1 }, red);
+        UImage alpha = new UImage(4, 2, ImageFormat.Gray);
+        JALTANIAImage.CopyChannel(3, big, 0, alpha);
+        Assert.Equal(new byte[] { 255, 255, 4, 4, 255, 255, 4, 4 }, Bytes(alpha));
+
+        UImage gray = new UImage(2, 1, ImageFormat.Gray), bw = new UImage(2, 1, ImageFormat.Gray);
+        JALTANIAImageFilter.GrayScale(GrayMode.Y, rgb, gray);
+        Assert.Equal(new byte[] { 76, 18 }, Bytes(gray));
+        JALTANIAImageFilter.Threshold(50, gray, bw, true);
+        JALTANIAImageFilter.Threshold(50, gray, false);
+        Assert.Equal(new byte[] { 255, 0 }, Bytes(gray));
+        Assert.Equal(new byte[] { 0, 255 }, Bytes(bw));
+    }
+
+    [Fact]
+    public void Yepp_AddSubtractMultiplySumsTrig()
+    {
+        float* x = stackalloc float[] { 1, -2, 3 }, y = stackalloc float[] { 4, 5, 6 }, r = stackalloc float[3];
+        YeppMath.Add(x, y, r, 3);
+        YeppMath.Subtract(r, x, 3);
+        YeppMath.Multiply(r, 2f, 3);
+        Assert.Equal(new[] { 8f, 10f, 12f }, new ReadOnlySpan<float>(r, 3).ToArray());
+        Assert.Equal(new[] { 1f, -2f, 3f }, new ReadOnlySpan<float>(x, 3).ToArray());
+        sbyte* s = stackalloc sbyte[] { 100, -5 };
+        YeppMath.Subtract((sbyte)10, s, 2);
+        Assert.Equal((-90, 15), (s[0], s[1]));
+        Assert.Equal((2f, 14f, 6f), (YeppMath.Sum(x, 3), YeppMath.SumSquare(x, 3), YeppMath.SumAbs(x, 3)));
+        float* angle = stackalloc float[] { 0, MathF.PI / 4 }, sin = stackalloc float[2], cos = stackalloc float[2], tan = stackalloc float[2];
+        YeppMath.Sin(angle, sin, 2);
+        YeppMath.Cos(angle, cos, 2);
+        YeppMath.Tan(angle, tan, 2);
+        Assert.Equal((0f, 1f), (sin[0], cos[0]));
+        Assert.Equal(1f, tan[1], 5);
+        Assert.Equal(MathF.Sqrt(0.5f), sin[1], 5);
+    }
+
+    [Fact]
+    public void LibPath_LoadsFromTheFolderGivenAndDisposes()
+    {
+        string dir = Directory.CreateTempSubdirectory().FullName, empty = Directory.CreateTempSubdirectory().FullName;
+        foreach (string name in new[] { "libjaltania.so", "libyeppp.so" })
+            File.Copy(Path.Combine(AppContext.BaseDirectory, name), Path.Combine(dir, name));
+        Assert.True(JALTANIALib.SetLibPath(dir));
+        Assert.False(JALTANIALib.LoadLibrary(empty));
+        Assert.True(JALTANIALib.LoadLibrary(dir));
+        Assert.Equal(3f, JALTANIAMath.Sqrt(9));
+        Assert.True(JALTANIALib.DisposeLib());
+        Assert.True(YeppLib.SetLibPath(dir) && YeppLib.LoadLibrary(dir));
+        YeppLib.DisposeLib();
+    }
+}
