@@ -3,6 +3,7 @@ using UnityEngine;
 
 namespace JALTANIA.Unity
 {
+    using Rect = UnityEngine.Rect;
     public static class JALTANIAUnityExt
     {
         public static unsafe Pixel ToPixel(this Color32 col)

@@ -3,6 +3,9 @@ using UnityEngine;
 
 namespace JALTANIA.Unity.Animation
 {
+    using Rect = UnityEngine.Rect;
+    using Vector2 = UnityEngine.Vector2;
+    using Vector3 = UnityEngine.Vector3;
     //这个原本应该放在NET的，但是NET独立时可能会被拔掉，所以放在这里
     public static unsafe class TweenWrap
     {

@@ -23,7 +23,7 @@ namespace JALTANIA.Unity.CV
         {
             m_cam = new WebCamTexture();
             m_cam.Play();
-            m_bufferPixels = new Color32[camWidth * camHeight];
+            m_bufferPixels = GC.AllocateArray<Color32>(camWidth * camHeight, pinned: true);
             m_isPlaying = m_cam.isPlaying;
         }
 
@@ -41,7 +41,7 @@ namespace JALTANIA.Unity.CV
         {
             m_cam = new WebCamTexture(device.name, requestedWidth, requestedHeight, requestedFPS);
             if (start) Start();
-            m_bufferPixels = new Color32[camWidth * camHeight];
+            m_bufferPixels = GC.AllocateArray<Color32>(camWidth * camHeight, pinned: true);
         }
 
         public CVImage GetImageBuffer()

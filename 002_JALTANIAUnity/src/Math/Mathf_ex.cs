@@ -5,6 +5,7 @@ using UnityEngine;
 
 namespace JALTANIA.Unity.Math
 {
+    using Vector3 = UnityEngine.Vector3;
     public unsafe struct Mathf_ex
     {
         public static Vector3 VectorAdd(Vector3 lhs, Vector3 rhs)
