@@ -1,6 +1,7 @@
 using UnityEngine;
 using JALTANIA.Doc;
 using System;
+using CardGame;
 
 public class AppLang : MonoBehaviour
 {

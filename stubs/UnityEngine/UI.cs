@@ -32,6 +32,13 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call) => m_calls.Remove(call);
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in m_calls.ToArray()) c(arg0); }
     }
+
+    [Serializable]
+    public class UnityEvent<T0, T1> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1> call) => m_calls.Add(call);
+        public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> c in m_calls.ToArray()) c(arg0, arg1); }
+    }
 }
 
 namespace UnityEngine.EventSystems

@@ -1,15 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
-using CardGame.Locale;
-using Renvitra.Invitations;
 using SolvoZo.Game.Data;
 using SolvoZo.Helper;
 using SolvoZo.Locale;
 using SolvoZo.Network;
 using SolvoZo.Network.Messages;
-using SolvoZo.ResourceSystem;
-using SolvoZo.ResourceSystem.Data;
-using SolvoZo.Tournament;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Purchasing;
@@ -17,12 +12,6 @@ using JALTANIA.Unity;
 using NewCardGame.UI;
 using DigitalRuby.Tween;
 using Assets;
-using Assets.Scripts.Model;
-using Assets.Scripts.Interfaces;
-using SolvoZo.GI;
-using Assets.Scripts.Model.Variables;
-using SolvoZo.Utility;
-using TMPro;
 
 namespace CardGame.Admin
 {

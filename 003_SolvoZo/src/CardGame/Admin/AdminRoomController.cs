@@ -1,7 +1,6 @@
 using Assets.Scripts.Admin;
 using DigitalRuby.Tween;
 using EnhancedUI.EnhancedScroller;
-using Mopsicus.Plugins;
 using System;
 using System.Linq;
 using System.Collections;

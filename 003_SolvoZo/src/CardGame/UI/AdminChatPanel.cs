@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using EnhancedUI.EnhancedScroller;
-using CardGame.Locale;
 using NewCardGame;
 using SolvoZo.Network;
 using SolvoZo.Network.Messages;

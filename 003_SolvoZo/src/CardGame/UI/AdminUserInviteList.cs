@@ -3,7 +3,6 @@ using EnhancedUI;
 using EnhancedUI.EnhancedScroller;
 using UnityEngine;
 using UnityEngine.UI;
-using CardGame.Locale;
 using SolvoZo.Locale.Messages;
 using JALTANIA.Unity;
 using NewCardGame.UI;

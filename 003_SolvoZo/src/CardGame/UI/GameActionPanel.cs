@@ -4,7 +4,6 @@ using SolvoZo.Game.QQ;
 using SolvoZo.Game.QQ.Enums;
 using SolvoZo.Gameplay.QQ;
 using SolvoZo.Main.Interfaces;
-using SolvoZo.Main.OEM;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -7,7 +7,6 @@ using SolvoZo.GUI;
 
 namespace CardGame.UI
 {
-    using Data;
     using Utility;
 
     public class PlayerInfoGUI : MonoBehaviour

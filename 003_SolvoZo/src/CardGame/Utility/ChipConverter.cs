@@ -30,7 +30,7 @@ namespace CardGame.Utility {
             return Chip2TextConverted((long)value);
         }
 
-        public static string Chip2TextConverted(string chipNum) {
+        public static string Chip2TextConverted(this string chipNum) {
             double num;
             if (double.TryParse(chipNum, out num)) {
                 int cnt = 0;
@@ -64,7 +64,7 @@ namespace CardGame.Utility {
             return Chip2TextUnConverted(chipNum.ToString());
         }
 
-        public static string Chip2TextConverted(long chipNum) {
+        public static string Chip2TextConverted(this long chipNum) {
             return Chip2TextConverted(chipNum.ToString());
         }
     }

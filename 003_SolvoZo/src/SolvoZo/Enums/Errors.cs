@@ -3,6 +3,7 @@ namespace SolvoZo.Enums
     public enum Errors
     {
         Null,
+        None = Null,
         UserAlreadyExist,
         LoginFailed,
         ServerError,

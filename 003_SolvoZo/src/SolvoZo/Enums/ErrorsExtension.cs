@@ -34,6 +34,10 @@ namespace SolvoZo.Enums
                     return Translate(locale, "Insufficient chips to join game.", "Chip anda tidak mencukupi.");
                 case Errors.NoRoomAvailable:
                     return Translate(locale, "No table is available.", "Tidak ada meja yang tersedia.");
+                case Errors.InvalidPin:
+                    return Translate(locale, "Wrong PIN.", "PIN salah.");
+                case Errors.InvalidPinLength:
+                    return Translate(locale, "Invalid PIN length.", "Panjang PIN tidak sesuai.");
                 case Errors.UserNotFound:
                     return Translate(locale, "User not found.", "Akun tidak dapat dimuat.");
                 case Errors.EmailConfirm:

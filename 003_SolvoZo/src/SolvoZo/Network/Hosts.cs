@@ -1,9 +1,13 @@
 namespace SolvoZo.Network
 {
-    public enum Hosts
+    public partial class NetworkManager
     {
-        Localhost,
-        Aws,
-        Production
+        public enum ServerHost
+        {
+            Localhost,
+            Aws,
+            Production,
+            OfflineMode
+        }
     }
 }

@@ -1,7 +1,5 @@
 using UnityEngine;
-using SmartFoxClientAPI;
 using UnityEngine.UI;
-using SmartFoxClientAPI.Data;
 
 namespace SolvoZo.Game.QQ
 {

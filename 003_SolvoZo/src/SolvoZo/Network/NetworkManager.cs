@@ -1,0 +1,366 @@
+/*
+ * The client's side of the game server. One component, kept across scenes, holds the SmartFox client and
+ * the chosen host; the static API holds the session (credentials, the logged-in user, the room list and the
+ * room the user is in) and turns each call of the screens into the server command with the keys the server
+ * reads (CommandName, Vars). Replies come back through NetworkCallback.Handle.
+ */
+using System;
+using System.Collections.Generic;
+using Sfs2X;
+using Sfs2X.Entities.Data;
+using Sfs2X.Requests;
+using Sfs2X.Util;
+using SolvoZo.Game.Data;
+using SolvoZo.Game.QQ;
+using SolvoZo.Helper;
+using UnityEngine;
+
+namespace SolvoZo.Network
+{
+    public partial class NetworkManager : MonoBehaviour
+    {
+        public static NetworkManager Instance { get; private set; }
+
+        public ServerHost Host;
+        public int Port = 9933;
+        public bool DebugStates;
+
+        public const string Version = "1.0";
+
+        static SmartFox _sfs;
+
+        public static UserData UserData { get; private set; }
+        public static List<QqRoom> Rooms { get; set; }
+
+        /// <summary>
+        /// The room the user is entering or sits in; EnterRoom takes it from the room list.
+        /// </summary>
+        public static QqRoom QqRoom { get; set; }
+
+        public static string Username { get; set; }
+        public static string Password { get; set; }
+
+        /// <summary>
+        /// The credentials of the last good login, kept in PlayerPrefs for the next start; null forgets them.
+        /// </summary>
+        public static string SavedUsername
+        {
+            get { return Saved("username"); }
+            set { Save("username", value); }
+        }
+
+        public static string SavedPassword
+        {
+            get { return Saved("password"); }
+            set { Save("password", value); }
+        }
+
+        static string Saved(string key)
+        {
+            return PlayerPrefs.HasKey(key) ? PlayerPrefs.GetString(key) : null;
+        }
+
+        static void Save(string key, string value)
+        {
+            if (value == null)
+                PlayerPrefs.DeleteKey(key);
+            else
+                PlayerPrefs.SetString(key, value);
+        }
+
+        void Awake()
+        {
+            if (Instance != null && Instance != this)
+            {
+                Destroy(gameObject);
+                return;
+            }
+
+            Instance = this;
+            DontDestroyOnLoad(gameObject);
+        }
+
+        public static void Connect()
+        {
+            if (_sfs == null)
+                _sfs = new SmartFox();
+            _sfs.Connect(Instance.Host.Ip(), Instance.Port);
+        }
+
+        /// <summary>
+        /// Called on a good login: the user's data stays the one shared object of the session, and its
+        /// changes are told to every screen through NetworkCallback.OnUserDataChanged.
+        /// </summary>
+        public static void Init(UserData data)
+        {
+            UserData = data;
+            data.OnDataChanged.AddListener(NetworkCallback.OnUserDataChanged.Invoke);
+        }
+
+        static void Send(string cmd, ISFSObject data = null)
+        {
+            if (Instance != null && Instance.DebugStates)
+                Debug.Log("NetworkManager.Send " + cmd + (data == null ? "" : "\n" + data.GetDump(true)));
+
+            Send(new ExtensionRequest(cmd, data ?? new SFSObject()));
+        }
+
+        static void Send(IRequest request)
+        {
+            if (_sfs == null || !_sfs.IsConnected)
+            {
+                Debug.LogWarning("NetworkManager: not connected, request dropped");
+                return;
+            }
+
+            _sfs.Send(request);
+        }
+
+        static SFSObject Obj(string key, object value)
+        {
+            var obj = new SFSObject();
+            if (value is string) obj.PutUtfString(key, (string)value);
+            else if (value is int) obj.PutInt(key, (int)value);
+            else if (value is long) obj.PutLong(key, (long)value);
+            else if (value is bool) obj.PutBool(key, (bool)value);
+            else if (value is byte) obj.PutByte(key, (byte)value);
+            return obj;
+        }
+
+        #region Account
+
+        public static void Login(string username, string password)
+        {
+            Username = username;
+            Password = password;
+            Send(new LoginRequest(username, password, Vars.Zone, Obj(Vars.Version, Version)));
+        }
+
+        public static void SignUp(string username, string password, string passwordConfirm, string email)
+        {
+            Username = username;
+            Password = password;
+            var obj = Obj(Vars.Username, username);
+            obj.PutUtfString(Vars.Password, password);
+            obj.PutUtfString(Vars.PasswordConfirm, passwordConfirm);
+            obj.PutUtfString(Vars.Email, email);
+            Send(CommandName.Signup, obj);
+        }
+
+        /// <summary>
+        /// Forgets the saved credentials, so the landing page does not log back in by itself.
+        /// </summary>
+        public static void Logout()
+        {
+            SavedUsername = null;
+            SavedPassword = null;
+            Send(CommandName.Logout);
+        }
+
+        public static void ChangePassword(string oldPassword, string newPassword, string passwordConfirm)
+        {
+            var obj = Obj(Vars.OldPassword, oldPassword);
+            obj.PutUtfString(Vars.Password, newPassword);
+            obj.PutUtfString(Vars.PasswordConfirm, passwordConfirm);
+            Send(CommandName.ChangePassword, obj);
+        }
+
+        public static void UpdateDisplayName(string displayName)
+        {
+            Send(CommandName.UpdateDisplayName, Obj(Vars.DisplayName, displayName));
+        }
+
+        public static void UpdateGender(string gender)
+        {
+            Send(CommandName.UpdateGender, Obj(Vars.Gender, gender));
+        }
+
+        public static void UpdateProfilePicture(byte[] jpeg)
+        {
+            var obj = new SFSObject();
+            obj.PutByteArray(Vars.Photo, new ByteArray(jpeg));
+            Send(CommandName.UpdatePhoto, obj);
+        }
+
+        #endregion
+
+        #region Lobby and table
+
+        public static void GetRooms()
+        {
+            Send(CommandName.RoomList);
+        }
+
+        public static void AutoMatchQqGame()
+        {
+            Send(CommandName.AutoMatchQq);
+        }
+
+        public static void EnterRoom(int roomId)
+        {
+            if (Rooms != null)
+                QqRoom = Rooms.Find(room => room.Id == roomId) ?? QqRoom;
+            Send(CommandName.EnterRoom, Obj(Vars.RoomId, roomId));
+        }
+
+        public static void QuitRoom()
+        {
+            Send(CommandName.QuitRoom);
+        }
+
+        public static void RequestQqGameUpdate()
+        {
+            Send(CommandName.QqGameUpdate);
+        }
+
+        public static void Sit(int seatId, long chip)
+        {
+            var obj = Obj(Vars.SeatId, (byte)seatId);
+            obj.PutLong(Vars.Chip, chip);
+            Send(CommandName.Sit, obj);
+        }
+
+        public static void SendQqCommand(QqCommand command)
+        {
+            Send(CommandName.QqGameCommand, Obj(Vars.Command, (byte)command));
+        }
+
+        /// <summary>
+        /// The amount is the player's whole bid after the raise.
+        /// </summary>
+        public static void SendQqRaiseCommand(long value)
+        {
+            var obj = Obj(Vars.Command, (byte)QqCommand.Raise);
+            obj.PutLong(Vars.Chip, value);
+            Send(CommandName.QqGameCommand, obj);
+        }
+
+        public static void SendPublicMessage(string message)
+        {
+            Send(CommandName.Message, Obj(Vars.Message, message));
+        }
+
+        #endregion
+
+        #region Friends and inbox
+
+        public static void GetLeaderboard()
+        {
+            Send(CommandName.Leaderboard);
+        }
+
+        public static void GetFriendList()
+        {
+            Send(CommandName.FriendList);
+        }
+
+        /// <summary>
+        /// All online players, or (false) only those free to be invited, not sitting at a table.
+        /// </summary>
+        public static void GetOnlineList(bool all)
+        {
+            Send(CommandName.OnlinePlayer, Obj("all", all));
+        }
+
+        public static void CheckIfFriend(int userId)
+        {
+            Send(CommandName.CheckFriend, Obj(Vars.FriendId, userId));
+        }
+
+        public static void AddFriend(int userId)
+        {
+            Send(CommandName.AddFriend, Obj(Vars.FriendId, userId));
+        }
+
+        public static void FriendRoom(int friendId)
+        {
+            Send(CommandName.FriendRoom, Obj(Vars.FriendId, friendId));
+        }
+
+        public static void GetInbox()
+        {
+            Send(CommandName.GetMessage);
+        }
+
+        public static void Claim(int messageId)
+        {
+            Send(CommandName.Claim, Obj(Vars.MessageId, messageId));
+        }
+
+        #endregion
+
+        #region Bank and store
+
+        public static void CekBankAccount()
+        {
+            Send(CommandName.CheckBank);
+        }
+
+        /// <summary>
+        /// Registers the PIN when the account has none, otherwise opens the account with it.
+        /// </summary>
+        public static void DaftarBank(string pin)
+        {
+            Send(CommandName.DaftarBank, Obj(Vars.BankPin, pin));
+        }
+
+        /// <summary>
+        /// Deposits (simpan) chips from the hand into the bank, or withdraws (ambil) them.
+        /// </summary>
+        public static void SimpanAmbil(long amount, bool deposit)
+        {
+            var obj = Obj(Vars.Chip, amount);
+            obj.PutBool("deposit", deposit);
+            Send(CommandName.SimpanAmbil, obj);
+        }
+
+        public static void InAppPurchase(string productId, string transactionId, DateTime purchaseDate)
+        {
+            var obj = Obj(Vars.ProductId, productId);
+            obj.PutUtfString(Vars.TransactionId, transactionId);
+            obj.PutUtfString(Vars.Date, purchaseDate.ToString("yyyy-MM-dd HH:mm:ss"));
+            Send(CommandName.InAppPurchase, obj);
+        }
+
+        #endregion
+
+        #region Admin room
+
+        public static void JoinAdminRoom(string room)
+        {
+            Send(CommandName.JoinAdminRoom, Obj("room", room));
+        }
+
+        public static void RequestAdminUpdate()
+        {
+            Send(CommandName.AdminUpdate);
+        }
+
+        public static void TransferRequest(long value)
+        {
+            Send(CommandName.TransferRequest, Obj("value", value));
+        }
+
+        public static void TransferConfirm(bool accept)
+        {
+            Send(CommandName.TransferConfirm, Obj("accept", accept));
+        }
+
+        #endregion
+    }
+
+    public static class ServerHostExtension
+    {
+        /// <summary>
+        /// Localhost is this machine; another host's address is read from the setting SOLVOZO_HOST_&lt;NAME&gt;
+        /// (an environment variable), and is this machine too while that is not set.
+        /// </summary>
+        public static string Ip(this NetworkManager.ServerHost host)
+        {
+            if (host == NetworkManager.ServerHost.Localhost)
+                return "127.0.0.1";
+
+            return Environment.GetEnvironmentVariable("SOLVOZO_HOST_" + host.ToString().ToUpperInvariant()) ?? "127.0.0.1";
+        }
+    }
+}
