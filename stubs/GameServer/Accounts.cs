@@ -23,6 +23,8 @@ namespace GameServer
         public string Username, Password, Email, Name, Gender = "male", Photo = "", Pin, Date = "", Time = "";
         public long Chip, MaxChip, Bank, VipTime;
         public int Win, Lose;
+        public bool Admin;                                  // may invite players to the admin room (set in the users file)
+        public List<string> Receipts = new List<string>();  // store transactions credited
         public List<int> Friends = new List<int>();
         public List<Mail> Inbox = new List<Mail>();
     }

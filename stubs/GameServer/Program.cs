@@ -4,6 +4,7 @@
  * from its own state (accounts in a users file, the rest in memory).
  *
  *   GameServer [port=9933] [usersFile=users.json beside the program] [httpPort=80] [bidTime=10 (seconds a turn)]
+ *              [admins=name,name (users who may invite to the admin room, beside those with "Admin": true in the file)]
  *
  * Clients connect to 127.0.0.1:port and speak the line format of Sfs2X.Util.Wire (stubs/Sfs2X). Profile pictures are
  * kept in a "profilepicture" folder beside the users file and served at http://127.0.0.1:httpPort/profilepicture/<photo>.
@@ -26,6 +27,8 @@ namespace GameServer
             var server = new Server(new Accounts(usersFile), Path.Combine(Path.GetDirectoryName(usersFile), "profilepicture"));
             if (args.Length > 3)
                 server.BidTime = int.Parse(args[3]);
+            if (args.Length > 4)
+                server.AdminNames.UnionWith(args[4].Split(','));
             ServePictures(server.PictureDir, httpPort);
 
             var listener = new TcpListener(IPAddress.Loopback, port);

@@ -85,6 +85,7 @@ namespace GameServer
             };
             AddHomeHandlers();
             AddRoomHandlers();
+            AddAdminHandlers();
         }
 
         public void Run(TcpClient tcp)
