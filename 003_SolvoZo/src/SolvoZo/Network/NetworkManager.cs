@@ -6,14 +6,19 @@
  */
 using System;
 using System.Collections.Generic;
+using NewCardGame;
 using Sfs2X;
+using Sfs2X.Core;
+using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
 using Sfs2X.Util;
 using SolvoZo.Game.Data;
 using SolvoZo.Game.QQ;
 using SolvoZo.Helper;
+using SolvoZo.Network.Messages;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace SolvoZo.Network
 {
@@ -28,6 +33,7 @@ namespace SolvoZo.Network
         public const string Version = "1.0";
 
         static SmartFox _sfs;
+        static readonly List<IRequest> _pending = new List<IRequest>();
 
         public static UserData UserData { get; private set; }
         public static List<QqRoom> Rooms { get; set; }
@@ -80,11 +86,109 @@ namespace SolvoZo.Network
             DontDestroyOnLoad(gameObject);
         }
 
+        void Update()
+        {
+            if (_sfs != null)
+                _sfs.ProcessEvents();
+        }
+
+        /// <summary>
+        /// Connects to the host and port of the inspector (set by the start); when already connected the
+        /// connection is there, and OnConnectionToServer is raised at once.
+        /// </summary>
         public static void Connect()
         {
             if (_sfs == null)
+            {
                 _sfs = new SmartFox();
-            _sfs.Connect(Instance.Host.Ip(), Instance.Port);
+                _sfs.AddEventListener(SFSEvent.CONNECTION, e => Raise(() =>
+                {
+                    if ((bool)e.Params["success"])
+                        Connected();
+                    else
+                    {
+                        // A failed connection is a failed login: its message shows the error.
+                        _pending.Clear();
+                        NetworkCallback.OnLogin?.Invoke(new LoginMessage((string)e.Params["errorMessage"]));
+                    }
+                }));
+                _sfs.AddEventListener(SFSEvent.CONNECTION_LOST, e => Raise(() =>
+                {
+                    NetworkCallback.OnConnectionLost.Invoke();
+                    SceneManager.LoadScene(SceneName.Reconnect);
+                }));
+                _sfs.AddEventListener(SFSEvent.LOGIN, e => Raise(() => OnLogin((SFSObject)e.Params["data"])));
+                _sfs.AddEventListener(SFSEvent.LOGIN_ERROR, e => Raise(() =>
+                {
+                    var data = new SFSObject();
+                    data.PutByte("errorCode", (byte)(short)e.Params["errorCode"]);
+                    OnLogin(data);
+                }));
+                _sfs.AddEventListener(SFSEvent.EXTENSION_RESPONSE, e => Raise(() => OnExtension((string)e.Params["cmd"], (SFSObject)e.Params["params"])));
+                _sfs.AddEventListener(SFSEvent.ROOM_JOIN, e => Raise(() => OnRoomJoin((Room)e.Params["room"])));
+                _sfs.AddEventListener(SFSEvent.ADMIN_MESSAGE, e => Raise(() => NetworkCallback.OnAdminMessage?.Invoke((string)e.Params["message"])));
+                _sfs.AddEventListener(SFSEvent.PLAYER_TO_SPECTATOR, e => Raise(() => NetworkCallback.OnPlayerToSpectator?.Invoke(new PlayerToSpectatorEvent(e))));
+                _sfs.AddEventListener(SFSEvent.SPECTATOR_TO_PLAYER, e => Raise(() => NetworkCallback.OnSpectatorToPlayer?.Invoke(new SpectatorToPlayerEvent(e))));
+            }
+
+            if (_sfs.IsConnected)
+                Connected();
+            else
+                _sfs.Connect(Instance.Host.Ip(), Instance.Port);
+        }
+
+        /// <summary>
+        /// A failure in one handler is logged, and the events after it are still handed out.
+        /// </summary>
+        static void Raise(Action action)
+        {
+            try { action(); }
+            catch (Exception e) { Debug.LogException(e); }
+        }
+
+        /// <summary>
+        /// Requests made before the connection was up are sent now. The listeners of OnConnectionToServer wait
+        /// for this one connection, so they are dropped once told.
+        /// </summary>
+        static void Connected()
+        {
+            NetworkCallback.OnConnectionToServer.Invoke();
+            NetworkCallback.OnConnectionToServer.RemoveAllListeners();
+            foreach (var request in _pending.ToArray())
+                _sfs.Send(request);
+            _pending.Clear();
+        }
+
+        /// <summary>
+        /// A good login leads home, as the sign-in form does, whichever way it was made (auto-login, after
+        /// sign-up, reconnect).
+        /// </summary>
+        static void OnLogin(SFSObject data)
+        {
+            NetworkCallback.Handle(CommandName.Login, data);
+            if (!data.ContainsKey("errorCode"))
+                SceneManager.LoadScene(SceneName.Home);
+        }
+
+        static void OnExtension(string cmd, SFSObject data)
+        {
+            NetworkCallback.Handle(cmd, data);
+            if (cmd == CommandName.Logout)
+                SceneManager.LoadScene(SceneName.Login);
+        }
+
+        /// <summary>
+        /// Joining a table opens it (the table's settings are its room variable "data"); a room without
+        /// them is the admin room.
+        /// </summary>
+        static void OnRoomJoin(Room room)
+        {
+            var data = room.GetVariable("data");
+            if (data != null)
+                QqRoom = new QqRoom(data.GetSFSObjectValue());
+            NetworkCallback.OnJoinRoom?.Invoke(room);
+            SceneManager.LoadScene(data == null ? SceneName.Admin
+                : room.GroupId != null && room.GroupId.Contains("VIP") ? SceneName.QqGameVip : SceneName.QqGame);
         }
 
         /// <summary>
@@ -109,7 +213,8 @@ namespace SolvoZo.Network
         {
             if (_sfs == null || !_sfs.IsConnected)
             {
-                Debug.LogWarning("NetworkManager: not connected, request dropped");
+                _pending.Add(request);
+                Connect();
                 return;
             }
 
