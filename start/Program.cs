@@ -6,11 +6,12 @@
  *   toggle <obj> on|off      sets a toggle
  *   slide <obj> <value>      sets a slider
  *   wait <seconds> [obj]     runs frames for that long, or until the object is shown ("timeout <obj>" if not)
- *   show                     prints the scene, the mixer and the active objects with their texts, inputs and switches
+ *   show                     prints the scene, the mixer and the active objects with their texts, inputs, switches and
+ *                            pictures ([image <width>x<height> #<mean colour RRGGBB>]; not the blank 1-pixel ones)
  *   quit                     ends, as does the end of input or Application.Quit
- * <obj> is an object's name or its path ("LoginPage/SignInDialog/OkButton"). Settings, from key=value arguments or
- * the environment: host=<ServerHost name> (SOLVOZO_HOST, default Localhost), port=<n> (SOLVOZO_PORT, default 9933),
- * prefs=<folder for saved preferences> (UNITY_PERSISTENT_DATA_PATH).
+ * <obj> is an object's name or its path ("LoginPage/SignInDialog/OkButton"); "<obj>#n" is the n-th one shown. Settings,
+ * from key=value arguments or the environment: host=<ServerHost name> (SOLVOZO_HOST, default Localhost), port=<n>
+ * (SOLVOZO_PORT, default 9933), prefs=<folder for saved preferences> (UNITY_PERSISTENT_DATA_PATH).
  */
 using System;
 using System.Collections.Concurrent;
@@ -100,9 +101,12 @@ namespace SolvoZo.Start
             Console.WriteLine("quit");
         }
 
+        // "Name#2": the second of the shown objects of that name or path, as the rows of a list.
         static GameObject Find(string name)
         {
-            var go = GameObject.Find(name);
+            var at = name.LastIndexOf('#');
+            var go = at < 0 ? GameObject.Find(name) : Engine.objects.Where(g => g.activeInHierarchy && (g.name == name[..at] || g.path.EndsWith("/" + name[..at])))
+                .ElementAtOrDefault(int.Parse(name[(at + 1)..]) - 1);
             if (go == null)
                 Console.WriteLine("no " + name);
             return go;
@@ -145,6 +149,12 @@ namespace SolvoZo.Start
                 Show(go.transform);
         }
 
+        static string Picture(Texture2D t)
+        {
+            var p = t.GetPixels32();
+            return t.width + "x" + t.height + " #" + ((int)p.Average(c => c.r)).ToString("X2") + ((int)p.Average(c => c.g)).ToString("X2") + ((int)p.Average(c => c.b)).ToString("X2");
+        }
+
         static void Show(Transform t)
         {
             var go = t.gameObject;
@@ -152,6 +162,7 @@ namespace SolvoZo.Start
                 : go.GetComponent<InputField>() is InputField field ? "[input \"" + field.text + "\"]"
                 : go.GetComponent<Toggle>() is Toggle toggle ? "[toggle " + (toggle.isOn ? "on]" : "off]")
                 : go.GetComponent<Slider>() is Slider slider ? "[slider " + slider.value.ToString(CultureInfo.InvariantCulture) + "]"
+                : go.GetComponent<Image>() is Image image && image.sprite != null && image.sprite.texture.width > 1 ? "[image " + Picture(image.sprite.texture) + "]"
                 : go.GetComponent<Button>() != null ? "[button]" : null;
             if (shown != null)
                 Console.WriteLine(go.path + " " + shown);

@@ -13,7 +13,11 @@ using CardGame.Admin;
 using CardGame.QQ;
 using CardGame.UI;
 using CardGame.UI.SitPanel;
+using CardGame.Utility;
 using EnhancedUI.EnhancedScroller;
+using JALTANIA.Animation;
+using JALTANIA.Unity.Animation;
+using JALTANIA.Unity.Event;
 using NewCardGame;
 using NewCardGame.Scene;
 using SolvoZo.Game.QQ;
@@ -77,23 +81,31 @@ namespace SolvoZo.Start
         {
             var home = Add<HomePage>(null);
             home.mixer = Mixer;
-            var inbox = Add<PesanList>(home, "Inbox", false);
+            // The lists start shown, so that their Start runs, and hide after it (DeactiveMeAfterStart).
+            var inbox = Add<PesanList>(home, "Inbox");
+            inbox.gameObject.AddComponent<DeactiveMeAfterStart>();
             inbox._scroller = Add<EnhancedScroller>(inbox);
             inbox._cellPrefabs = Cell<PesanItem>();
             home.pesanList = inbox;
-            var rank = home.playerRank = Add<PlayerRankList>(home, "Leaderboard", false);
+            Close(inbox);
+            var rank = home.playerRank = Add<PlayerRankList>(home, "Leaderboard");
+            rank.gameObject.AddComponent<DeactiveMeAfterStart>();
             rank._scroller = Add<EnhancedScroller>(rank);
-            rank._cellPrefabs = Cell<PlayerRankItem>();
+            rank._cellPrefabs = Cell<PlayerRankItem>(typeof(Button));
             home.playerRankObject = rank.gameObject;
             Button(rank, "SortChipButton", home.SortLeaderboardByChip);
             Button(rank, "SortWinButton", home.SortLeaderboardByWin);
             Close(rank);
-            var friends = home.friendList = Add<PlayerFriendList>(home, "Friends", false);
+            var friends = home.friendList = Add<PlayerFriendList>(home, "Friends");
+            friends.gameObject.AddComponent<DeactiveMeAfterStart>();
             friends._scroller = Add<EnhancedScroller>(friends);
-            friends._cellPrefabs = Cell<PlayerFriendItem>();
+            friends._cellPrefabs = Cell<PlayerFriendItem>(typeof(Button));
             home.friendListObject = friends.gameObject;
+            Button(friends, "FriendTab", friends.Friend);
+            Button(friends, "OnlineTab", friends.Online);
             Close(friends);
             var profile = home.profileSettings = Add<ProfileSettings>(home);
+            profile.avatarButton = Button(profile, "avatarButton", profile.SelectImage).gameObject.AddComponent<Image>();
             Button(profile, "MaleButton", profile.OnMaleClick);
             Button(profile, "FemaleButton", profile.OnFemaleClick);
             Button(profile, "SaveNameButton", profile.SaveDisplayName);
@@ -101,14 +113,23 @@ namespace SolvoZo.Start
             var settings = Settings(home);
             var bank = Add<Bank>(home, null, false);
             bank.daftar = Button(bank, "daftar", bank.DaftarMasuk).gameObject;
+            bank.pin = Add<InputField>(bank.daftar.transform, "pin");
+            bank.rePin = Add<InputField>(bank.daftar.transform, "rePin");
             bank.masuk = Button(bank, "masuk", bank.Masuk).gameObject;
+            bank.pinMasuk = Add<InputField>(bank.masuk.transform, "pinMasuk");
+            bank.masuk.SetActive(false);
             bank.bank = Button(bank, "bank", bank.SimpanAmbil).gameObject;
+            bank.chipText = Add<Text>(bank.bank.transform, "chipText");
+            bank.bankText = Add<Text>(bank.bank.transform, "bankText");
+            bank.bank.SetActive(false);
             bank.jumlah = Add<InputField>(bank.bank.transform, "jumlah");
             bank.jumlah.onEndEdit.AddListener(text => bank.CheckJumlah());
             Group(bank.simpan = Add<Toggle>(bank.bank.transform, "simpan"), bank.ambil = Add<Toggle>(bank.bank.transform, "ambil"));
             Close(bank);
             Add<PlayerInfoGUI>(home);
-            Add<ProfilePanel>(home);
+            var panel = Add<ProfilePanel>(home);
+            panel.addFriend = Button(panel, "addFriend", panel.AddFriend).gameObject;
+            Close(panel);
 
             Button(home, "ProfileButton", () => profile.gameObject.SetActive(true));
             Button(home, "InboxButton", () => inbox.gameObject.SetActive(true), home.GetInbox);
@@ -120,6 +141,7 @@ namespace SolvoZo.Start
             Button(home, "LobbyButton", home.GotoLobby);
             Button(home, "PlayButton", home.AutoMacth);
             Button(home, "SignOutButton", home.SignOut);
+            Button(home, "AdminButton", () => NetworkManager.JoinAdminRoom(null));
         }
 
         static void Lobby()
@@ -142,7 +164,16 @@ namespace SolvoZo.Start
 
         static void Table()
         {
-            new GameObject("QqResource", typeof(QQGameUI).Assembly.GetType("SolvoZo.Main.Game.QQ.QqResource"));
+            // The card art: one sprite per domino, named by its halves ("00" … "66").
+            var resource = typeof(QQGameUI).Assembly.GetType("SolvoZo.Main.Game.QQ.QqResource");
+            var cards = new List<Sprite>();
+            for (var a = 0; a <= 6; a++)
+                for (var b = a; b <= 6; b++)
+                {
+                    cards.Add(Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
+                    cards[cards.Count - 1].name = a + "" + b;
+                }
+            Set(new GameObject("QqResource", resource).GetComponent(resource), "_cardSprites", cards);
             var ui = Add<QQGameUI>(null);
             ui.chips = new Transform[5];
             var control = Add<QQGameControl>(null);
@@ -157,33 +188,68 @@ namespace SolvoZo.Start
                 seat.emptySeat = Button(seat, "emptySeat", () => control.SitHere(chair)).gameObject;
                 seat.cardInTable = new GameObject[4];
                 seat.cardResultBase = new Transform[4];
+                seat.cardsResult = new List<Image>(new Image[4]);
+                (seat.winner = Add<WinnerSign>(seat, "winner")).Animators = new Animator[6];
             }
-            var menu = Add<GameActionPanel>(null);
+            var menu = Panel<GameActionPanel>();
             menu.GameController = control;
             menu.Settings = Settings(null);
-            var chat = Add<ChatPanel>(null);
+            var chat = Panel<ChatPanel>();
             chat._cellViewPrefabs = Cell<ChatTextItem>();
             var message = Add<InputField>(chat, "MessageInput");
             Button(chat, "SendButton", () => control.SendMessage(message));
-            control.raisePanel = Add<RaisePanel>(null);
+            control.raisePanel = Panel<RaisePanel>();
             Add<ProfilePanel>(null);
             Button(ui, "MenuButton", menu.ShowPanel);
             Button(ui, "ChatButton", chat.ShowPanel);
+
+            // The ticker of big wins: the text scrolls across once a turn of its loop, the bar shows while it has news.
+            var bar = Add<AnouncementBar>(null);
+            var news = Add<Text>(bar, "AnouncementText");
+            Set(bar, "m_anouncementText", news);
+            var scroll = news.gameObject.AddComponent<RectTransformTweener>();
+            scroll.tweenLocalPosition.setting = new TweenSetting { duration = 8 };
+            var shows = bar.gameObject.AddComponent<InvokeSequence>();
+            shows.GetSequenceItem("ShowBar").onExecute.AddListener(() => { bar.gameObject.SetActive(true); scroll.StartTween(); });
+            shows.GetSequenceItem("HideBar").onExecute.AddListener(() => bar.gameObject.SetActive(false));
+            NetworkCallback.OnQqWinBroadcast = msg =>
+            {
+                if (bar)
+                    bar.SetAnouncement(string.Format(Res.Get(ResType.QqWin), msg.Name, msg.Prize.Money(), msg.Combo.GetString()));
+            };
         }
 
+        // The store is held by the older app layer: AppManager, AppEvent (the tabs' themes by its sequence items, the
+        // way back, exit), AppLang with its [tag] texts and language buttons, AppLibrary, and the player's PlayerGameUI.
         static void Store()
         {
-            var store = Add<MainStore>(null);
+            Add<AppManager>(null);
             var app = Add<AppEvent>(null);
+            var lang = Add<AppLang>(null);
+            lang.langLibFile = "lang";
+            Set(lang, "_lang", UILanguage.ID);
+            Button(lang, "EnButton", () => lang.ChangeLanguage((int)UILanguage.EN));
+            Button(lang, "IdButton", () => lang.ChangeLanguage((int)UILanguage.ID));
+            Add<Image>(lang, "Banner").gameObject.AddComponent<UISpriteLangChanger>().spriteList = new Sprite[2];
+            Add<AppLibrary>(null);
+            Add<PlayerGameUI>(null);
+            var store = Add<MainStore>(null);
             Button(store, "BackButton", () => app.ChangeScene(SceneName.Home));
-            var items = new[] { (1000000, 0.0), (5000000, 0.1), (20000000, 0.25) };
-            for (var i = 0; i < items.Length; i++)
+            Button(app, "ExitButton", app.ExitApp);
+            Translated(store, "Title", "[store]");
+            var packs = Add<RectTransform>(store, "Packs");
+            foreach (var theme in new[] { CardGame.Store.Chip, CardGame.Store.Tool, CardGame.Store.VIP })
             {
-                var item = Add<StoreCoinItem>(store, "Chip" + (i + 1));
-                item.Nominal = items[i].Item1;
-                item.Bonus = items[i].Item2;
+                Translated(Button(app, theme + "Tab", () => app.SetTheme(theme)), "Label", "[" + theme + "]");
+                app.GetComponent<InvokeSequence>().GetSequenceItem(theme + "").onExecute.AddListener(() => packs.gameObject.SetActive(theme == CardGame.Store.Chip));
+            }
+            foreach (var (id, nominal, bonus) in new[] { ("chip_1m", 1000000, 0.0), ("chip_5m", 5000000, 0.1), ("chip_10m", 10000000, 0.2), ("chip_50m", 50000000, 0.3) })
+            {
+                var item = Add<StoreCoinItem>(packs, id);
+                item.Nominal = nominal;
+                item.Bonus = bonus;
                 var buy = item.gameObject.AddComponent<IAPButton>();
-                buy.productId = "chip" + (i + 1);
+                buy.productId = id;
                 item.gameObject.GetComponent<Button>().onClick.AddListener(store.Event_OnProductWillPurchase);
                 buy.onPurchaseComplete.AddListener(store.Event_OnProductPurchased);
                 buy.onPurchaseFailed.AddListener(store.Event_OnProductNotPurchased);
@@ -194,6 +260,9 @@ namespace SolvoZo.Start
         {
             var room = Add<AdminRoomController>(null);
             room.Chips = new Transform[5];
+            var cancelled = Add<MultiLanguageText>(room, "TransferCancelled");
+            cancelled.ResouceType = ResType.Cancel;
+            room.TransferCancelled = cancelled.gameObject;
             var invite = room.FriendList = Add<AdminUserInviteList>(room, "FriendList", false);
             invite._cellPrefabs = Cell<AdminUserInviteItem>();
             room.FriendListObject = invite.gameObject;
@@ -219,6 +288,15 @@ namespace SolvoZo.Start
             Switch(settings, "MusicToggle", global::Settings.useMusic >= 0, settings.ToggleMusic);
             Close(settings);
             return settings;
+        }
+
+        /// <summary>A panel that shows and hides by its sequence, sliding by its tweener.</summary>
+        static T Panel<T>() where T : Component
+        {
+            var panel = Add<T>(null);
+            panel.gameObject.AddComponent<InvokeSequence>();
+            panel.gameObject.AddComponent<RectTransformTweener>().tweenLocalPosition.setting = new TweenSetting { duration = 0.3f, mode = TweenMode.Once };
+            return panel;
         }
 
         static T Add<T>(Component parent, string name = null, bool active = true) where T : Component
@@ -251,6 +329,12 @@ namespace SolvoZo.Start
         {
             a.onValueChanged.AddListener(on => { if (on) b.isOn = false; });
             b.onValueChanged.AddListener(on => { if (on) a.isOn = false; });
+        }
+
+        /// <summary>A text whose [tag]s AppLang translates.</summary>
+        static void Translated(Component parent, string name, string text)
+        {
+            Add<UITextLangTranslator>(parent, name).GetComponent<Text>().text = text;
         }
 
         static void Close(Component panel)

@@ -11,21 +11,21 @@ using Xunit;
 public sealed class GameServerProcess : IDisposable
 {
     public readonly string Dir = Directory.CreateTempSubdirectory("solvozo").FullName;
-    public int Port;
+    public int Port, HttpPort;  // the pictures' port: none while 0
     Process _process;
 
-    // Users "name:password" (100000 chips each) are in the users file from the start.
+    // Users "name:password[:chips]" (100000 chips unless given) are in the users file from the start.
     public GameServerProcess(params string[] users)
     {
         File.WriteAllText(Path.Combine(Dir, "users.json"), "[" + string.Join(",", users.Select(u => u.Split(':')).Select((u, i) =>
-            $"{{\"Id\":{i + 1},\"Username\":\"{u[0]}\",\"Password\":\"{u[1]}\",\"Email\":\"{u[0]}@x.org\",\"Name\":\"{u[0]}\",\"Chip\":100000}}")) + "]");
+            $"{{\"Id\":{i + 1},\"Username\":\"{u[0]}\",\"Password\":\"{u[1]}\",\"Email\":\"{u[0]}@x.org\",\"Name\":\"{u[0]}\",\"Chip\":{(u.Length > 2 ? u[2] : "100000")}}}")) + "]");
         Start();
     }
 
-    // Starts (again, on the same port) and waits for "listening".
+    // Starts (again, on the same port; table turns of 2 s) and waits for "listening".
     public void Start()
     {
-        _process = Launch("GameServer.dll", Port + " " + Path.Combine(Dir, "users.json") + " 0");
+        _process = Launch("GameServer.dll", Port + " " + Path.Combine(Dir, "users.json") + " " + HttpPort + " 2");
         for (string line; (line = _process.StandardOutput.ReadLine()) != null;)
             if (line.StartsWith("GameServer listening on 127.0.0.1:"))
             {
@@ -120,14 +120,15 @@ public sealed class GameProgram : IDisposable
 
 public static class ProgramScripts
 {
+    // A person takes longer than the landing page's 0.1 s look for saved credentials: so does the script.
     public static string[] SignIn(string user, string password) => new[]
     {
-        "click SignInButton", "type SignInDialog/Username " + user, "type SignInDialog/Password " + password, "click SignInDialog/OkButton"
+        "wait 0.3", "click SignInButton", "type SignInDialog/Username " + user, "type SignInDialog/Password " + password, "click SignInDialog/OkButton"
     };
 
     public static string[] SignUp(string user, string password, string email) => new[]
     {
-        "click SignUpButton", "type SignUpDialog/Username " + user, "type SignUpDialog/Password " + password,
+        "wait 0.3", "click SignUpButton", "type SignUpDialog/Username " + user, "type SignUpDialog/Password " + password,
         "type SignUpDialog/ConfirmPassword " + password, "type SignUpDialog/Email " + email, "click SignUpDialog/OkButton"
     };
 

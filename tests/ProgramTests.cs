@@ -3,6 +3,7 @@ using Xunit;
 using static ProgramScripts;
 
 // P1–P5, P12, P19, P20: the program's jobs from the start, by typed input, with the game server stand-in running.
+[Collection("Program")] // programs and servers run one test at a time: their turns and waits are timed
 public class ProgramJobTests
 {
     // The output of each "show" in turn.

@@ -1,7 +1,8 @@
 /*
- * Stand-in for the C# side of the Android image-picker plug-in (com.astricstore.imagevideocontactpicker):
- * the events it raises when the user picks a picture. No device picker runs here; OnImagePicked raises
- * them for a picture file, as the plug-in does once a picture is chosen.
+ * Stand-in for the Android image-picker plug-in (com.astricstore.imagevideocontactpicker): the events its C# side
+ * raises when the user picks a picture, and its Java class AndroidPicker, whose BrowseForImage "picks" the picture
+ * file that the setting PICKER_IMAGE (environment) names, as the device's picker would; with no setting the user
+ * cancels.
  */
 using System;
 using System.IO;
@@ -14,7 +15,16 @@ public static class PickerEventListener
     public static event Action<string> onError;
     public static event Action onCancel;
 
-    public static void OnImagePicked(string path)
+    static PickerEventListener()
+    {
+        AndroidJavaClass.plugins["com.astricstore.imagevideocontactpicker.AndroidPicker"] = (method, args) =>
+        {
+            if (method == "BrowseForImage")
+                OnImagePicked(Environment.GetEnvironmentVariable("PICKER_IMAGE"));
+        };
+    }
+
+    static void OnImagePicked(string path)
     {
         if (string.IsNullOrEmpty(path))
         {

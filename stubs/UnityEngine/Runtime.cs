@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): the clock, the log, the application, PlayerPrefs (kept in a file
 // under Application.persistentDataPath), Resources (from the Resources folder beside the program), and the plain
 // components and devices the project names: camera, audio, animator, the render-plugin call GL.IssuePluginEvent,
-// Android's Java bridge (there is none here) and WWW (a real HTTP request through .NET).
+// Android's Java bridge (to plug-in stand-ins only) and WWW (a real HTTP request through .NET).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -138,12 +138,18 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) => played.Add(clip);
     }
 
-    // There is no Android runtime here: a call is logged and does nothing.
+    // There is no Android runtime here: a call goes to the plug-in stand-in that put its Java class in plugins (by
+    // class name), or is logged and does nothing.
     public class AndroidJavaClass : IDisposable
     {
+        public static readonly Dictionary<string, Action<string, object[]>> plugins = new Dictionary<string, Action<string, object[]>>();
         readonly string m_name;
         public AndroidJavaClass(string className) { m_name = className; }
-        public void CallStatic(string methodName, params object[] args) => Debug.LogWarning("AndroidJavaClass " + m_name + "." + methodName + ": no Android runtime");
+        public void CallStatic(string methodName, params object[] args)
+        {
+            if (plugins.TryGetValue(m_name, out var plugin)) plugin(methodName, args);
+            else Debug.LogWarning("AndroidJavaClass " + m_name + "." + methodName + ": no Android runtime");
+        }
         public void Dispose() { }
     }
 

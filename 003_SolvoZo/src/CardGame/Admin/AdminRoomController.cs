@@ -6,6 +6,7 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using SolvoZo.Network;
 using SolvoZo.Game.Data;
@@ -55,6 +56,7 @@ namespace CardGame.Admin
 
         public static void Invite(int id)
         {
+            NetworkManager.InviteAdminRoom(id);
         }
 
         private void Awake()
@@ -62,6 +64,7 @@ namespace CardGame.Admin
             _instance = this;
 
             LobbyButton.onClick.AddListener(() => { NetworkManager.QuitRoom(); });
+            NetworkCallback.OnQuitRoom = (msg) => SceneManager.LoadScene("Main_Menu");
             TransferButton.onClick.AddListener(() => 
             {
                 ShowTransferPopup(NetworkManager.UserData.Chip);
@@ -114,6 +117,7 @@ namespace CardGame.Admin
             NetworkCallback.OnAdminUpdate = null;
             NetworkCallback.OnTransferConfirm = null;
             NetworkCallback.OnGetFriendList = null;
+            NetworkCallback.OnQuitRoom = null;
 
             _instance = null;
         }

@@ -12,8 +12,9 @@ namespace CardGame.UI
     {
         public Button lacakButton;
 
-        private void Awake()
+        private new void Awake()
         {
+            base.Awake();
             lacakButton.onClick.AddListener(() =>
             {
                 LoadingPanel.Instance.ShowPanel(Res.Get(ResType.PleaseWait));

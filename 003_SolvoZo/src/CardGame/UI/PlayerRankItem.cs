@@ -1,6 +1,6 @@
 /*
  * One player in the leaderboard's scroller: rank (a badge for the first three), avatar, name, chips and
- * the VIP label, kept up to date while the player's data changes; ShowPlayer opens the profile.
+ * the VIP label, kept up to date while the player's data changes; its button (ShowPlayer) opens the profile.
  */
 using CardGame.Utility;
 using EnhancedUI.EnhancedScroller;
@@ -58,6 +58,11 @@ namespace CardGame.UI
             chipCount.text = _data.Chip.Money();
             avatar.sprite = _data.Avatar != null ? _data.Avatar : avatarNull;
             VipLabel.SetActive(_data.IsVip);
+        }
+
+        protected void Awake()
+        {
+            GetComponent<Button>().onClick.AddListener(ShowPlayer);
         }
 
         public void ShowPlayer()

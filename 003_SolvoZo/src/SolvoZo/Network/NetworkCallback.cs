@@ -129,9 +129,11 @@ namespace SolvoZo.Network
 					}
 					break;
 	            case "ENTERROOM":
+		            // Made even when nobody listens, so that a refusal shows its error: the lobby's room click waits for none.
+		            var enterRoom = new EnterRoomMessage(data);
 		            if (OnEnterRoom != null)
 		            {
-			            OnEnterRoom(new EnterRoomMessage(data));
+			            OnEnterRoom(enterRoom);
 		            }
 		            break;
 	            case "QUITROOM":

@@ -436,6 +436,11 @@ namespace SolvoZo.Network
             Send(CommandName.JoinAdminRoom, Obj("room", room));
         }
 
+        public static void InviteAdminRoom(int userId)
+        {
+            Send(CommandName.InviteAdminRoom, Obj("userID", userId));
+        }
+
         public static void RequestAdminUpdate()
         {
             Send(CommandName.AdminUpdate);
