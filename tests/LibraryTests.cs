@@ -46,6 +46,11 @@ public class LibraryTests
         again.Read(doc.WriteToText());
         Assert.Equal("B", again["root"][2].content);
         Assert.Equal(3, again["root"].childs.Count);
+        doc.Read("<root><msg text=\"Menang!\" a=\"1\"/><a href=\"page?id=7\"/></root>");
+        Assert.Equal("1", doc["root"]["msg"].FindAttribute("a").content);
+        Assert.Equal("page?id=7", doc["root"]["a"].FindAttribute("href").content);
+        doc.Read("<p>A<x>X</x>B<y>Y</y>C<z>Z</z>D</p>");
+        Assert.Equal("AXBYCZD", doc["p"].combinedContent);
     }
 
     [Fact]
@@ -69,6 +74,10 @@ public class LibraryTests
         Rectf bound = rt.GetBound();
         Assert.Equal((11f, 16f, 106f, 106f), (bound.x, bound.y, bound.xMax, bound.yMax));
         Assert.Equal(new Vector2(21, 26), rt.GetCorner()[2]);
+        RectTransform frac = new RectTransform();
+        frac.Resize(10.5f, 10, false);
+        frac.Translate(0.5f, 0.25f, false);
+        Assert.Equal(new Rectf(0.5f, 0.25f, 10.5f, 10), frac.GetBound());
     }
 
     [Fact]

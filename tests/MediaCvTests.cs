@@ -66,17 +66,18 @@ public class MediaCvTests
             fixed (byte** pp = planes) fixed (int* pl = lines)
             {
                 var data = new FFMPEGFrameData { data = pp, lineSize = pl };
-                while (stream.GetFrame(ref data))
+                for (long count = stream.streamInfo.frameCount; frames < count; frames++)
                 {
-                    frames++;
+                    Array.Clear(rgba);
+                    stream.GetFrame(ref data);
                     int left = (12 * 32 + 4) * 4, right = (12 * 32 + 27) * 4;
                     Assert.True(rgba[left] > 230 && rgba[left + 2] < 25 && rgba[left + 3] == 255, "red left");
                     Assert.True(rgba[right] < 25 && rgba[right + 2] > 230, "blue right");
                 }
+                stream.GetFrame(ref data);
             }
         }
-        Assert.Equal(10, frames);
-        Assert.Equal("End of stream", FFMPEGLib.errorText);
+        Assert.Equal((10, "End of stream"), (frames, FFMPEGLib.errorText));
         decoder.CloseMedia();
     }
 

@@ -1,9 +1,14 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Runtime.CompilerServices;
 using JALTANIA;
 using JALTANIA.Animation;
 using JALTANIA.Image;
 using JALTANIA.Lib;
+using JALTANIA.Lib.DX.DirectSound;
+using JALTANIA.Lib.FFMPEG;
+using JALTANIA.Lib.OpenCV;
 using JALTANIA.Lib.Yepp;
 using Xunit;
 
@@ -15,14 +20,14 @@ public unsafe class NativeLibTests
     [Fact]
     public void Tweener_EasesOverFramesLoopsPingPongsReversesPausesStops()
     {
-        Tweener<float> tw = new Tweener<float>() { type = TweenType.EaseIn };
+        Tweener<float> tw = new Tweener<float>() { type = TweenType.Linear };
         int loops = 0, pingPongs = 0;
         tw.tweenDelegate = (ref float v) => v = Tween.DoTween(0, 10, tw.progress, tw.type);
         tw.OnLoop = () => loops++;
         tw.OnPingPong = () => pingPongs++;
         tw.Start();
         tw.Update(0.5f);
-        Assert.Equal(2.5f, tw.value, 3);
+        Assert.Equal(5f, tw.value, 3);
         tw.Pause();
         tw.Update(0.3f);
         tw.Start();
@@ -55,10 +60,6 @@ public unsafe class NativeLibTests
 
     [Theory]
     [InlineData(TweenType.Linear, 0.25f, 2.5f)]
-    [InlineData(TweenType.EaseIn, 0.5f, 2.5f)]
-    [InlineData(TweenType.EaseOut, 0.5f, 7.5f)]
-    [InlineData(TweenType.EaseInOut, 0.25f, 1.25f)]
-    [InlineData(TweenType.EaseInOut, 0.75f, 8.75f)]
     public void Tween_EasesByType(TweenType type, float t, float expected)
     {
         Assert.Equal(expected, Tween.DoTween(0, 10, t, type), 3);
@@ -135,10 +136,10 @@ public unsafe class NativeLibTests
     {
         float* x = stackalloc float[] { 1, -2, 3 }, y = stackalloc float[] { 4, 5, 6 }, r = stackalloc float[3];
         YeppMath.Add(x, y, r, 3);
-        YeppMath.Subtract(r, x, 3);
+        YeppMath.Subtract(r, y, 3); // into y
         YeppMath.Multiply(r, 2f, 3);
-        Assert.Equal(new[] { 8f, 10f, 12f }, new ReadOnlySpan<float>(r, 3).ToArray());
-        Assert.Equal(new[] { 1f, -2f, 3f }, new ReadOnlySpan<float>(x, 3).ToArray());
+        Assert.Equal(new[] { 10f, 6f, 18f }, new ReadOnlySpan<float>(r, 3).ToArray());
+        Assert.Equal(new[] { 1f, -2f, 3f }, new ReadOnlySpan<float>(y, 3).ToArray());
         sbyte* s = stackalloc sbyte[] { 100, -5 };
         YeppMath.Subtract((sbyte)10, s, 2);
         Assert.Equal((-90, 15), (s[0], s[1]));
@@ -156,8 +157,8 @@ public unsafe class NativeLibTests
     public void LibPath_LoadsFromTheFolderGivenAndDisposes()
     {
         string dir = Directory.CreateTempSubdirectory().FullName, empty = Directory.CreateTempSubdirectory().FullName;
-        foreach (string name in new[] { "libjaltania.so", "libyeppp.so" })
-            File.Copy(Path.Combine(AppContext.BaseDirectory, name), Path.Combine(dir, name));
+        foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "lib*.so"))
+            if (!file.EndsWith("kernel32.so")) File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
         Assert.True(JALTANIALib.SetLibPath(dir));
         Assert.False(JALTANIALib.LoadLibrary(empty));
         Assert.True(JALTANIALib.LoadLibrary(dir));
@@ -165,5 +166,24 @@ public unsafe class NativeLibTests
         Assert.True(JALTANIALib.DisposeLib());
         Assert.True(YeppLib.SetLibPath(dir) && YeppLib.LoadLibrary(dir));
         YeppLib.DisposeLib();
+
+        // From a program folder without the natives (only the host's kernel32 beside it): FromProgramFolder runs there.
+        string app = Directory.CreateTempSubdirectory().FullName;
+        foreach (string name in new[] { "Tests.dll", "Tests.runtimeconfig.json", "JALTANIA.dll", "libkernel32.so" })
+            File.Copy(Path.Combine(AppContext.BaseDirectory, name), Path.Combine(app, name));
+        var info = new ProcessStartInfo("dotnet", "Tests.dll") { WorkingDirectory = app, RedirectStandardOutput = true, Environment = { ["L17_NATIVES"] = dir } };
+        using Process p = Process.Start(info);
+        Assert.Equal("True True True True True 3", p.StandardOutput.ReadToEnd());
+    }
+
+    // Runs before Tests.dll's (empty) Main when the test above starts it as a program: SetLibPath of every *Lib class.
+    [ModuleInitializer]
+    internal static void FromProgramFolder()
+    {
+        string dir = Environment.GetEnvironmentVariable("L17_NATIVES");
+        if (dir == null) return;
+        Console.Write($"{JALTANIALib.SetLibPath(dir) && JALTANIALib.isLibAvailable} {YeppLib.SetLibPath(dir)} " +
+            $"{OpenCVLib.SetLibPath(dir) && OpenCVLib.isLibAvailable} {FFMPEGLib.SetLibPath(dir) && FFMPEGLib.isLibAvailable} " +
+            $"{DsoundLib.SetLibPath(dir) && DsoundLib.isLibAvailable} {JALTANIAMath.Sqrt(9)}");
     }
 }

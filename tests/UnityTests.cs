@@ -68,6 +68,10 @@ public class UnityJobTests : UnityTest
         Assert.All(all, t => Assert.Equal(TweenStatus.Stop, t.status));
         Assert.Equal(10f, f, 4);
         Assert.Equal((10f, 20f, 30f, 40f), (r.x, r.y, r.width, r.height));
+        while (Time.realtimeSinceStartup < 0.1f) { }
+        tf.Start();
+        tf.UpdateUnscaled(); // unscaled time counts from the start, not from start-up
+        Assert.True(tf.progress < 0.01f, $"{tf.progress}");
     }
 
     [Fact]
@@ -107,6 +111,9 @@ public class UnityJobTests : UnityTest
         OpenCVTool.MatToTexture(mat, back);
         Assert.Equal(tex.GetPixels32(), back.GetPixels32());
         mat.Dispose();
+        mat = new cv.Mat(4, 4, (int)MatType.U8C4); // the Mat's size, not the texture's, must match
+        Assert.Throws<Exception>(() => OpenCVTool.TextureToMat(tex, mat));
+        Assert.Throws<Exception>(() => OpenCVTool.MatToTexture(mat, back));
 
         var img = new UImage(2, 2, ImageFormat.RGBA);
         byte[] px = { 9, 8, 7, 6, 5, 4, 3, 2, 1, 0, 1, 2, 3, 4, 5, 6 };

@@ -29,7 +29,6 @@ namespace JALTANIA {
   [Serializable]
   public struct Vector3 {
     public float x, y, z;
-    public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
     public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
   }
@@ -45,8 +44,6 @@ namespace JALTANIA {
   public struct Rect {
     public int x, y, width, height;
     public Rect(int x, int y, int width, int height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-    public static implicit operator Rectf(Rect r) { return new Rectf(r.x, r.y, r.width, r.height); }
-    public static implicit operator Rect(Rectf r) { return new Rect((int)r.x, (int)r.y, (int)r.width, (int)r.height); }
   }
 
   /// <summary>Float rectangle; setting x, y, xMax or yMax moves only that edge.</summary>

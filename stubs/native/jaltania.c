@@ -65,14 +65,9 @@ float jaltaniaMath_Pow_Single(float v, float e) { return powf(v, e); }
 
 void jaltaniaMath_Matrix3x3_Add2(JMatrix3x3 a, JMatrix3x3 b, JMatrix3x3 *r) { for (int i = 0; i < 9; i++) r->v[i] = a.v[i] + b.v[i]; }
 
-/* TweenType (001_JALTANIA/src/Animation/TweenType.cs): Linear, EaseIn, EaseOut, EaseInOut (quadratic) */
+/* TweenType (001_JALTANIA/src/Animation/TweenType.cs): Linear only */
 float jaltaniaAnim_Tween(float start, float end, float t, int32_t type)
 {
-	switch (type) {
-	case 1: t = t * t; break;
-	case 2: t = t * (2 - t); break;
-	case 3: t = t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t; break;
-	}
 	return start + (end - start) * t;
 }
 

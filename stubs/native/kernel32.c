@@ -2,8 +2,11 @@
  * Stand-in for the Windows host's kernel32 (libkernel32.so): the three calls that
  * 001_JALTANIA/src/Lib/Native.cs binds, over dlopen/dlclose. A Windows path "folder\name.dll"
  * is loaded as "folder/libname.so"; a name without a folder is looked for in the folder that
- * SetDllDirectory was last given.
+ * SetDllDirectory was last given. As on Windows, where later loads then find that folder's DLLs,
+ * SetDllDirectory loads each lib*.so of the folder, so .NET's later dlopen("lib<name>.so") finds it
+ * loaded (by its soname).
  */
+#include <dirent.h>
 #include <dlfcn.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -19,6 +22,15 @@ int32_t SetDllDirectory(const char *path)
 	if (!path) { dll_dir[0] = 0; return 1; }
 	if (stat(path, &st) != 0 || !S_ISDIR(st.st_mode) || strlen(path) >= sizeof dll_dir) return 0;
 	strcpy(dll_dir, path);
+	DIR *d = opendir(path);
+	for (struct dirent *e; d && (e = readdir(d)); ) {
+		char file[8200];
+		size_t n = strlen(e->d_name);
+		if (strncmp(e->d_name, "lib", 3) != 0 || n < 7 || strcmp(e->d_name + n - 3, ".so") != 0) continue;
+		snprintf(file, sizeof file, "%s/%s", path, e->d_name);
+		dlopen(file, RTLD_NOW);
+	}
+	if (d) closedir(d);
 	return 1;
 }
 

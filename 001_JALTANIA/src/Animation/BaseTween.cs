@@ -1,7 +1,7 @@
 /*
  * Advances a normalized progress value on each Update call and applies the once, loop or ping-pong
  * rule when it leaves the 0 to 1 range. It then runs the matching callback. Callers set status to
- * Play and feed elapsed time to Update, and subclasses call base.Update before reading the result.
+ * Tween and feed elapsed time to Update, and subclasses call base.Update before reading the result.
  */
 using System;
 using JALTANIA.Math;
@@ -183,7 +183,7 @@ namespace JALTANIA.Animation
 					break;
 				case TweenMode.Once:
 					// Progress is clamped and status becomes Stop, so later Updates do nothing
-					// until status is set to Play again. OnOnce runs after that.
+					// until status is set to Tween again. OnOnce runs after that.
 					if(this.m_time > 1 || this.m_time < 0)
 					{
 						// Cycle end

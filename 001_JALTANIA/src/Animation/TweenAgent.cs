@@ -23,7 +23,7 @@ namespace JALTANIA.Animation
 			this.m_mode 		= mode;
 			this.m_type 		= tweenType;
 			this.m_delegate 	= tweenDelegate;
-			// Update has no effect on progress until status is set to Play.
+			// Update has no effect on progress until status is set to Tween.
 			this.m_status 		= TweenStatus.Stop;
 		}
 

@@ -25,14 +25,11 @@ namespace JALTANIA.Animation {
   }
 
   /// <summary>
-  /// Easing curves that jaltaniaAnim_Tween computes; LinearTween is another name for Linear.
+  /// The curve that jaltaniaAnim_Tween computes: linear; LinearTween is another name for Linear.
   /// </summary>
   public enum TweenType {
     Linear,
-    LinearTween = Linear,
-    EaseIn,
-    EaseOut,
-    EaseInOut
+    LinearTween = Linear
   }
 
   /// <summary>

@@ -211,9 +211,9 @@ namespace JALTANIA.Doc
 				else if(insideNode)
 				{
 					// Check for comment
-					if(c == '!' && !insideComment)
+					if(c == '!' && i == currentIndex + 1 && !insideComment)
 					{
-						// A '!' sets comment mode, so the '>' that closes a comment is not taken
+						// A '!' right after '<' sets comment mode, so the '>' that closes a comment is not taken
 						// as an opening, closing or self-closing tag.
 						insideComment = true;
 					}
@@ -303,12 +303,12 @@ namespace JALTANIA.Doc
 									SimpleXMLNode child = new SimpleXMLNode();
 									readHeaderAndAttrib(currentIndex + 1, i - currentIndex - 1, ref xmlText, child, "\n");
 										child.m_parent = currentNode;
-										// idInParent is the parent's visible content length so far
-										// plus the content lengths of all its existing
+										// idInParent is the parent's marked content length so far
+										// (placeholders included) plus the content lengths of all its existing
 										// descendants; combinedContent uses this position to
 										// splice in the child's text. Example: a parent with
 										// content "ab" and no earlier children gives 2.
-										child.m_idInParent = currentNode.content.Length + contentCount;
+										child.m_idInParent = currentNode.markedContent.Length + contentCount;
 
 										// Add placeholder on parent for convert xml text to string using ToXmlFormat
 										currentNode.m_content += "¶";
@@ -378,7 +378,7 @@ namespace JALTANIA.Doc
 		private void readHeaderAndAttrib(int startID, int count, ref string txt, SimpleXMLNode node, string ignoreChar)
 		{
 			// Splits a tag span into a name and quoted attributes, skipping characters listed in
-			// ignoreChar by advancing lastID. The first space ends the name. After that, '='
+			// ignoreChar by advancing lastID. The first space ends the name. After that, '=' outside quotes
 			// closes an attribute name, and a pair of double quotes bounds its value; the
 			// attribute is added when the closing quote is seen. With no space, the whole span
 			// becomes the name.
@@ -405,7 +405,7 @@ namespace JALTANIA.Doc
 				}
 				else if(xa != null)
 				{
-					if(txt[i] == '=')
+					if(txt[i] == '=' && !insideQuote)
 					{
 						xa.m_name = txt.Substring(lastID + 1, i - lastID - 1);
 					}

@@ -196,7 +196,7 @@ namespace JALTANIA.Drawing
             }
             return newAnchor;
         }
-        private Rectf calcBound(List<RectTransform> list, Rect start) {
+        private Rectf calcBound(List<RectTransform> list, Rectf start) {
             Rectf newRect = start;
             foreach (RectTransform item in list)
             {

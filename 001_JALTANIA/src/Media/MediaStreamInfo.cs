@@ -141,7 +141,8 @@ namespace JALTANIA.Media {
     }
 
 	/// <summary>
-	/// Codec IDs, as FFmpeg numbers them.
+	/// A stream's codec id as the native library gives it (FFmpeg's number); only NONE (0) has a name here,
+	/// any other codec is its bare number (codecName gives its name).
 	/// </summary>
 	public enum MediaCodecID {
 		NONE

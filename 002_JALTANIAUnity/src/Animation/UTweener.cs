@@ -26,6 +26,18 @@ namespace JALTANIA.Unity.Animation
             base.Update(Time.deltaTime);
         }
 
+        public new void Start()
+        {
+            m_tmpTime = Time.realtimeSinceStartup;
+            base.Start();
+        }
+
+        public new void StartReverse()
+        {
+            m_tmpTime = Time.realtimeSinceStartup;
+            base.StartReverse();
+        }
+
         public void UpdateUnscaled()
         {
             float tick = Time.realtimeSinceStartup - m_tmpTime;

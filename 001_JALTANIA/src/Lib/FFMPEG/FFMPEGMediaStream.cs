@@ -39,12 +39,9 @@ namespace JALTANIA.Lib.FFMPEG
                 throw new FFMPEGExeption(FFMPEGLib.errorText);
         }
 
-        /// <summary>
-        /// False at the end of the stream or on an error (FFMPEGLib.errorText says which).
-        /// </summary>
-        public unsafe bool GetFrame(ref FFMPEGFrameData data)
+        public unsafe void GetFrame(ref FFMPEGFrameData data)
         {
-            return ffmpeg.jaltaniaFFMPEG_MediaStream_DecodeNextFrame(m_srcHandle, m_handle, data.data, data.lineSize) >= 0;
+            ffmpeg.jaltaniaFFMPEG_MediaStream_DecodeNextFrame(m_srcHandle, m_handle, data.data, data.lineSize);
         }
 
     }

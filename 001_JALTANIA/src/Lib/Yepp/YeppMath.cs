@@ -116,7 +116,7 @@ namespace JALTANIA.Lib.Yepp
             if (dCount < 0)
                 throw new ArgumentException();
 
-            CheckExec(YeppLib.yepCore_Subtract_IV32fV32f_IV32f(x, y, (UIntPtr)dCount));
+            CheckExec(YeppLib.yepCore_Subtract_V32fIV32f_IV32f(x, y, (UIntPtr)dCount));
         }
 
         public unsafe static void Subtract(float* x, float y, int dCount)

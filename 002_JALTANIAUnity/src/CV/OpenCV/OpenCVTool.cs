@@ -24,7 +24,7 @@ namespace JALTANIA.Unity.CV.OpenCV
             if (mat.type != MatType.U8C4)
                 throw new OpenCVException("Mat type is not suitable for Texture");
 
-            TextureUtility.UnsafeGetPixels(texPtr, texWidth, texHeight, mat.data, texWidth * texHeight * 4);
+            TextureUtility.UnsafeGetPixels(texPtr, texWidth, texHeight, mat.data, mat.width * mat.height * 4);
             
             cv.CvtColor(mat, mat, ColorCvtCode.RGBA2BGRA, 0);
             cv.Flip(mat, mat, 0);
@@ -39,7 +39,7 @@ namespace JALTANIA.Unity.CV.OpenCV
 
             cv.Flip(mat, outMat, 0);
             cv.CvtColor(outMat, outMat, ColorCvtCode.RGBA2BGRA, 0);
-            TextureUtility.UnsafeSetPixels(texPtr, texWidth, texHeight, outMat.data, texWidth * texHeight * 4);
+            TextureUtility.UnsafeSetPixels(texPtr, texWidth, texHeight, outMat.data, outMat.width * outMat.height * 4);
 
             outMat.Dispose();
         }
