@@ -24,14 +24,10 @@ namespace Sfs2X
         readonly Queue<SFSObject> _queue = new Queue<SFSObject>();
         TcpClient _tcp;
         volatile StreamWriter _writer;
-        volatile bool _manual;
 
         public SmartFox() { }
-        public SmartFox(bool debug) { }
 
         public bool IsConnected { get { return _writer != null; } }
-        public User MySelf { get; private set; }
-        public Room LastJoinedRoom { get; private set; }
 
         public void AddEventListener(string eventType, EventListenerDelegate listener)
         {
@@ -40,27 +36,11 @@ namespace Sfs2X
             _listeners[eventType] = d + listener;
         }
 
-        public void RemoveEventListener(string eventType, EventListenerDelegate listener)
-        {
-            EventListenerDelegate d;
-            if (_listeners.TryGetValue(eventType, out d)) _listeners[eventType] = d - listener;
-        }
-
-        public void RemoveAllEventListeners() { _listeners.Clear(); }
-
         public void Connect(string host, int port)
         {
             if (_tcp != null) return;
             var tcp = _tcp = new TcpClient();
-            _manual = false;
             new Thread(() => Run(tcp, host, port)) { IsBackground = true, Name = "Sfs2X" }.Start();
-        }
-
-        public void Disconnect()
-        {
-            if (_tcp == null) return;
-            _manual = true;
-            _tcp.Close();
         }
 
         public void Send(IRequest request)
@@ -111,7 +91,7 @@ namespace Sfs2X
             _writer = null;
             _tcp = null;
             tcp.Close();
-            Enqueue(SFSEvent.CONNECTION_LOST, o => o.PutUtfString("reason", _manual ? "manual" : "unknown"));
+            Enqueue(SFSEvent.CONNECTION_LOST, o => o.PutUtfString("reason", "unknown"));
         }
 
         void Enqueue(string type, Action<SFSObject> fill)
@@ -133,10 +113,6 @@ namespace Sfs2X
                 else if (p.Key == "room") args[p.Key] = new SFSRoom((ISFSObject)p.Value);
                 else args[p.Key] = p.Value;
             }
-            if (type == SFSEvent.LOGIN) MySelf = (User)args["user"];
-            else if (type == SFSEvent.ROOM_JOIN) LastJoinedRoom = (Room)args["room"];
-            else if (type == SFSEvent.CONNECTION_LOST) { MySelf = null; LastJoinedRoom = null; }
-
             EventListenerDelegate d;
             if (_listeners.TryGetValue(type, out d) && d != null) d(new SFSEvent(type, args));
         }

@@ -42,8 +42,6 @@ namespace UnityEngine
         public static IReadOnlyList<GameObject> objects => s_objects;
 
         public static void AddScene(string name, Action build) => s_scenes.Add(new KeyValuePair<string, Action>(name, build));
-        // A scene of one root object per component type, each named after its type.
-        public static void AddScene(string name, params Type[] roots) => AddScene(name, () => { foreach (var t in roots) new GameObject(t.Name, t); });
 
         // Makes an object a prefab: an asset outside the scenes, never active, kept across loads; Instantiate
         // copies it into the scene.
@@ -261,7 +259,7 @@ namespace UnityEngine
             foreach (var go in s_objects.ToArray()) if (go.transform.m_parent == null && !go.m_keep && go) Kill(go);
             Flush();
             var before = new HashSet<GameObject>(s_objects);
-            s_active = new Scene(s_scenes[index].Key, index, ++s_handle);
+            s_active = new Scene(s_scenes[index].Key, ++s_handle);
             s_suspend++;
             try
             {

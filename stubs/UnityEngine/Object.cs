@@ -25,8 +25,6 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target) => Engine.Keep(target);
         public static T Instantiate<T>(T original) where T : Object => Engine.Instantiate(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Instantiate(original, parent);
-        public static T FindObjectOfType<T>() where T : Object
-            => Engine.s_objects.Where(g => g.activeInHierarchy).SelectMany(g => g.m_comps).OfType<T>().FirstOrDefault();
     }
 
     public class Component : Object
@@ -39,8 +37,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) => m_go.GetComponent(type);
         public T[] GetComponents<T>() => m_go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_go.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_go.GetComponentInParent<T>();
     }
 
     public class Behaviour : Component
@@ -59,7 +55,6 @@ namespace UnityEngine
         internal bool m_awake, m_started;
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_done = true; }
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -112,15 +107,6 @@ namespace UnityEngine
             list.AddRange(GetComponents<T>());
             foreach (var c in transform.m_children) c.m_go.Collect(list, all);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.m_parent)
-            {
-                var c = t.m_go.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default;
-        }
     }
 
     public class Transform : Component
@@ -129,7 +115,6 @@ namespace UnityEngine
         internal readonly List<Transform> m_children = new List<Transform>();
         [field: SerializeField] public Vector3 localPosition { get; set; }
         [field: SerializeField] public Vector3 localEulerAngles { get; set; }
-        [field: SerializeField] public Vector3 localScale { get; set; } = Vector3.one;
         public Vector3 position
         {
             get => m_parent == null ? localPosition : m_parent.position + localPosition;

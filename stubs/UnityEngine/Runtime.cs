@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 
 namespace UnityEngine
 {
@@ -160,27 +159,8 @@ namespace UnityEngine
         public WWW(string url) { m_request = Networking.UnityWebRequest.Get(url); m_op = m_request.SendWebRequest(); }
         public bool isDone => m_op.isDone;
         public override bool keepWaiting => !isDone;
-        public byte[] bytes => isDone ? m_request.downloadHandler.data ?? new byte[0] : new byte[0];
         public string text => isDone ? m_request.downloadHandler.text ?? "" : "";
         public string error => isDone ? m_request.error : null;
         public void Dispose() { }
-    }
-
-    public sealed class WWWForm
-    {
-        readonly List<(string name, HttpContent content, string file)> m_fields = new List<(string, HttpContent, string)>();
-        public void AddField(string fieldName, string value) => m_fields.Add((fieldName, new StringContent(value), null));
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
-        {
-            var c = new ByteArrayContent(contents);
-            c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(mimeType ?? "application/octet-stream");
-            m_fields.Add((fieldName, c, fileName ?? "file.dat"));
-        }
-        internal HttpContent Content()
-        {
-            var m = new MultipartFormDataContent();
-            foreach (var (name, content, file) in m_fields) if (file == null) m.Add(content, name); else m.Add(content, name, file);
-            return m;
-        }
     }
 }

@@ -15,9 +15,8 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         readonly int m_Handle;
-        internal Scene(string name, int buildIndex, int handle) { this.name = name; this.buildIndex = buildIndex; m_Handle = handle; }
+        internal Scene(string name, int handle) { this.name = name; m_Handle = handle; }
         public string name { get; }
-        public int buildIndex { get; }
         public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
         public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
         public override bool Equals(object o) => o is Scene s && s == this;
@@ -35,7 +34,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName) => Engine.Load(Engine.SceneIndex(sceneName), sceneName);
         public static void LoadScene(int sceneBuildIndex) => Engine.Load(sceneBuildIndex, sceneBuildIndex);
         public static AsyncOperation LoadSceneAsync(string sceneName) => Engine.Load(Engine.SceneIndex(sceneName), sceneName);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Engine.Load(sceneBuildIndex, sceneBuildIndex);
     }
 }
 
@@ -70,15 +68,11 @@ namespace UnityEngine.Networking
         }
     }
 
-    public sealed class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public sealed class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient s_http = new HttpClient();
-        HttpContent m_body;
 
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
         public string url { get; }
@@ -91,17 +85,15 @@ namespace UnityEngine.Networking
         public bool isDone { get; private set; }
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerBuffer() };
-        public static UnityWebRequest Post(string uri, WWWForm formData)
-            => new UnityWebRequest(uri, "POST") { downloadHandler = new DownloadHandlerBuffer(), m_body = formData.Content() };
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            var op = new UnityWebRequestAsyncOperation();
             Task.Run(async () =>
             {
                 try
                 {
-                    var r = await s_http.SendAsync(new HttpRequestMessage(new HttpMethod(method), url) { Content = m_body });
+                    var r = await s_http.SendAsync(new HttpRequestMessage(new HttpMethod(method), url));
                     responseCode = (long)r.StatusCode;
                     var d = await r.Content.ReadAsByteArrayAsync();
                     if (downloadHandler != null) downloadHandler.data = d;

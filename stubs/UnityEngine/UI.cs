@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's events and UI (UnityEngine.Events, UnityEngine.EventSystems, UnityEngine.UI,
-// and the TMPro namespace): UI components are plain holders of their state whose events fire. Nothing is drawn.
+// Stand-in for the Unity engine's events and UI (UnityEngine.Events, UnityEngine.EventSystems, UnityEngine.UI):
+// UI components are plain holders of their state whose events fire. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -131,10 +131,4 @@ namespace UnityEngine.UI
     {
         [field: SerializeField] public float verticalNormalizedPosition { get; set; }
     }
-}
-
-namespace TMPro
-{
-    // The project imports this namespace without using a type of it.
-    public class TextMeshProUGUI : UnityEngine.UI.Text { }
 }

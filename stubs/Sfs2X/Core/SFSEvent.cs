@@ -23,7 +23,7 @@ namespace Sfs2X.Core
     public class SFSEvent : BaseEvent
     {
         public const string CONNECTION = "connection";                  // success:bool, errorMessage:string when it failed
-        public const string CONNECTION_LOST = "connectionLost";         // reason:string ("manual" after Disconnect)
+        public const string CONNECTION_LOST = "connectionLost";         // reason:string
         public const string LOGIN = "login";                            // user:User, data:ISFSObject
         public const string LOGIN_ERROR = "loginError";                 // errorMessage:string, errorCode:short
         public const string ROOM_JOIN = "roomJoin";                     // room:Room

@@ -1,6 +1,6 @@
 /*
  * Replacement for the SmartFox 2X client API's Room and User entities, as the game server stand-in describes them:
- * a room is {id, name, group, game, count, max, vars: {name: SFSObject value}}, a user is {id, name, playerId}.
+ * a room is {id, name, group, vars: {name: SFSObject value}}, a user is {id, name, playerId}.
  */
 using Sfs2X.Entities.Data;
 using Sfs2X.Entities.Variables;
@@ -12,9 +12,6 @@ namespace Sfs2X.Entities
         int Id { get; }
         string Name { get; }
         string GroupId { get; }
-        bool IsGame { get; }
-        int UserCount { get; }
-        int MaxUsers { get; }
         RoomVariable GetVariable(string name);
     }
 
@@ -23,9 +20,6 @@ namespace Sfs2X.Entities
         public int Id { get; private set; }
         public string Name { get; private set; }
         public string GroupId { get; private set; }
-        public bool IsGame { get; private set; }
-        public int UserCount { get; private set; }
-        public int MaxUsers { get; private set; }
         readonly ISFSObject _vars;
 
         internal SFSRoom(ISFSObject o)
@@ -34,9 +28,6 @@ namespace Sfs2X.Entities
             Id = o.GetInt("id");
             Name = o.GetUtfString("name");
             GroupId = o.GetUtfString("group");
-            IsGame = o.GetBool("game");
-            UserCount = o.GetInt("count");
-            MaxUsers = o.GetInt("max");
         }
 
         /// <summary>The room variable of that name, or null.</summary>
@@ -51,7 +42,6 @@ namespace Sfs2X.Entities
         int Id { get; }
         string Name { get; }
         int PlayerId { get; }
-        bool IsPlayer { get; }
     }
 
     public class SFSUser : User
@@ -59,7 +49,6 @@ namespace Sfs2X.Entities
         public int Id { get; private set; }
         public string Name { get; private set; }
         public int PlayerId { get; private set; }
-        public bool IsPlayer { get { return PlayerId > 0; } }
 
         internal SFSUser(ISFSObject o)
         {

@@ -2,7 +2,6 @@
  * Replacement for the SmartFox 2X client API's requests. Each one is an SFSObject message whose "_r" names it; the
  * SmartFox replacement writes it on the wire (Sfs2X.Util.Wire) for the game server stand-in.
  */
-using System;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 
@@ -47,16 +46,6 @@ namespace Sfs2X.Requests
             Message.PutUtfString("cmd", extCmd);
             Message.PutSFSObject("params", parameters ?? new SFSObject());
             PutRoom(room);
-        }
-    }
-
-    /// <summary>Joins a room by id (int) or name (string), leaving the room the user was in.</summary>
-    public class JoinRoomRequest : BaseRequest
-    {
-        public JoinRoomRequest(object id, string pass = null, int? roomIdToLeave = null, bool asSpect = false) : base("join")
-        {
-            if (id is string) Message.PutUtfString("name", (string)id);
-            else Message.PutInt("id", Convert.ToInt32(id));
         }
     }
 }

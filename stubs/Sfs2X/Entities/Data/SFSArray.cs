@@ -11,7 +11,6 @@ namespace Sfs2X.Entities.Data
     public interface ISFSArray
     {
         int Size();
-        bool IsNull(int index);
         ISFSObject GetSFSObject(int index);
         void AddNull();
         void AddSFSObject(ISFSObject val);
@@ -22,10 +21,7 @@ namespace Sfs2X.Entities.Data
     {
         internal readonly List<object> Data = new List<object>();
 
-        public static SFSArray NewInstance() { return new SFSArray(); }
-
         public int Size() { return Data.Count; }
-        public bool IsNull(int index) { return index >= Data.Count || Data[index] == null; }
         public ISFSObject GetSFSObject(int index) { return index < Data.Count ? (ISFSObject)Data[index] : null; }
         public void AddNull() { Data.Add(null); }
         public void AddSFSObject(ISFSObject val) { Data.Add(val); }

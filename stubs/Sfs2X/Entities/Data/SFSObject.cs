@@ -5,7 +5,6 @@
  * gives the type's default, as the real API does.
  */
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using Sfs2X.Util;
 
@@ -14,12 +13,9 @@ namespace Sfs2X.Entities.Data
     public interface ISFSObject
     {
         bool ContainsKey(string key);
-        bool IsNull(string key);
-        string[] GetKeys();
         int Size();
         bool GetBool(string key);
         byte GetByte(string key);
-        short GetShort(string key);
         int GetInt(string key);
         long GetLong(string key);
         string GetUtfString(string key);
@@ -44,8 +40,6 @@ namespace Sfs2X.Entities.Data
     {
         internal readonly Dictionary<string, object> Data = new Dictionary<string, object>();
 
-        public static SFSObject NewInstance() { return new SFSObject(); }
-
         T Get<T>(string key)
         {
             object val;
@@ -53,13 +47,10 @@ namespace Sfs2X.Entities.Data
         }
 
         public bool ContainsKey(string key) { return Data.ContainsKey(key); }
-        public bool IsNull(string key) { object val; return !Data.TryGetValue(key, out val) || val == null; }
-        public string[] GetKeys() { return Data.Keys.ToArray(); }
         public int Size() { return Data.Count; }
 
         public bool GetBool(string key) { return Get<bool>(key); }
         public byte GetByte(string key) { return Get<byte>(key); }
-        public short GetShort(string key) { return Get<short>(key); }
         public int GetInt(string key) { return Get<int>(key); }
         public long GetLong(string key) { return Get<long>(key); }
         public string GetUtfString(string key) { return Get<string>(key); }
