@@ -17,20 +17,22 @@ public class ProgramJobTests
         Assert.Contains("scene Main_Menu", server.Run(Concat(SignIn("ann", "pw"), "wait 5 HomePage")));
         var output = server.Run("wait 5 HomePage", "show");
         Assert.Contains("HomePage/PlayerInfoGUI/m_playerName \"ann\"", output);
+        server.Stop();
+        output = Shows(server.Run("wait 5 PopupPanel", "show"))[0];
+        Assert.Contains("PopupPanel/TitleText \"Error\"", output);
+        Assert.DoesNotContain("LoadingPanel", output);
     }
 
     [Fact]
-    public void P2_SignIn_WrongPasswordShowsError_EmptyFieldSendsNothing()
+    public void P2_SignIn_WrongPasswordShowsErrorAndFormStays()
     {
         using var server = new GameServerProcess("ann:pw");
         var shows = Shows(server.Run(Concat(SignIn("ann", "bad"), "wait 5 PopupPanel", "show", "click PopupPanel/CloseButton",
-            "type SignInDialog/Password", "click SignInDialog/OkButton", "wait 0.5", "show", "type SignInDialog/Password pw", "click SignInDialog/OkButton",
-            "wait 5 HomePage", "show")));
+            "type SignInDialog/Password pw", "click SignInDialog/OkButton", "wait 5 HomePage", "show")));
         Assert.Contains("PopupPanel/MessageText \"Login failed.\"", shows[0]);
-        Assert.Contains("LoginPage/SignInDialog/OkButton", shows[1]);
-        Assert.DoesNotContain("Popup", shows[1]);
-        Assert.DoesNotContain("LoadingPanel", shows[1]);
-        Assert.Contains("[Main_Menu]", shows[2]);
+        Assert.Contains("LoginPage/SignInDialog/OkButton", shows[0]);
+        Assert.DoesNotContain("LoadingPanel", shows[0]);
+        Assert.Contains("[Main_Menu]", shows[1]);
     }
 
     [Fact]
@@ -67,12 +69,11 @@ public class ProgramJobTests
         using var server = new GameServerProcess("ann:pw");
         var shows = Shows(server.Run(Concat(SignIn("ann", "pw"), "wait 5 HomePage", "click SettingsButton", "toggle SoundToggle off",
             "toggle MusicToggle off", "type OldPassword bad", "type NewPassword pw2", "type Settings/ConfirmPassword pw2", "click ChangePasswordButton",
-            "wait 5 PopupPanel", "show", "click PopupPanel/CloseButton", "type OldPassword pw", "click ChangePasswordButton", "wait 5 PopupPanel", "show",
-            "click SignOutButton", "wait 5 LoginPage")));
+            "wait 5 PopupPanel", "show", "click PopupPanel/CloseButton", "type OldPassword pw", "click ChangePasswordButton", "wait 5 PopupPanel", "show")));
         Assert.Contains("[Main_Menu] mixer SoundVolume=-80 MusicVolume=-80", shows[0]);
         Assert.Contains("PopupPanel/MessageText \"Password does not match.\"", shows[0]);
         Assert.Contains("PopupPanel/MessageText \"Password changed.\"", shows[1]);
-        var output = server.Run(Concat("show", SignIn("ann", "pw2"), "wait 5 HomePage"));
+        var output = server.Run("show", "wait 5 HomePage");  // the saved sign-in has the new password
         Assert.Contains("[Main_Landing] mixer SoundVolume=-80 MusicVolume=-80", output);
         Assert.Contains("scene Main_Menu", output);
     }
@@ -91,8 +92,14 @@ public class ProgramJobTests
         program.Until("scene Main_Menu");
         server.Stop();
         program.Until("scene Reconnect");
-        program.Send("click LoginButton");
+        program.Send("click ReconnectButton", "wait 5 PopupPanel", "show", "click PopupPanel/CloseButton", "click LoginButton");
         program.Until("scene Main_Landing");
+        server.Start();
+        program.Send(Concat(SignIn("ann", "pw"), "wait 5 HomePage", "wait 1", "show"));
+        var shows = Shows(program.End());
+        Assert.Contains("PopupPanel/TitleText \"Error\"", shows[0]);
+        Assert.Contains("[Main_Menu]", shows[1]);
+        Assert.DoesNotContain("PopupPanel", shows[1]);
     }
 
     [Fact]

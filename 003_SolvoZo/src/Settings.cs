@@ -113,6 +113,7 @@ public class Settings : MonoBehaviour {
         {
             PopupPanel.Instance.Show("Error", "Password does not match.");
         } else {
+            NetworkManager.SavedPassword = NewPassword.text;
             OldPassword.text = String.Empty;
             NewPassword.text = String.Empty;
             ConfirmPassword.text = String.Empty;

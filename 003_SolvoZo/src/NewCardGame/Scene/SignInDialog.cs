@@ -37,9 +37,6 @@ namespace NewCardGame.Scene
 
         private void SignIn()
         {
-            if (string.IsNullOrEmpty(Username.text) || string.IsNullOrEmpty(Password.text))
-                return;
-
             LoadingPanel.Instance.ShowPanel(Res.Get(ResType.PleaseWait));
             NetworkCallback.OnLogin = msg =>
             {

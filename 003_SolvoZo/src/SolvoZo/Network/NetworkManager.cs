@@ -107,9 +107,12 @@ namespace SolvoZo.Network
                         Connected();
                     else
                     {
-                        // A failed connection is a failed login: its message shows the error.
+                        // A failed connection is a failed login: its message shows the error, heard or not, and
+                        // the listeners of this attempt are dropped, as on a good one.
                         _pending.Clear();
-                        NetworkCallback.OnLogin?.Invoke(new LoginMessage((string)e.Params["errorMessage"]));
+                        NetworkCallback.OnConnectionToServer.RemoveAllListeners();
+                        var message = new LoginMessage((string)e.Params["errorMessage"]);
+                        NetworkCallback.OnLogin?.Invoke(message);
                     }
                 }));
                 _sfs.AddEventListener(SFSEvent.CONNECTION_LOST, e => Raise(() =>
