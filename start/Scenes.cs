@@ -7,7 +7,9 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using Assets.Scripts.Admin;
 using CardGame;
 using CardGame.Admin;
 using CardGame.QQ;
@@ -23,6 +25,7 @@ using NewCardGame.Scene;
 using SolvoZo.Game.QQ;
 using SolvoZo.Gameplay.QQ;
 using SolvoZo.GUI;
+using SolvoZo.Gui;
 using SolvoZo.Locale.Messages;
 using SolvoZo.Network;
 using SolvoZo.Scene;
@@ -63,7 +66,9 @@ namespace SolvoZo.Start
             var network = Add<NetworkManager>(group);
             network.Host = Host;
             network.Port = Port;
-            Add<LoadingPanel>(group);
+            var circle = Add<LoadingCircle>(Add<LoadingPanel>(group), "Circle");
+            circle.finish = 1;
+            circle.tweenSetting = new TweenSetting { duration = 1, mode = TweenMode.PingPong };
             Add<PopupPanel>(group);
             Add<AudioEffects>(group);
             Add<AdminInvitePopup>(group);
@@ -75,35 +80,35 @@ namespace SolvoZo.Start
             var language = page.LanguageDialog = Add<LanguageDialog>(page, null, false);
             Label(language, ResType.Language);
             Group(language.EnButton = Add<Toggle>(language, "EnButton"), language.IdButton = Add<Toggle>(language, "IdButton"));
+            foreach (var name in new[] { "SignInButton", "SignUpButton", "LanguageButton", "ExitButton" })
+                typeof(LoginPage).GetField(name).SetValue(page, Button(page, name));
+            Sounds(page);
+            // The logo: its texts flicker now and then, its lights take turns; the title in the chosen language.
+            var logo = Add<MainLogoAnim>(page, "Logo");
+            logo.flickTime = 0.05f;
+            logo.flickNumMin = 2;
+            logo.flickNumMax = 4;
+            logo.flickerWaiTimeMin = 2;
+            logo.flickerWaiTimeMax = 5;
+            logo.litDuration = 0.5f;
+            logo.lightObject = new GameObject[2];
+            Add<MultiLanguageImage>(page, "Title").Images = new GameObject[2];
         }
 
         static void Home()
         {
             var home = Add<HomePage>(null);
             home.mixer = Mixer;
-            // The lists start shown, so that their Start runs, and hide after it (DeactiveMeAfterStart).
-            var inbox = Add<PesanList>(home, "Inbox");
-            inbox.gameObject.AddComponent<DeactiveMeAfterStart>();
-            inbox._scroller = Add<EnhancedScroller>(inbox);
-            inbox._cellPrefabs = Cell<PesanItem>();
-            home.pesanList = inbox;
-            Close(inbox);
-            var rank = home.playerRank = Add<PlayerRankList>(home, "Leaderboard");
-            rank.gameObject.AddComponent<DeactiveMeAfterStart>();
-            rank._scroller = Add<EnhancedScroller>(rank);
-            rank._cellPrefabs = Cell<PlayerRankItem>(typeof(Button));
+            var inbox = home.pesanList = List<PesanList>(home, "Inbox", Cell<PesanItem>());
+            var rank = home.playerRank = List<PlayerRankList>(home, "Leaderboard", Cell<PlayerRankItem>(typeof(Button)));
             home.playerRankObject = rank.gameObject;
             Button(rank, "SortChipButton", home.SortLeaderboardByChip);
             Button(rank, "SortWinButton", home.SortLeaderboardByWin);
-            Close(rank);
-            var friends = home.friendList = Add<PlayerFriendList>(home, "Friends");
-            friends.gameObject.AddComponent<DeactiveMeAfterStart>();
-            friends._scroller = Add<EnhancedScroller>(friends);
-            friends._cellPrefabs = Cell<PlayerFriendItem>(typeof(Button));
+            var friends = home.friendList = List<PlayerFriendList>(home, "Friends", Cell<PlayerFriendItem>(typeof(Button)));
             home.friendListObject = friends.gameObject;
             Button(friends, "FriendTab", friends.Friend);
             Button(friends, "OnlineTab", friends.Online);
-            Close(friends);
+            (friends.searchText = Add<InputField>(friends, "searchText")).onValueChanged.AddListener(text => friends.Reload());
             var profile = home.profileSettings = Add<ProfileSettings>(home);
             profile.avatarButton = Button(profile, "avatarButton", profile.SelectImage).gameObject.AddComponent<Image>();
             Button(profile, "MaleButton", profile.OnMaleClick);
@@ -142,6 +147,7 @@ namespace SolvoZo.Start
             Button(home, "PlayButton", home.AutoMacth);
             Button(home, "SignOutButton", home.SignOut);
             Button(home, "AdminButton", () => NetworkManager.JoinAdminRoom(null));
+            Sounds(home);
         }
 
         static void Lobby()
@@ -209,7 +215,7 @@ namespace SolvoZo.Start
             Set(bar, "m_anouncementText", news);
             var scroll = news.gameObject.AddComponent<RectTransformTweener>();
             scroll.tweenLocalPosition.setting = new TweenSetting { duration = 8 };
-            var shows = bar.gameObject.AddComponent<InvokeSequence>();
+            var shows = bar.GetComponent<InvokeSequence>();
             shows.GetSequenceItem("ShowBar").onExecute.AddListener(() => { bar.gameObject.SetActive(true); scroll.StartTween(); });
             shows.GetSequenceItem("HideBar").onExecute.AddListener(() => bar.gameObject.SetActive(false));
             NetworkCallback.OnQqWinBroadcast = msg =>
@@ -260,6 +266,18 @@ namespace SolvoZo.Start
         {
             var room = Add<AdminRoomController>(null);
             room.Chips = new Transform[5];
+            AdminPlayerUI Seat(string name)
+            {
+                var seat = Add<AdminPlayerUI>(room, name);
+                var full = Add<RectTransform>(seat, "FullSeat");
+                seat.FullSeat = full.gameObject;
+                seat.DisplayName = Add<Text>(full, "DisplayName");
+                seat.Chip = Add<Text>(full, "Chip");
+                seat.ProfilePicture = Add<Image>(full, "ProfilePicture");
+                return seat;
+            }
+            room.AdminUi = Seat("AdminUi");
+            room.PlayerUi = Seat("PlayerUi");
             var cancelled = Add<MultiLanguageText>(room, "TransferCancelled");
             cancelled.ResouceType = ResType.Cancel;
             room.TransferCancelled = cancelled.gameObject;
@@ -277,6 +295,23 @@ namespace SolvoZo.Start
             var page = Add<ReconnectPage>(null);
             page.ExitDialog = Add<ExitDialog>(page).gameObject;
             Button(page, "LoginButton", page.GoToLoginScreen);
+        }
+
+        /// <summary>A list of the home screen with its cell prefab; it starts shown, so that its Start runs, and hides after it.</summary>
+        static T List<T>(Component home, string name, EnhancedScrollerCellView cell) where T : Component
+        {
+            var list = Add<T>(home, name);
+            list.gameObject.AddComponent<DeactiveMeAfterStart>();
+            typeof(T).GetField("_cellPrefabs").SetValue(list, cell);
+            Close(list);
+            return list;
+        }
+
+        /// <summary>The click sound on the page's buttons.</summary>
+        static void Sounds(Component page)
+        {
+            foreach (var go in Engine.objects.Where(g => g.GetComponent<Button>() && g.path.StartsWith(page.name + "/")).ToArray())
+                go.AddComponent<ButtonSoundEffect>();
         }
 
         static Settings Settings(Component parent)

@@ -12,6 +12,7 @@ public sealed class GameServerProcess : IDisposable
 {
     public readonly string Dir = Directory.CreateTempSubdirectory("solvozo").FullName;
     public int Port, HttpPort;  // the pictures' port: none while 0
+    public int? Seed;           // the decks' shuffle, alike on every run
     Process _process;
 
     // Users "name:password[:chips]" (100000 chips unless given) are in the users file from the start.
@@ -25,7 +26,7 @@ public sealed class GameServerProcess : IDisposable
     // Starts (again, on the same port; table turns of 2 s) and waits for "listening".
     public void Start()
     {
-        _process = Launch("GameServer.dll", Port + " " + Path.Combine(Dir, "users.json") + " " + HttpPort + " 2");
+        _process = Launch("GameServer.dll", Port + " " + Path.Combine(Dir, "users.json") + " " + HttpPort + " 2" + (Seed == null ? "" : " \"\" " + Seed));
         for (string line; (line = _process.StandardOutput.ReadLine()) != null;)
             if (line.StartsWith("GameServer listening on 127.0.0.1:"))
             {

@@ -83,14 +83,13 @@ public class ProgramHomeTests
         using var bob = server.Program("bob");
         bob.Send(Home("bob", "click PlayButton", "wait 5 QQGameUI", "click Seat0/emptySeat", "click JoinPanel/OkButton", "wait 1", "show"));
         bob.Until("Seat0/displayName \"bob\"");
-        var shows = Shows(server.Run(Home("ann", "click FriendButton", "wait 5 PlayerFriendItem(Clone)", "show", "click OnlineTab", "wait 1", "show",
-            "click lacakButton", "wait 5 QQGameUI", "wait 1", "show")));
-        Assert.Contains("PlayerFriendItem(Clone)/playerName \"bob\"", shows[0]);
-        Assert.Contains("PlayerFriendItem(Clone)/playerName \"cat\"", shows[0]);
-        Assert.Contains("PlayerFriendItem(Clone)/playerName \"bob\"", shows[1]);
-        Assert.DoesNotContain("\"cat\"", shows[1]);
-        Assert.Contains("[QQ_Game]", shows[2]);
-        Assert.Contains("Seat0/displayName \"bob\"", shows[2]);
+        var shows = Shows(server.Run(Home("ann", "click FriendButton", "wait 5 PlayerFriendItem(Clone)", "show", "type Friends/searchText C", "show",
+            "type Friends/searchText", "show", "click OnlineTab", "wait 1", "show", "click lacakButton", "wait 5 QQGameUI", "wait 1", "show")));
+        // The friends in the list's order; the search keeps those whose name holds the text.
+        Assert.Equal(new[] { "bob,cat", "cat", "bob,cat", "bob" },
+            shows.Take(4).Select(s => string.Join(",", Regex.Matches(s, "PlayerFriendItem\\(Clone\\)/playerName \"(.*?)\"").Select(m => m.Groups[1].Value))));
+        Assert.Contains("[QQ_Game]", shows[4]);
+        Assert.Contains("Seat0/displayName \"bob\"", shows[4]);
     }
 
     [Fact]

@@ -24,9 +24,9 @@ public class ProgramPlayTests
     {
         using var server = new GameServerProcess("ann:pw");
         var output = server.Run(Concat(Lobby("ann"), "show", "click SortChipDescButton", "show", "toggle AllInToggle on", "show",
-            "toggle AllInToggle off", "toggle VIPToggle on", "show", "click BackButton", "wait 5 HomePage"));
+            "toggle AllInToggle off", "toggle VIPToggle on", "show", "toggle VIPToggle off", "show", "click BackButton", "wait 5 HomePage"));
         var shows = Shows(output);
-        Assert.Equal(new[] { "Pemula 1,Pemula 2,Menengah,Juragan", "Juragan,Menengah,Pemula 1,Pemula 2", "All-In", "VIP" },
+        Assert.Equal(new[] { "Pemula 1,Pemula 2,Menengah,Juragan", "Juragan,Menengah,Pemula 1,Pemula 2", "All-In", "VIP", "Pemula 1,Pemula 2,Menengah,Juragan" },
             shows.Select(s => string.Join(",", Regex.Matches(s, "m_roomName \"(.*?)\"").Select(m => m.Groups[1].Value))));
         Assert.Contains("m_roomMin \"10.000\"", shows[0]);
         Assert.Contains("scene Main_Menu", output.Split("click BackButton")[1]);
@@ -49,7 +49,7 @@ public class ProgramPlayTests
         using var ann = server.Program("ann");
         using var bob = server.Program("bob");
         ann.Send(Concat(Sit("ann", 0), "wait 20 PlayPanel/RaiseButton", "click PlayPanel/RaiseButton", "show", "click RaisePanel/OkButton",
-            "wait 30 winner", "show", "wait 4", "wait 20 winner", "show", "click MenuButton", "click StandButton", "wait 10 HomePage"));
+            "wait 0.7", "show", "wait 30 winner", "show", "wait 4", "wait 20 winner", "show", "click MenuButton", "click StandButton", "wait 10 HomePage"));
         bob.Send(Concat(Sit("bob", 1), "wait 20 PlayPanel/CallButton", "click PlayPanel/CallButton", "wait 30 winner", "show", "wait 4",
             "wait 20 PlayPanel/FoldButton", "click PlayPanel/FoldButton"));
         ann.Until("> click StandButton", 60);
@@ -60,31 +60,40 @@ public class ProgramPlayTests
         Assert.Contains("Seat0/resultRight \"?\"", shows[0]);
         Assert.DoesNotContain("Seat1/result", shows[0]);
         Assert.Contains("RaisePanel/thisSlider [slider 200]", shows[0]);
+        // Bob called: his seat shows his bid of 200 at once.
+        Assert.Contains("Seat1/Bid \"200 \"", shows[1]);
         // Raised to 200 and called: the pot of 400 to the best hand (its seat 4800 + 400), or 200 each on a tie.
-        var winners = Winners(shows[1]);
+        var winners = Winners(shows[2]);
+        Assert.NotEmpty(winners);
         Assert.All(winners, w => Assert.Contains(w.Substring(2), new[] { "+400 5.2 K", "+200 5 K" }));
         Assert.Equal(winners, Winners(Shows(bob.Output)[0]));
-        Assert.Equal(2, Regex.Matches(shows[1], "resultRight \"\\d\"").Count);
-        // Bob folds at his first turn: the blinds go to ann at once.
-        Assert.Equal(new[] { "0 +200" }, Winners(shows[2]).Select(w => w.Substring(0, 6)));
+        Assert.Equal(2, Regex.Matches(shows[2], "resultRight \"\\d\"").Count);
+        // Bob folds at his first turn: the blinds go to ann at once; his seat shows no values of the last hand.
+        Assert.Equal(new[] { "0 +200" }, Winners(shows[3]).Select(w => w.Substring(0, 6)));
+        Assert.DoesNotContain("Seat1/result", shows[3]);
     }
 
     [Fact]
     public void P16_ChatReachesBoth_LargeWinAnnounced()
     {
         using var server = new GameServerProcess("ann:pw", "bob:pw");
+        server.Stop();
+        server.Seed = 53;  // ann is dealt a Qiu Qiu
+        server.Start();
         using var ann = server.Program("ann");
         using var bob = server.Program("bob");
         ann.Send(Concat(Sit("ann", 0), "click ChatButton", "type MessageInput halo", "click SendButton", "wait 20 PlayPanel/RaiseButton",
-            "click PlayPanel/RaiseButton", "slide RaisePanel/thisSlider 2000", "click RaisePanel/OkButton", "wait 30 winner", "show"));
+            "click PlayPanel/RaiseButton", "slide RaisePanel/thisSlider 2000", "click RaisePanel/OkButton", "wait 30 winner", "show", "wait 9", "show"));
         bob.Send(Concat(Sit("bob", 1), "click ChatButton", "wait 20 PlayPanel/CallButton", "click PlayPanel/CallButton", "wait 30 winner", "show"));
         ann.Until("> show", 60);
         bob.Until("> show", 60);
-        foreach (var show in new[] { ann.End(), bob.End() }.Select(o => Shows(o)[0]))
+        var annShows = Shows(ann.End());
+        foreach (var show in new[] { annShows[0], Shows(bob.End())[0] })
         {
             Assert.Contains("\"<color=#FFFACD>ann : </color>halo\"", show);
-            // 2000 each in the pot: at least 20 blinds of 100 to the winner.
-            Assert.Matches(@"AnouncementText ""\+\+\+ (ann|bob) menang [24] K chips dengan  \+\+\+""", show);
+            Assert.Contains("AnouncementText \"+++ ann menang 4 K chips dengan Qiu Qiu +++\"", show);
         }
+        // The news has crossed the bar once: the bar hides.
+        Assert.DoesNotContain("AnouncementText", annShows[1]);
     }
 }

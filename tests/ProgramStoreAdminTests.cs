@@ -53,17 +53,23 @@ public class ProgramStoreAdminTests
         admin.Send(Concat(SignIn("ann", "pw"), "wait 5 HomePage", "click AdminButton", "wait 5 InviteButton", "click InviteButton", "wait 5 lacakButton", "click lacakButton"));
         player.Send("wait 5 AdminInvitePopup/AcceptButton", "show", "click AcceptButton", "wait 5 AdminRoomController");
         player.Until("AdminInvitePopup/AdminName \"ann\"");
-        admin.Send("wait 5 PlayerUi/DisplayName", "type ChatInputField hi", "click SendChatButton", "click TransferButton", "type AmountText 30000", "click TransferRequestPopup/OkButton");
+        admin.Send("wait 5 PlayerUi/FullSeat/DisplayName", "type ChatInputField hi", "click SendChatButton", "click TransferButton", "type AmountText 30000", "click TransferRequestPopup/OkButton");
         player.Send("wait 5 TransferConfirmPopup/OkButton", "show", "click TransferConfirmPopup/OkButton", "wait 1", "show");
         player.Until("TransferConfirmPopup/AmountText \"30 K\"");
-        player.Until("PlayerUi/Chip \"130 K\"");
+        player.Until("PlayerUi/FullSeat/Chip \"130 K\"");
         player.Until("ann : </color>hi");
         player.Send("click TransferButton", "type AmountText 500", "click TransferRequestPopup/OkButton");
         admin.Send("wait 5 TransferConfirmPopup/CancelButton", "click TransferConfirmPopup/CancelButton", "wait 1", "show");
+        admin.Until("AdminUi/FullSeat/Chip \"70 K\"");
         admin.Until("AdminRoomController/TransferCancelled \"Batal\"");
-        admin.Until("AdminUi/Chip \"70 K\"");
         player.Send("click LobbyButton", "wait 5 HomePage");
         player.Until("scene Main_Menu");
+        // The player has left: the admin sees his seat empty again.
+        admin.Send("wait 5 PlayerUi/EmptySeat", "show");
+        admin.Until("> show");
+        var last = admin.End().Split("> wait 5 PlayerUi/EmptySeat")[1];
+        Assert.DoesNotContain("timeout", last);
+        Assert.DoesNotContain("PlayerUi/FullSeat", last);
     }
 
     [Fact]

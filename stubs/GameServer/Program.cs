@@ -3,8 +3,12 @@
  * client runs and is tested on this machine. It is no copy of any real server; it answers the client's commands
  * from its own state (accounts in a users file, the rest in memory).
  *
- *   GameServer [port=9933] [usersFile=users.json beside the program] [httpPort=80] [bidTime=10 (seconds a turn)]
- *              [admins=name,name (users who may invite to the admin room, beside those with "Admin": true in the file)]
+ *   GameServer [port] [usersFile] [httpPort] [bidTime] [admins] [seed]
+ *
+ * The arguments are positional values (a later one needs those before it): port 9933, usersFile users.json beside the
+ * program, httpPort 80, bidTime 10 (seconds a turn), admins none (name,name: users who may invite to the admin room,
+ * beside those with "Admin": true in the file), seed none (a number: the decks are shuffled alike on every run) when
+ * not given.
  *
  * Clients connect to 127.0.0.1:port and speak the line format of Sfs2X.Util.Wire (stubs/Sfs2X). Profile pictures are
  * kept in a "profilepicture" folder beside the users file and served at http://127.0.0.1:httpPort/profilepicture/<photo>.
@@ -29,6 +33,8 @@ namespace GameServer
                 server.BidTime = int.Parse(args[3]);
             if (args.Length > 4)
                 server.AdminNames.UnionWith(args[4].Split(','));
+            if (args.Length > 5)
+                Server.Rng = new Random(int.Parse(args[5]));
             ServePictures(server.PictureDir, httpPort);
 
             var listener = new TcpListener(IPAddress.Loopback, port);

@@ -24,7 +24,7 @@ namespace GameServer
         public Session From;                    // the side offering Value chips until the other answers
         public long Value;
 
-        public AdminRoom() { Group = "Admin"; Game = true; Max = 2; }
+        public AdminRoom() { Group = "Admin"; Game = true; }
     }
 
     public partial class Server

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the game's server: the Qiu Qiu rooms and what a user does in them (room list, enter or auto-match,
- * quit, sit with a buy-in, stand, the table's commands, chat). A room join reaches the client as the SFS ROOM_JOIN
+ * quit, sit with a buy-in, the table's commands, chat). A room join reaches the client as the SFS ROOM_JOIN
  * event, its room carrying the room's settings as the room variable "data" (the ROOMLIST entry). The hand itself is
  * played in Server.Table.cs.
  */
@@ -35,7 +35,6 @@ namespace GameServer
             _handlers["QUITROOM"] = QuitRoom;
             _handlers["QQ_UPDATE"] = (s, p) => { if (s.Room is QqTable) s.Reply("QQ_UPDATE", Snapshot((QqTable)s.Room, s)); };
             _handlers["SIT"] = Sit;
-            _handlers["STAND"] = Stand;
             _handlers["QQ_COMMAND"] = Command;
             _handlers["MESSAGE"] = (s, p) =>
             {
@@ -141,20 +140,6 @@ namespace GameServer
             Push(t);
         }
 
-        void Stand(Session s, ISFSObject p)
-        {
-            var seat = SeatOf(s);
-            if (seat == null)
-                s.Reply("STAND", Error(Err.ChairNotAvailable));
-            else
-            {
-                seat.Quit = true;
-                if (!seat.InHand)
-                    StandUp((QqTable)s.Room, seat);
-                Push((QqTable)s.Room);
-            }
-        }
-
         void Command(Session s, ISFSObject p)
         {
             var t = s.Room as QqTable;
@@ -168,13 +153,7 @@ namespace GameServer
                 seat.Arrange = (seat.Arrange + 1) % Arrangements.Length;
                 Push(t);
             }
-            else if (t.State == GState.Confirm && cmd == Cmd.Confirm)
-            {
-                seat.Confirmed = true;
-                if (t.Seats.All(x => x == null || !Live(x) || x.Confirmed))
-                    t.Next = DateTime.Now;
-            }
-            else if (t.State == GState.Bid && t.Seats[t.Turn] == seat && cmd >= Cmd.Call && cmd <= Cmd.AllIn)
+            else if (t.State == GState.Bid && t.Seats[t.Turn] == seat && cmd >= Cmd.Call && cmd <= Cmd.Fold)
                 err = Act(t, seat, cmd, p.GetLong("chip"));
             else
                 err = Err.Forbidden;

@@ -17,7 +17,7 @@ namespace GameServer
     public enum GState : byte { Start, Idle, CollectBlind, Deal, Bid, Confirm, Reveal }
     public enum PState : byte { Start, Spectator, Idle, Ready, Deal, Wait, Bid, Raise, Call, Fold, AllIn, Confirm, Win, Lose }
     public enum Combo : byte { None, SatuBalak, DuaBalak, TigaBalak, QiuQiu, MurniBesar, MurniKecil, EmpatBalak, EnamDewa }
-    public enum Cmd : byte { Call = 10, Raise, Fold, AllIn, Shuffle, Confirm = 16 }
+    public enum Cmd : byte { Call = 10, Raise, Fold, Shuffle = 14 }
 
     public class Seat
     {
@@ -28,7 +28,7 @@ namespace GameServer
         public int[][] Cards;                   // four dominoes {top, bottom}, in the order dealt
         public int Arrange;                     // index into Server.Arrangements
         public Combo Combo;
-        public bool InHand, Acted, Quit, Leave, Confirmed;
+        public bool InHand, Acted, Quit, Leave;
     }
 
     public class QqTable : Room
@@ -50,7 +50,7 @@ namespace GameServer
     public partial class Server
     {
         static readonly TimeSpan Pause = TimeSpan.FromSeconds(1.5), ShowTime = TimeSpan.FromSeconds(3);
-        static readonly Random Rng = new Random();
+        internal static Random Rng = new Random();  // the decks' shuffle; Program seeds it when asked
 
         /// <summary>The orders of the four cards a player can shuffle through: the first two make the left pair.</summary>
         static readonly int[][] Arrangements = { new[] { 0, 1, 2, 3 }, new[] { 2, 3, 0, 1 }, new[] { 0, 2, 1, 3 }, new[] { 1, 3, 0, 2 }, new[] { 0, 3, 1, 2 }, new[] { 1, 2, 0, 3 } };
@@ -135,7 +135,6 @@ namespace GameServer
                 x.Prize = x.Bid = 0;
                 x.Arrange = 0;
                 x.Combo = Combo.None;
-                x.Confirmed = false;
                 x.State = x.InHand ? PState.Wait : PState.Idle;
                 if (!x.InHand)
                     continue;
@@ -199,18 +198,16 @@ namespace GameServer
             }
         }
 
-        /// <summary>Call (check), raise to the whole bid value, all-in or fold for the player whose turn it is.</summary>
+        /// <summary>Call (check), raise to the whole bid value or fold for the player whose turn it is.</summary>
         Err? Act(QqTable t, Seat x, Cmd cmd, long value)
         {
-            if (cmd == Cmd.AllIn && !t.AllIn)
-                return Err.Forbidden;
             if (cmd == Cmd.Raise && (value < t.Bid + t.Blind || value - x.Bid > x.Chip))
                 return Err.NotEnoughChips;
             if (cmd == Cmd.Fold)
                 x.State = PState.Fold;
             else
             {
-                value = cmd == Cmd.AllIn ? x.Bid + x.Chip : cmd == Cmd.Call ? Math.Min(t.Bid, x.Bid + x.Chip) : value;
+                value = cmd == Cmd.Call ? Math.Min(t.Bid, x.Bid + x.Chip) : value;
                 x.Chip -= value - x.Bid;
                 t.Pot += value - x.Bid;
                 x.Bid = value;
@@ -266,7 +263,7 @@ namespace GameServer
                 else
                     x.User.Lose++;
                 Changed(x.User);
-                if (x.Prize > 0 && (x.Combo >= Combo.QiuQiu || x.Prize >= 20L * t.Blind))
+                if (x.Prize > 0 && x.Combo >= Combo.QiuQiu)
                     foreach (var s in _sessions.Where(s => s.User != null))
                         s.Reply("WINBCAST", Obj("combo", (byte)x.Combo, "chip", x.Prize, "name", x.User.Name));
             }

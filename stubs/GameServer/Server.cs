@@ -1,8 +1,8 @@
 /*
  * Stand-in for the game's server: sessions, rooms and the command handlers. Each client message is handled under one
- * lock. An SFS request ("_r": login, join) answers with an SFS event; an extension request ("_r": ext) is routed by
- * its command name to a handler of _handlers, which answers with extension responses (the keys and types the client
- * reads, notes/solvozo_core.md section 2). An error is the Byte key errorCode alone.
+ * lock. The SFS login request ("_r": login) answers with an SFS event; an extension request ("_r": ext) is routed by
+ * its command name to a handler of _handlers, which answers with extension responses (the keys and types that the
+ * client's NetworkCallback and message classes read). An error is the Byte key errorCode alone.
  */
 using System;
 using System.Collections.Generic;
@@ -30,7 +30,6 @@ namespace GameServer
         public int Id;
         public string Name, Group = "default";
         public bool Game;
-        public int Max = 100;
     }
 
     public class Session
@@ -67,7 +66,7 @@ namespace GameServer
         readonly Accounts _accounts;
         public readonly string PictureDir;
         readonly List<Session> _sessions = new List<Session>();
-        readonly List<Room> _rooms = new List<Room> { new Room { Id = 1, Name = "Lobby" } };
+        readonly List<Room> _rooms = new List<Room>();
         readonly Dictionary<string, Action<Session, ISFSObject>> _handlers;
 
         public Server(Accounts accounts, string pictureDir)
@@ -118,15 +117,6 @@ namespace GameServer
             {
                 case "login":
                     Login(s, msg);
-                    break;
-                case "join":
-                    var room = _rooms.FirstOrDefault(r => r.Name == msg.GetUtfString("name") || r.Id == msg.GetInt("id"));
-                    if (s.User == null || room == null)
-                        s.Event(SFSEvent.ROOM_JOIN_ERROR, Obj("errorMessage", "Room not found", "errorCode", (short)Err.FailedToJoinRoom));
-                    else if (room is QqTable)
-                        EnterRoom(s, (QqTable)room);
-                    else
-                        Join(s, room);
                     break;
                 case "ext":
                     var cmd = msg.GetUtfString("cmd");
@@ -265,7 +255,7 @@ namespace GameServer
 
         SFSObject RoomObj(Room r)
         {
-            var o = Obj("id", r.Id, "name", r.Name, "group", r.Group, "game", r.Game, "count", _sessions.Count(s => s.Room == r), "max", r.Max);
+            var o = Obj("id", r.Id, "name", r.Name, "group", r.Group);
             if (r is QqTable)
                 o.PutSFSObject("vars", Obj("data", RoomData((QqTable)r)));
             return o;

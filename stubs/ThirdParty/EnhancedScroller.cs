@@ -1,7 +1,7 @@
 // Replacement for the EnhancedScroller asset (EnhancedUI.EnhancedScroller): a list that asks its delegate for the
 // number of cells, their sizes and their views, and stacks the views under itself from top to bottom. A view is
-// made from the cell prefab (a copy under the scroller) or reused from the last reload. No virtualising: every
-// cell is shown.
+// made from the cell prefab (a copy under the scroller) or reused: a reload takes the views in the order they were
+// made, so that the rows stand in the list's order. No virtualising: every cell is shown.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -21,14 +21,15 @@ namespace EnhancedUI.EnhancedScroller
 
     public class EnhancedScroller : MonoBehaviour
     {
-        readonly List<EnhancedScrollerCellView> m_shown = new List<EnhancedScrollerCellView>(), m_spare = new List<EnhancedScrollerCellView>();
+        readonly List<EnhancedScrollerCellView> m_views = new List<EnhancedScrollerCellView>();
+        readonly HashSet<EnhancedScrollerCellView> m_taken = new HashSet<EnhancedScrollerCellView>();
 
         public IEnhancedScrollerDelegate Delegate { get; set; }
 
         public void ReloadData()
         {
-            foreach (var c in m_shown) if (c) { c.gameObject.SetActive(false); m_spare.Add(c); }
-            m_shown.Clear();
+            foreach (var c in m_views) if (c) c.gameObject.SetActive(false);
+            m_taken.Clear();
             if (Delegate == null) return;
             int n = Delegate.GetNumberOfCells(this);
             var sizes = new float[n];
@@ -42,16 +43,19 @@ namespace EnhancedUI.EnhancedScroller
                 rt.anchoredPosition = new Vector2(0, -top);
                 rt.sizeDelta = new Vector2(rt.sizeDelta.x, sizes[i]);
                 top += sizes[i];
-                m_shown.Add(cell);
             }
         }
 
-        // A spare view made from the same prefab, or a new copy of the prefab under the scroller.
+        // The first view of this reload's spare ones made from the same prefab, or a new copy of the prefab under the scroller.
         public EnhancedScrollerCellView GetCellView(EnhancedScrollerCellView cellPrefab)
         {
-            var cell = m_spare.Find(c => c && c.m_prefab == cellPrefab);
-            if (cell) m_spare.Remove(cell);
-            else (cell = Instantiate(cellPrefab, transform)).m_prefab = cellPrefab;
+            var cell = m_views.Find(c => c && c.m_prefab == cellPrefab && !m_taken.Contains(c));
+            if (!cell)
+            {
+                m_views.Add(cell = Instantiate(cellPrefab, transform));
+                cell.m_prefab = cellPrefab;
+            }
+            m_taken.Add(cell);
             return cell;
         }
     }

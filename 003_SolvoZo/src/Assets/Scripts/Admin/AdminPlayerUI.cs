@@ -70,6 +70,7 @@ namespace Assets.Scripts.Admin
             {
                 Data = null;
                 FullSeat.SetActive(false);
+                EmptySeat.SetActive(true);
                 return;
             }
 

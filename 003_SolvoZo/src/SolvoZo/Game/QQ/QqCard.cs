@@ -60,10 +60,7 @@ namespace SolvoZo.Game.QQ
         public void Update(ISFSArray array)
         {
             if (array == null)
-            {
-                Clear();
-                return;
-            }
+                array = new SFSArray();
 
             var newCards = new List<QqCard>();
             for (var i = 0; i < array.Size(); i++)

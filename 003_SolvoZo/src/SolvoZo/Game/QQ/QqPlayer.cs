@@ -174,6 +174,9 @@ namespace SolvoZo.Game.QQ
                     Debug.LogError("UserData SFSObject var have invalid ID on QQPlayer.Update!");
                     return;
                 }
+                // The seat's listeners of the data change show this snapshot's bid and chips.
+                Bid = data.GetLong("bid");
+                Chip = data.GetLong("chip");
                 Data.Update(userData);
             }
 

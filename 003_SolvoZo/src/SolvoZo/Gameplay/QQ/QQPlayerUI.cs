@@ -292,6 +292,7 @@ namespace SolvoZo.Gameplay.QQ
         }
         public void OnCardsChanged(QqPlayer source, QqCards cards)
         {
+            resultLeft.text = resultRight.text = string.Empty;
             if (cards.Count == 0)
                 return;
 
