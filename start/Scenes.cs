@@ -80,8 +80,10 @@ namespace SolvoZo.Start
             var language = page.LanguageDialog = Add<LanguageDialog>(page, null, false);
             Label(language, ResType.Language);
             Group(language.EnButton = Add<Toggle>(language, "EnButton"), language.IdButton = Add<Toggle>(language, "IdButton"));
-            foreach (var name in new[] { "SignInButton", "SignUpButton", "LanguageButton", "ExitButton" })
-                typeof(LoginPage).GetField(name).SetValue(page, Button(page, name));
+            page.SignInButton = Button(page, "SignInButton");
+            page.SignUpButton = Button(page, "SignUpButton");
+            page.LanguageButton = Button(page, "LanguageButton");
+            page.ExitButton = Button(page, "ExitButton");
             Sounds(page);
             // The logo: its texts flicker now and then, its lights take turns; the title in the chosen language.
             var logo = Add<MainLogoAnim>(page, "Logo");

@@ -133,5 +133,8 @@ public static class ProgramScripts
         "type SignUpDialog/ConfirmPassword " + password, "type SignUpDialog/Email " + email, "click SignUpDialog/OkButton"
     };
 
+    // The outputs of the program's "show" lines, in order.
+    public static string[] Shows(string output) => output.Split("> show").Skip(1).ToArray();
+
     public static string[] Concat(params object[] parts) => parts.SelectMany(p => p as string[] ?? new[] { (string)p }).ToArray();
 }

@@ -10,8 +10,6 @@ using static ProgramScripts;
 [Collection("Program")] // programs and servers run one test at a time: their turns and waits are timed
 public class ProgramHomeTests
 {
-    static string[] Shows(string output) => output.Split("> show").Skip(1).ToArray();
-
     // Signs in after the landing page's first look for saved credentials (0.1 s).
     static string[] Home(string user, params object[] lines) => Concat(SignIn(user, "pw"), "wait 5 HomePage", Concat(lines));
 

@@ -7,8 +7,6 @@ using static ProgramScripts;
 [Collection("Program")] // programs and servers run one test at a time: their turns and waits are timed
 public class ProgramPlayTests
 {
-    static string[] Shows(string output) => output.Split("> show").Skip(1).ToArray();
-
     static string[] Lobby(string user) => Concat(SignIn(user, "pw"), "wait 5 HomePage", "click LobbyButton", "wait 5 QQRoomPage");
 
     // Into the lobby's first room, at the chair with a buy-in of 5000.

@@ -20,10 +20,10 @@ public class ProgramStoreAdminTests
     public void P17_UnpaidPurchaseFailsAndCreditsNothing()
     {
         using var server = new GameServerProcess("ann:pw");
-        var shows = server.Run(Concat(Store, "show", "click chip_5m", "wait 5 PopupPanel", "wait 1", "show")).Split("> show");
-        Assert.Contains("MainStore/Packs/chip_5m/TotalText \"5,500,000\"", shows[1]);
-        Assert.Contains("PopupPanel/TitleText \"Transaction Failed\"", shows[2]);
-        Assert.Contains("MainStore/m_chipGUI \"100.000\"", shows[2]);
+        var shows = Shows(server.Run(Concat(Store, "show", "click chip_5m", "wait 5 PopupPanel", "wait 1", "show")));
+        Assert.Contains("MainStore/Packs/chip_5m/TotalText \"5,500,000\"", shows[0]);
+        Assert.Contains("PopupPanel/TitleText \"Transaction Failed\"", shows[1]);
+        Assert.Contains("MainStore/m_chipGUI \"100.000\"", shows[1]);
     }
 
     [Fact]
@@ -76,13 +76,12 @@ public class ProgramStoreAdminTests
     public void P21_StoreThemesLanguageAndWayBack()
     {
         using var server = new GameServerProcess("ann:pw");
-        var shows = server.Run(Concat(Store, "show", "click EnButton", "click ToolTab", "show", "click ChipTab", "show", "click BackButton", "wait 5 HomePage"))
-            .Split("> show");
-        Assert.Contains("MainStore/Title \"Toko\"", shows[1]);
-        Assert.Contains("AppEvent/ToolTab/Label \"Alat\"", shows[1]);
-        Assert.Contains("MainStore/Title \"Store\"", shows[2]);
-        Assert.DoesNotContain("chip_1m", shows[2]);
-        Assert.Contains("MainStore/Packs/chip_1m", shows[3]);
-        Assert.Contains("scene Main_Menu", shows[3]);
+        var shows = Shows(server.Run(Concat(Store, "show", "click EnButton", "click ToolTab", "show", "click ChipTab", "show", "click BackButton", "wait 5 HomePage")));
+        Assert.Contains("MainStore/Title \"Toko\"", shows[0]);
+        Assert.Contains("AppEvent/ToolTab/Label \"Alat\"", shows[0]);
+        Assert.Contains("MainStore/Title \"Store\"", shows[1]);
+        Assert.DoesNotContain("chip_1m", shows[1]);
+        Assert.Contains("MainStore/Packs/chip_1m", shows[2]);
+        Assert.Contains("scene Main_Menu", shows[2]);
     }
 }

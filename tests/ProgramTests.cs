@@ -7,8 +7,6 @@ using static ProgramScripts;
 public class ProgramJobTests
 {
     // The output of each "show" in turn.
-    static string[] Shows(string output) => output.Split("> show").Skip(1).ToArray();
-
     [Fact]
     public void P1_LandingShowsVersion_SavedCredentialsLogInByThemselves()
     {

@@ -1,7 +1,7 @@
 // Replacement for the EnhancedScroller asset (EnhancedUI.EnhancedScroller): a list that asks its delegate for the
 // number of cells, their sizes and their views, and stacks the views under itself from top to bottom. A view is
-// made from the cell prefab (a copy under the scroller) or reused: a reload takes the views in the order they were
-// made, so that the rows stand in the list's order. No virtualising: every cell is shown.
+// made from the cell prefab (a copy under the scroller) or reused: a reload hides them all and takes them back in the
+// order they were made, so that the rows stand in the list's order. No virtualising: every cell is shown.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,14 +22,12 @@ namespace EnhancedUI.EnhancedScroller
     public class EnhancedScroller : MonoBehaviour
     {
         readonly List<EnhancedScrollerCellView> m_views = new List<EnhancedScrollerCellView>();
-        readonly HashSet<EnhancedScrollerCellView> m_taken = new HashSet<EnhancedScrollerCellView>();
 
         public IEnhancedScrollerDelegate Delegate { get; set; }
 
         public void ReloadData()
         {
             foreach (var c in m_views) if (c) c.gameObject.SetActive(false);
-            m_taken.Clear();
             if (Delegate == null) return;
             int n = Delegate.GetNumberOfCells(this);
             var sizes = new float[n];
@@ -46,16 +44,16 @@ namespace EnhancedUI.EnhancedScroller
             }
         }
 
-        // The first view of this reload's spare ones made from the same prefab, or a new copy of the prefab under the scroller.
+        // The first hidden view made from the same prefab (the ones this reload took are shown), or a new copy of the
+        // prefab under the scroller.
         public EnhancedScrollerCellView GetCellView(EnhancedScrollerCellView cellPrefab)
         {
-            var cell = m_views.Find(c => c && c.m_prefab == cellPrefab && !m_taken.Contains(c));
+            var cell = m_views.Find(c => c && c.m_prefab == cellPrefab && !c.gameObject.activeSelf);
             if (!cell)
             {
                 m_views.Add(cell = Instantiate(cellPrefab, transform));
                 cell.m_prefab = cellPrefab;
             }
-            m_taken.Add(cell);
             return cell;
         }
     }
