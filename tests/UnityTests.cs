@@ -92,6 +92,13 @@ public class UnityJobTests : UnityTest
         Assert.True(cap.Update());
         Assert.NotEqual(first, img.GetPixels32());
         Assert.Equal(cap.bufferPixel, img.GetPixels32());
+
+        var cam = new CVCapture(); // sizes known only with the first frame
+        cam.GetImageBuffer();
+        Engine.Tick(0.1f);
+        Assert.True(cam.Update());
+        Assert.Equal((640, 480), (cam.GetImageBuffer().width, cam.GetImageBuffer().height));
+        Assert.Equal(cam.bufferPixel, cam.GetImageBuffer().GetPixels32());
     }
 
     [Fact]

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): textures held as RGBA32 pixels in pinned memory, bottom row first
 // as in Unity; GetNativeTexturePtr gives that memory. Images are decoded and encoded by StbImageSharp and
 // StbImageWriteSharp. WebCamTexture is a device stand-in: no camera is opened, it yields the frames of a
-// generated pattern that moves with the clock.
+// generated pattern that moves with the clock; as in Unity, it reports 16x16 until its first frame.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -117,21 +117,26 @@ namespace UnityEngine
     public sealed class WebCamTexture : Texture
     {
         public static WebCamDevice[] devices => new[] { new WebCamDevice("Stand-in Camera") };
-        int m_frame = -1;
+        int m_frame = -1, m_width, m_height;
 
         public WebCamTexture() : this(devices[0].name, 0, 0, 0) { }
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
         {
             this.deviceName = deviceName;
             this.requestedFPS = requestedFPS;
-            Alloc(requestedWidth > 0 ? requestedWidth : 640, requestedHeight > 0 ? requestedHeight : 480);
+            m_width = requestedWidth > 0 ? requestedWidth : 640;
+            m_height = requestedHeight > 0 ? requestedHeight : 480;
+            Alloc(16, 16);
         }
 
         public string deviceName { get; }
         public float requestedFPS { get; set; }
         public bool isPlaying { get; private set; }
         int Frame(float t) => (int)(t * (requestedFPS > 0 ? requestedFPS : 30));
-        public bool didUpdateThisFrame => isPlaying && Frame(Time.time) != Frame(Time.time - Time.deltaTime);
+        public bool didUpdateThisFrame
+        {
+            get { Refresh(); return isPlaying && Frame(Time.time) != Frame(Time.time - Time.deltaTime); }
+        }
         public void Play() => isPlaying = true;
         public void Pause() => isPlaying = false;
         public void Stop() => isPlaying = false;
@@ -141,6 +146,7 @@ namespace UnityEngine
             int k = Frame(Time.time);
             if (!isPlaying || k == m_frame) return;
             m_frame = k;
+            if (m_pix.Length != m_width * m_height) Alloc(m_width, m_height);
             for (int y = 0; y < height; y++)
                 for (int x = 0; x < width; x++)
                     m_pix[y * width + x] = new Color32((byte)(x + 4 * k), (byte)(y + 2 * k), (byte)((x ^ y) + k), 255);

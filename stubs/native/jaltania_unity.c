@@ -22,15 +22,17 @@ void jaltaniaUnity_SetupTexture(void *tex, uint8_t *buff, int32_t length, int32_
 static void OnRenderEvent(int32_t eventId)
 {
 	(void)eventId;
-	if (!s_tex || !s_buff || s_length <= 0) return;
-	if (s_write) memcpy(s_tex, s_buff, s_length);
-	else memcpy(s_buff, s_tex, s_length);
+	if (s_tex && s_buff && s_length > 0)
+	{
+		if (s_write) memcpy(s_tex, s_buff, s_length);
+		else memcpy(s_buff, s_tex, s_length);
+	}
 	s_updated = 1;
 }
 
 void *jaltaniaUnity_RendFunct(void) { return (void *)OnRenderEvent; }
 
-/* true once after each copy */
+/* true once after each render event */
 int32_t jaltaniaUnity_isUpdated(void)
 {
 	int32_t u = s_updated;

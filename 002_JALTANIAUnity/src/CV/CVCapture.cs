@@ -75,7 +75,15 @@ namespace JALTANIA.Unity.CV
             bool isReady = m_cam.didUpdateThisFrame;
 
             if (isReady)
+            {
+                // the camera reports its real size only once its first frame has come
+                if (m_bufferPixels.Length != camWidth * camHeight)
+                {
+                    m_bufferPixels = GC.AllocateArray<Color32>(camWidth * camHeight, pinned: true);
+                    m_img = null;
+                }
                 m_cam.GetPixels32(m_bufferPixels);
+            }
 
             return isReady;
         }

@@ -38,6 +38,7 @@ namespace JALTANIA.Unity.Utility
 
             jaltaniaUnity_SetupTexture(texPtr, data, dataCount, false);
             GL.IssuePluginEvent(jaltaniaUnity_RendFunct(), 0);
+            while (!jaltaniaUnity_isUpdated()) { }
         }
 
         public unsafe static void UnsafeSetPixels(IntPtr texPtr, int texWidth, int texHeight, byte* data, int dataCount)
@@ -51,6 +52,7 @@ namespace JALTANIA.Unity.Utility
 
             jaltaniaUnity_SetupTexture(texPtr, data, dataCount, true);
             GL.IssuePluginEvent(jaltaniaUnity_RendFunct(), 0);
+            while (!jaltaniaUnity_isUpdated()) { }
         }
 
         public static void SetPixels32ex(this Texture tex, Color32[] buff)
