@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using JALTANIA;
 using JALTANIA.Animation;
@@ -109,6 +110,10 @@ public unsafe class NativeLibTests
         UImage rgba = new UImage(2, 1, ImageFormat.RGBA);
         JALTANIAImage.CopyImage(rgb, rgba);
         Assert.Equal(new byte[] { 255, 0, 0, 255, 10, 20, 30, 255 }, Bytes(rgba));
+        // Copy of an image over outside pixels (SetImgPtr, as a camera buffer is given)
+        UImage over = new UImage(2, 1, ImageFormat.RGB);
+        typeof(UImage).GetMethod("SetImgPtr", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(over, new object[] { (IntPtr)rgb.imgData });
+        Assert.Equal(new byte[] { 255, 0, 0, 10, 20, 30 }, Bytes(over.Copy()));
 
         UImage big = new UImage(4, 2, ImageFormat.RGBA);
         JALTANIAImage.ScaleImage(rgba, big, ImageScale.PointScale);
@@ -118,6 +123,10 @@ public unsafe class NativeLibTests
         byte[] red = new byte[8];
         JALTANIAImage.ExtractChannel(0, big, red);
         Assert.Equal(new byte[] { 255, 255, 1, 1, 255, 255, 1, 1 }, red);
+        byte[] larger = new byte[9];
+        JALTANIAImage.ExtractChannel(0, big, larger);
+        Assert.Equal(new byte[] { 255, 255, 1, 1, 255, 255, 1, 1, 0 }, larger);
+        Assert.ThrowsAny<ArgumentException>(() => JALTANIAImage.ExtractChannel(0, big, new byte[7]));
         UImage alpha = new UImage(4, 2, ImageFormat.Gray);
         JALTANIAImage.CopyChannel(3, big, 0, alpha);
         Assert.Equal(new byte[] { 255, 255, 4, 4, 255, 255, 4, 4 }, Bytes(alpha));

@@ -143,7 +143,10 @@ namespace JALTANIA.Image
         public virtual UImage Copy()
         {
             UImage newOne = new UImage(m_width, m_height, m_format);
-            Buffer.BlockCopy(this.m_data, 0, newOne.m_data, 0, m_length * (int)m_format);
+            // Copies from imgData, which also points at the data that SetImgPtr gave; an image
+            // with no data at all gives a blank copy.
+            if (this.imgData != null)
+                Buffer.MemoryCopy(this.imgData, newOne.imgData, m_length * (int)m_format, m_length * (int)m_format);
             return newOne;
         }
     }

@@ -92,14 +92,14 @@ namespace JALTANIA.Lib
 
         public unsafe static void ExtractChannel(int channel,UImage img, byte[]data)
         {
-            if (data.Length > img.length)
+            if (data.Length < img.length)
             {
                 throw new ArgumentOutOfRangeException("data  buffer must be equal or larger than image size");
             }
 
             fixed (byte* t=&data[0])
             {
-                JALTANIAImage.UnsafeExtractChannel(channel, img.imgFmt, img.imgData, t, data.Length);
+                JALTANIAImage.UnsafeExtractChannel(channel, img.imgFmt, img.imgData, t, img.length);
             }
         }
 
