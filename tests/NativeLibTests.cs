@@ -145,13 +145,18 @@ public unsafe class NativeLibTests
     {
         float* x = stackalloc float[] { 1, -2, 3 }, y = stackalloc float[] { 4, 5, 6 }, r = stackalloc float[3];
         YeppMath.Add(x, y, r, 3);
-        YeppMath.Subtract(r, y, 3); // into y
+        YeppMath.Subtract(r, y, 3); // into r, as every in-place overload
         YeppMath.Multiply(r, 2f, 3);
-        Assert.Equal(new[] { 10f, 6f, 18f }, new ReadOnlySpan<float>(r, 3).ToArray());
-        Assert.Equal(new[] { 1f, -2f, 3f }, new ReadOnlySpan<float>(y, 3).ToArray());
+        Assert.Equal(new[] { 2f, -4f, 6f }, new ReadOnlySpan<float>(r, 3).ToArray());
+        Assert.Equal(new[] { 4f, 5f, 6f }, new ReadOnlySpan<float>(y, 3).ToArray());
         sbyte* s = stackalloc sbyte[] { 100, -5 };
         YeppMath.Subtract((sbyte)10, s, 2);
         Assert.Equal((-90, 15), (s[0], s[1]));
+        sbyte* three = stackalloc sbyte[200], sb = stackalloc sbyte[200];
+        new Span<sbyte>(three, 200).Fill(3);
+        YeppMath.Add(three, three, sb, 200);
+        YeppMath.Multiply(sb, three, sb, 200);
+        Assert.Equal((18, 18), (sb[0], sb[199]));
         Assert.Equal((2f, 14f, 6f), (YeppMath.Sum(x, 3), YeppMath.SumSquare(x, 3), YeppMath.SumAbs(x, 3)));
         float* angle = stackalloc float[] { 0, MathF.PI / 4 }, sin = stackalloc float[2], cos = stackalloc float[2], tan = stackalloc float[2];
         YeppMath.Sin(angle, sin, 2);

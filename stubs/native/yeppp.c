@@ -51,22 +51,17 @@ int32_t yepLibrary_GetString(uint32_t enumeration, uint32_t value, uint32_t stri
 #define OP_8s(a, op, b) ((int8_t)((a) op (b)))
 #define LOOP(cond, stmt) if (cond) return NullPointer; for (size_t i = 0; i < n; i++) stmt; return Ok;
 
-/* VV_V: r = x op y; IVV_IV: x = x op y; VIV_IV: y = x op y; IVS_IV: x = x op s; (Subtract) SIV_IV: y = s op y.
- * The in-place vector shape is IVV_IV, but VIV_IV for Subtract of 32f. */
-#define IVV(NAME, op, K, T) \
-	int32_t yepCore_##NAME##_IV##K##V##K##_IV##K(T *x, const T *y, size_t n) { LOOP(!x || !y, x[i] = OP_##K(x[i], op, y[i])) }
-#define VIV(NAME, op, K, T) \
-	int32_t yepCore_##NAME##_V##K##IV##K##_IV##K(const T *x, T *y, size_t n) { LOOP(!x || !y, y[i] = OP_##K(x[i], op, y[i])) }
-#define SHAPES(NAME, op, K, T, INPLACE) \
+/* VV_V: r = x op y; IVV_IV: x = x op y; IVS_IV: x = x op s; (Subtract) SIV_IV: y = s op y */
+#define SHAPES(NAME, op, K, T) \
 	int32_t yepCore_##NAME##_V##K##V##K##_V##K(const T *x, const T *y, T *r, size_t n) { LOOP(!x || !y || !r, r[i] = OP_##K(x[i], op, y[i])) } \
-	INPLACE(NAME, op, K, T) \
+	int32_t yepCore_##NAME##_IV##K##V##K##_IV##K(T *x, const T *y, size_t n) { LOOP(!x || !y, x[i] = OP_##K(x[i], op, y[i])) } \
 	int32_t yepCore_##NAME##_IV##K##S##K##_IV##K(T *x, T s, size_t n) { LOOP(!x, x[i] = OP_##K(x[i], op, s)) }
-#define SUB(K, T, INPLACE) SHAPES(Subtract, -, K, T, INPLACE) \
+#define SUB(K, T) SHAPES(Subtract, -, K, T) \
 	int32_t yepCore_Subtract_S##K##IV##K##_IV##K(T s, T *y, size_t n) { LOOP(!y, y[i] = OP_##K(s, -, y[i])) }
-#define ALL(K, T, SUB_INPLACE) SHAPES(Add, +, K, T, IVV) SHAPES(Multiply, *, K, T, IVV) SUB(K, T, SUB_INPLACE)
-ALL(32f, float, VIV)
-ALL(32s, int32_t, IVV)
-ALL(8s, int8_t, IVV)
+#define ALL(K, T) SHAPES(Add, +, K, T) SHAPES(Multiply, *, K, T) SUB(K, T)
+ALL(32f, float)
+ALL(32s, int32_t)
+ALL(8s, int8_t)
 
 #define SUM(NAME, EXPR) \
 	int32_t yepCore_##NAME##_V32f_S32f(const float *v, float *out, size_t n) { if (!v || !out) return NullPointer; \

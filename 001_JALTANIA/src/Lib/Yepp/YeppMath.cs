@@ -79,7 +79,7 @@ namespace JALTANIA.Lib.Yepp
             CheckExec(YeppLib.yepCore_Add_IV32sS32s_IV32s(x, y, (UIntPtr)dCount));
         }
 
-        public unsafe static void Add(sbyte* x, sbyte* y, sbyte* result, sbyte dCount)
+        public unsafe static void Add(sbyte* x, sbyte* y, sbyte* result, int dCount)
         {
             if (dCount < 0)
                 throw new ArgumentException();
@@ -116,7 +116,7 @@ namespace JALTANIA.Lib.Yepp
             if (dCount < 0)
                 throw new ArgumentException();
 
-            CheckExec(YeppLib.yepCore_Subtract_V32fIV32f_IV32f(x, y, (UIntPtr)dCount));
+            CheckExec(YeppLib.yepCore_Subtract_IV32fV32f_IV32f(x, y, (UIntPtr)dCount));
         }
 
         public unsafe static void Subtract(float* x, float y, int dCount)
@@ -247,7 +247,7 @@ namespace JALTANIA.Lib.Yepp
             CheckExec(YeppLib.yepCore_Multiply_IV32sS32s_IV32s(x, y, (UIntPtr)dCount));
         }
 
-        public unsafe static void Multiply(sbyte* x, sbyte* y, sbyte* result, sbyte dCount)
+        public unsafe static void Multiply(sbyte* x, sbyte* y, sbyte* result, int dCount)
         {
             if (dCount < 0)
                 throw new ArgumentException();
