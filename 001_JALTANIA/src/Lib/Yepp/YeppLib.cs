@@ -59,7 +59,10 @@ namespace JALTANIA.Lib.Yepp
 				return _libAvailable;
 			}
 
-			YeppLib.Initialize();
+			if (!YeppLib.Initialize())
+			{
+				return false;
+			}
 			IntPtr ptrVersion = YeppLib.yepLibrary_GetVersion();
 			uint verMajor = (uint)Marshal.ReadInt32(ptrVersion, 0);
 			uint verMinor = (uint)Marshal.ReadInt32(ptrVersion, 4);
@@ -98,10 +101,15 @@ namespace JALTANIA.Lib.Yepp
 
 		public static bool DisposeLib()
 		{
-			YeppLib.CheckException(YeppLib.yepLibrary_Release());
+			Exception releaseError = YeppLib.CheckException(YeppLib.yepLibrary_Release());
+			if (releaseError != null)
+			{
+				throw releaseError;
+			}
 			if (_libHandle != IntPtr.Zero)
 			{
 				Native.FreeLibrary(_libHandle);
+				_libHandle = IntPtr.Zero;
 			}
 			_libAvailable = false;
 			return _libAvailable;
