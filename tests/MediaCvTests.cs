@@ -91,11 +91,13 @@ public class MediaCvTests
         var big = new cv.Mat(4, 4, (int)MatType.U8C4);
         cv.Resize(m, big, new SizeI(4, 4));
         UImage back = big.ToUImage();
-        byte[] got = new byte[64];
+        byte[] got = new byte[64], mat = new byte[4];
         Marshal.Copy((IntPtr)back.imgData, got, 0, 64);
-        // rows swapped (FlipCode.Y), R and B swapped, each pixel doubled
-        Assert.Equal("0B0A090C0B0A090C0F0E0D10", Convert.ToHexString(got, 0, 12));
-        Assert.Equal("03020104", Convert.ToHexString(got, 48, 4));
+        Marshal.Copy(big.dataPtr, mat, 0, 4);
+        // the Mat holds rows swapped (FlipCode.Y) and R and B swapped; the image back is the first, each pixel doubled
+        Assert.Equal("0B0A090C", Convert.ToHexString(mat));
+        Assert.Equal("010203040102030405060708", Convert.ToHexString(got, 0, 12));
+        Assert.Equal("090A0B0C", Convert.ToHexString(got, 48, 4));
         m.Dispose();
         big.Dispose();
     }

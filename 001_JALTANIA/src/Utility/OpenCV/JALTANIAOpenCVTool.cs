@@ -1,9 +1,9 @@
 /*
  * Moves 8-bit pixel data between UImage buffers and OpenCV Mat objects by raw memory copy. ToMat
  * copies the bytes, swaps channel order in place for RGB and RGBA, then flips the matrix with
- * FlipCode.Y. ToUImage copies the bytes back with no colour conversion or flip. The mapping
- * helpers and checkFmt pair Gray, RGB and RGBA with U8C1, U8C3 and U8C4 only, and reject every
- * other combination.
+ * FlipCode.Y. ToUImage undoes both on a copy of the Mat, leaving the caller's Mat as it is, and
+ * copies the bytes back, so a round trip gives the image back. The mapping helpers and checkFmt
+ * pair Gray, RGB and RGBA with U8C1, U8C3 and U8C4 only, and reject every other combination.
  */
 using JALTANIA.Image;
 using JALTANIA.Lib.OpenCV;
@@ -75,13 +75,22 @@ namespace JALTANIA.Utility.OpenCV {
                 throw new JALTANIAImageException($"cv.Mat is not suitable with UImage (type={mat.type})");
             }
 
-            // Bytes are copied exactly as stored in the Mat, without the channel swap or flip that
-            // ToMat applies.
+            // The flip and channel swap that ToMat applies are undone in a copy of the Mat, and its
+            // bytes are copied.
+            var t = new Mat(mat.width, mat.height, (int)mat.type);
+            cv.Flip(mat, t, FlipCode.Y);
+            if(img.imgFmt == ImageFormat.RGB){
+                cv.CvtColor(t, t, ColorCvtCode.BgrToRgb);
+            }else if(img.imgFmt == ImageFormat.RGBA){
+                cv.CvtColor(t,t,ColorCvtCode.BgraToRgba);
+            }
+
             UnsafeTool.memcopy(
                 img.imgData,
-                mat.data,
+                t.data,
                 img.length * (int)img.imgFmt
             );
+            t.Dispose();
         }
 
         public static unsafe UImage ToUImage(this Mat mat){
@@ -89,11 +98,7 @@ namespace JALTANIA.Utility.OpenCV {
             // other type falls through to the throw.
             if(mat.type == MatType.U8C1 || mat.type == MatType.U8C3 || mat.type == MatType.U8C4){
                 var img = new UImage(mat.width,mat.height,MatType2ImgFmt((int)mat.type));
-                UnsafeTool.memcopy(
-                    img.imgData,
-                    mat.data,
-                    mat.width * mat.height * (int)MatType2ImgFmt((int)mat.type)
-                );
+                mat.ToUImage(img);
                 return img;
             }
             throw new JALTANIAImageException($"cv.Mat is not suitable with UImage (type={mat.type})");
