@@ -187,16 +187,17 @@ public unsafe class NativeLibTests
             File.Copy(Path.Combine(AppContext.BaseDirectory, name), Path.Combine(app, name));
         var info = new ProcessStartInfo("dotnet", "Tests.dll") { WorkingDirectory = app, RedirectStandardOutput = true, Environment = { ["L17_NATIVES"] = dir } };
         using Process p = Process.Start(info);
-        Assert.Equal("True True True True True 3", p.StandardOutput.ReadToEnd());
+        Assert.Equal("True True True True True True 3", p.StandardOutput.ReadToEnd());
     }
 
-    // Runs before Tests.dll's (empty) Main when the test above starts it as a program: SetLibPath of every *Lib class.
+    // Runs before Tests.dll's (empty) Main when the test above starts it as a program: OpenCV's info before its library
+    // is found, then SetLibPath of every *Lib class.
     [ModuleInitializer]
     internal static void FromProgramFolder()
     {
         string dir = Environment.GetEnvironmentVariable("L17_NATIVES");
         if (dir == null) return;
-        Console.Write($"{JALTANIALib.SetLibPath(dir) && JALTANIALib.isLibAvailable} {YeppLib.SetLibPath(dir)} " +
+        Console.Write($"{OpenCVLib.libInfo == ""} {JALTANIALib.SetLibPath(dir) && JALTANIALib.isLibAvailable} {YeppLib.SetLibPath(dir)} " +
             $"{OpenCVLib.SetLibPath(dir) && OpenCVLib.isLibAvailable} {FFMPEGLib.SetLibPath(dir) && FFMPEGLib.isLibAvailable} " +
             $"{DsoundLib.SetLibPath(dir) && DsoundLib.isLibAvailable} {JALTANIAMath.Sqrt(9)}");
     }

@@ -12,7 +12,7 @@ namespace JALTANIA.Lib.OpenCV
 
         #region properties
         public static bool isLibAvailable => _isLibAvail;
-        public static string libInfo => _buildInfo.ToString();
+        public static string libInfo => _buildInfo ?? string.Empty;
         #endregion
         #region method
         static OpenCVLib()
