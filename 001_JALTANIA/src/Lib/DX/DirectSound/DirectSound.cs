@@ -106,7 +106,7 @@ namespace JALTANIA.Lib.DX.DirectSound
         {
             unsafe
             {
-                return !String.IsNullOrEmpty(DsoundLib.errorText);
+                return String.IsNullOrEmpty(DsoundLib.errorText);
             }
         }
 
