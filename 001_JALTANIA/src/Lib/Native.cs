@@ -10,14 +10,14 @@ namespace JALTANIA.Lib
 {
     internal static class Native
     {
-        [DllImport("kernel32", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("kernel32", CallingConvention = CallingConvention.StdCall)]
         internal static extern bool SetDllDirectory(string path);
 
-        [DllImport("kernel32", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("kernel32", CallingConvention = CallingConvention.StdCall)]
         internal static extern IntPtr LoadLibrary(string path);
 
 
-    [DllImport("kernel32", CallingConvention = CallingConvention.Cdecl)]
+    [DllImport("kernel32", CallingConvention = CallingConvention.StdCall)]
     internal static extern bool FreeLibrary(IntPtr handle);
   }
 }
