@@ -352,7 +352,9 @@ namespace JALTANIA.Lib {
 			return _libHandle != IntPtr.Zero;
 		}
 		public static bool DisposeLib () {
-			return !(_libHandle == IntPtr.Zero) && Native.FreeLibrary (_libHandle);
+			System.Boolean bRet = !(_libHandle == IntPtr.Zero) && Native.FreeLibrary (_libHandle);
+			if ( bRet ) _libHandle = IntPtr.Zero;
+			return bRet;
 		}
 		public static bool InitializeLib () {
 			try {

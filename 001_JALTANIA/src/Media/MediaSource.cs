@@ -31,6 +31,7 @@ namespace JALTANIA.Media {
 				}
 				set
 				{
+					System.Runtime.InteropServices.Marshal.FreeCoTaskMem(m_sourcePath);
 					m_sourcePath = UnsafeTool.StringToPtr(value);
 				}
 			}

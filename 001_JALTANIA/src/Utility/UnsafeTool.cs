@@ -15,7 +15,7 @@ namespace JALTANIA.Utility
         }
 
         /// <summary>
-        /// A native UTF-8 copy of the string; the memory is never freed.
+        /// A native UTF-8 copy of the string; the caller frees it with Marshal.FreeCoTaskMem.
         /// </summary>
         public static IntPtr StringToPtr(string text)
         {

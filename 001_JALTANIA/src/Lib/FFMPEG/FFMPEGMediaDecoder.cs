@@ -35,6 +35,7 @@ namespace JALTANIA.Lib.FFMPEG
             if (!FFMPEGLib.isLibAvailable)
                 throw new FFMPEGExeption("Lib Is Not Available!");
 
+            CloseMedia();
             _handle = ffmpeg.jaltaniaFFMPEG_MediaSource_OpenMedia(file);
             if (_handle > -1)
             {
@@ -85,6 +86,7 @@ namespace JALTANIA.Lib.FFMPEG
             if (_isOpenedFile)
             {
                 ffmpeg.jaltaniaFFMPEG_MediaSource_CloseMedia(_handle);
+                _handle = -1;
                 _isOpenedFile = false;
             }
         }
