@@ -55,8 +55,11 @@ namespace JALTANIA.Lib.FFMPEG
 
         public static bool DisposeLib()
         {
-            if (_libHandle != IntPtr.Zero)
-                return Native.FreeLibrary(_libHandle);
+            if (_libHandle != IntPtr.Zero && Native.FreeLibrary(_libHandle))
+            {
+                _libHandle = IntPtr.Zero;
+                return true;
+            }
 
             return false;
         }

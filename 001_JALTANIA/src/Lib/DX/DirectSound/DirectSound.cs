@@ -149,10 +149,11 @@ namespace JALTANIA.Lib.DX.DirectSound
 
         public static bool DisposeLib()
         {
-            if (_libHandle == IntPtr.Zero)
+            if (_libHandle == IntPtr.Zero || !Native.FreeLibrary(_libHandle))
                 return false;
 
-            return Native.FreeLibrary(_libHandle);
+            _libHandle = IntPtr.Zero;
+            return true;
         }
     }
 
