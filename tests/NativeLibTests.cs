@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using JALTANIA;
 using JALTANIA.Animation;
@@ -109,6 +110,10 @@ public unsafe class NativeLibTests
         UImage rgba = new UImage(2, 1, ImageFormat.RGBA);
         JALTANIAImage.CopyImage(rgb, rgba);
         Assert.Equal(new byte[] { 255, 0, 0, 255, 10, 20, 30, 255 }, Bytes(rgba));
+        // Copy of an image over outside pixels (SetImgPtr, as a camera buffer is given)
+        UImage over = new UImage(2, 1, ImageFormat.RGB);
+        typeof(UImage).GetMethod("SetImgPtr", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(over, new object[] { (IntPtr)rgb.imgData });
+        Assert.Equal(new byte[] { 255, 0, 0, 10, 20, 30 }, Bytes(over.Copy()));
 
         UImage big = new UImage(4, 2, ImageFormat.RGBA);
         JALTANIAImage.ScaleImage(rgba, big, ImageScale.PointScale);
@@ -118,6 +123,10 @@ public unsafe class NativeLibTests
         byte[] red = new byte[8];
         JALTANIAImage.ExtractChannel(0, big, red);
         Assert.Equal(new byte[] { 255, 255, 1, 1, 255, 255, 1, 1 }, red);
+        byte[] larger = new byte[9];
+        JALTANIAImage.ExtractChannel(0, big, larger);
+        Assert.Equal(new byte[] { 255, 255, 1, 1, 255, 255, 1, 1, 0 }, larger);
+        Assert.ThrowsAny<ArgumentException>(() => JALTANIAImage.ExtractChannel(0, big, new byte[7]));
         UImage alpha = new UImage(4, 2, ImageFormat.Gray);
         JALTANIAImage.CopyChannel(3, big, 0, alpha);
         Assert.Equal(new byte[] { 255, 255, 4, 4, 255, 255, 4, 4 }, Bytes(alpha));
@@ -136,13 +145,18 @@ public unsafe class NativeLibTests
     {
         float* x = stackalloc float[] { 1, -2, 3 }, y = stackalloc float[] { 4, 5, 6 }, r = stackalloc float[3];
         YeppMath.Add(x, y, r, 3);
-        YeppMath.Subtract(r, y, 3); // into y
+        YeppMath.Subtract(r, y, 3); // into r, as every in-place overload
         YeppMath.Multiply(r, 2f, 3);
-        Assert.Equal(new[] { 10f, 6f, 18f }, new ReadOnlySpan<float>(r, 3).ToArray());
-        Assert.Equal(new[] { 1f, -2f, 3f }, new ReadOnlySpan<float>(y, 3).ToArray());
+        Assert.Equal(new[] { 2f, -4f, 6f }, new ReadOnlySpan<float>(r, 3).ToArray());
+        Assert.Equal(new[] { 4f, 5f, 6f }, new ReadOnlySpan<float>(y, 3).ToArray());
         sbyte* s = stackalloc sbyte[] { 100, -5 };
         YeppMath.Subtract((sbyte)10, s, 2);
         Assert.Equal((-90, 15), (s[0], s[1]));
+        sbyte* three = stackalloc sbyte[200], sb = stackalloc sbyte[200];
+        new Span<sbyte>(three, 200).Fill(3);
+        YeppMath.Add(three, three, sb, 200);
+        YeppMath.Multiply(sb, three, sb, 200);
+        Assert.Equal((18, 18), (sb[0], sb[199]));
         Assert.Equal((2f, 14f, 6f), (YeppMath.Sum(x, 3), YeppMath.SumSquare(x, 3), YeppMath.SumAbs(x, 3)));
         float* angle = stackalloc float[] { 0, MathF.PI / 4 }, sin = stackalloc float[2], cos = stackalloc float[2], tan = stackalloc float[2];
         YeppMath.Sin(angle, sin, 2);
@@ -173,16 +187,17 @@ public unsafe class NativeLibTests
             File.Copy(Path.Combine(AppContext.BaseDirectory, name), Path.Combine(app, name));
         var info = new ProcessStartInfo("dotnet", "Tests.dll") { WorkingDirectory = app, RedirectStandardOutput = true, Environment = { ["L17_NATIVES"] = dir } };
         using Process p = Process.Start(info);
-        Assert.Equal("True True True True True 3", p.StandardOutput.ReadToEnd());
+        Assert.Equal("True True True True True True 3", p.StandardOutput.ReadToEnd());
     }
 
-    // Runs before Tests.dll's (empty) Main when the test above starts it as a program: SetLibPath of every *Lib class.
+    // Runs before Tests.dll's (empty) Main when the test above starts it as a program: OpenCV's info before its library
+    // is found, then SetLibPath of every *Lib class.
     [ModuleInitializer]
     internal static void FromProgramFolder()
     {
         string dir = Environment.GetEnvironmentVariable("L17_NATIVES");
         if (dir == null) return;
-        Console.Write($"{JALTANIALib.SetLibPath(dir) && JALTANIALib.isLibAvailable} {YeppLib.SetLibPath(dir)} " +
+        Console.Write($"{OpenCVLib.libInfo == ""} {JALTANIALib.SetLibPath(dir) && JALTANIALib.isLibAvailable} {YeppLib.SetLibPath(dir)} " +
             $"{OpenCVLib.SetLibPath(dir) && OpenCVLib.isLibAvailable} {FFMPEGLib.SetLibPath(dir) && FFMPEGLib.isLibAvailable} " +
             $"{DsoundLib.SetLibPath(dir) && DsoundLib.isLibAvailable} {JALTANIAMath.Sqrt(9)}");
     }
