@@ -69,9 +69,14 @@ public class ProgramHomeTests
     public void P8_LeaderboardSortsByChipAndByWin()
     {
         using var server = Server(0, "ann:100000:1:", "bob:300000:0:", "cat:50000:7:");
-        var names = Shows(server.Run(Home("ann", "click RankButton", "wait 5 PlayerRankItem(Clone)", "show", "click SortWinButton", "show",
-            "click SortChipButton", "show"))).Select(s => string.Join(" ", Regex.Matches(s, "PlayerRankItem\\(Clone\\)/playerName \"(\\w+)\"").Select(m => m.Groups[1].Value)));
-        Assert.Equal(new[] { "bob ann cat", "cat ann bob", "bob ann cat" }, names);
+        var shows = Shows(server.Run(Home("ann", "click RankButton", "wait 5 PlayerRankItem(Clone)", "show", "click SortWinButton", "show",
+            "click SortChipButton", "show", "click Leaderboard/CloseButton", "click BankButton", "wait 5 PopupPanel", "click PopupPanel/CloseButton",
+            "type pin 1234", "type rePin 1234", "click daftar", "wait 5 bank", "toggle simpan on", "type jumlah 30000", "click bank", "wait 1",
+            "click Bank/CloseButton", "click RankButton", "wait 1", "show")));
+        var names = shows.Select(s => string.Join(" ", Regex.Matches(s, "PlayerRankItem\\(Clone\\)/playerName \"(\\w+)\"").Select(m => m.Groups[1].Value)));
+        Assert.Equal(new[] { "bob ann cat", "cat ann bob", "bob ann cat", "bob ann cat" }, names);
+        // Reopened after ann put chips in the bank: her row shows what she holds now.
+        Assert.Contains("PlayerRankItem(Clone)/chipCount \"70 K\"", shows[3]);
     }
 
     [Fact]

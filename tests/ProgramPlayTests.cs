@@ -35,9 +35,12 @@ public class ProgramPlayTests
     {
         using var server = new GameServerProcess("cy:pw:5000");  // short of the third room's 10000
         var output = server.Run(Concat(Lobby("cy"), "click RoomInfoGUI(Clone)#3", "wait 5 PopupPanel", "show", "click PopupPanel/CloseButton",
-            "click RoomInfoGUI(Clone)", "wait 5 QQGameControl", "wait 0.5", "click MenuButton", "click LobbyButton", "wait 5 HomePage", "click PlayButton", "wait 5 QQGameControl"));
+            "click RoomInfoGUI(Clone)", "wait 5 QQGameControl", "wait 0.5", "click MenuButton", "click LobbyButton", "wait 5 HomePage", "click PlayButton", "wait 5 QQGameControl",
+            "wait 0.5", "click MenuButton", "click LobbyButton", "wait 5 HomePage", "click LobbyButton", "wait 5 QQRoomPage", "click RoomInfoGUI(Clone)#3", "wait 5 PopupPanel", "show"));
         Assert.Contains("PopupPanel/MessageText \"Chip anda tidak mencukupi.\"", Shows(output)[0]);
-        Assert.Equal(new[] { "QQ_Game", "Main_Menu", "QQ_Game" }, Regex.Matches(output.Split("> click PopupPanel")[1], "scene (.*)").Select(m => m.Groups[1].Value));
+        Assert.Equal(new[] { "QQ_Game", "Main_Menu", "QQ_Game", "Main_Menu", "QQ_Lobby" }, Regex.Matches(output.Split("> click PopupPanel")[1], "scene (.*)").Select(m => m.Groups[1].Value));
+        // The auto-match is over once its room is entered: a later refusal in the lobby is no auto-match error.
+        Assert.Contains("PopupPanel/TitleText \"Error\"", Shows(output)[1]);
     }
 
     [Fact]

@@ -29,6 +29,7 @@ namespace NewCardGame.Scene
         public GameObject inviteButton;
         public UnityEngine.UI.Text VersionText;
         public UnityEngine.UI.Button StoreButton;
+        private System.Action<EnterRoomMessage> _onAutoMatch;
 
         private void Start()
         {
@@ -58,6 +59,11 @@ namespace NewCardGame.Scene
             NetworkCallback.OnGetFriendList -= OnGetFriends;
             NetworkCallback.OnGetLeaderboard -= OnGetLeaderBoard;
             NetworkCallback.OnGetRoomList -= OnGetRooms;
+        }
+
+        private void OnDestroy()
+        {
+            NetworkCallback.OnEnterRoom -= _onAutoMatch;
         }
 
         public void GetInbox()
@@ -103,11 +109,13 @@ namespace NewCardGame.Scene
         {
             LoadingPanel.Instance.ShowPanel(Res.Get(ResType.PleaseWait));
             
-            NetworkCallback.OnEnterRoom += msg => 
+            NetworkCallback.OnEnterRoom -= _onAutoMatch;
+            NetworkCallback.OnEnterRoom += _onAutoMatch = msg => 
             {
-                NetworkCallback.OnEnterRoom = null;
+                NetworkCallback.OnEnterRoom -= _onAutoMatch;
                 LoadingPanel.Instance.HidePanel();
-                PopupPanel.Instance.Show("Automatch Error", msg.ErrorMessage);
+                if (msg.IsError)
+                    PopupPanel.Instance.Show("Automatch Error", msg.ErrorMessage);
             };
 
             NetworkManager.AutoMatchQqGame();
@@ -132,7 +140,7 @@ namespace NewCardGame.Scene
             var addData = false;
             foreach (var d in datas)
             {
-                if (playerRank.playerRankData.Exists(x => x.Name == d.Name) == false)
+                if (playerRank.playerRankData.Exists(x => x.Name == d.Name && x.Chip == d.Chip && x.Win == d.Win) == false)
                     addData = true;
             }
 
