@@ -71,7 +71,7 @@ public class AppLang : MonoBehaviour
 
     public void ClearDelegate()
     {
-        Delegate.RemoveAll(onLanguageChange, onLanguageChange);
+        onLanguageChange = (Action<UILanguage>)Delegate.RemoveAll(onLanguageChange, onLanguageChange);
     }
 
     private void OnTextEvaluated(int insertPosition, string tagName)

@@ -14,6 +14,10 @@ namespace CardGame.UI {
 			AppLang.INSTANCE.onLanguageChange += OnLangChanged;
 		}
 
+		void OnDestroy () {
+			AppLang.INSTANCE.onLanguageChange -= OnLangChanged;
+		}
+
 		void OnLangChanged(UILanguage lang) {
 			m_thisImage.sprite = spriteList[(int)lang];
 		}
@@ -27,6 +31,7 @@ namespace CardGame.UI {
 	public class UITextLangTranslator : MonoBehaviour {
 		string m_capturedText;
 		Text m_uitext;
+		System.Action<UILanguage> m_onLangChanged;
 
 		void Awake () {
 			m_uitext =  GetComponent<Text>();
@@ -34,10 +39,14 @@ namespace CardGame.UI {
 		}
 
 		void Start () {
-			AppLang.INSTANCE.onLanguageChange += (UILanguage lang) => 
+			AppLang.INSTANCE.onLanguageChange += m_onLangChanged = (UILanguage lang) => 
 			{
 				m_uitext.text = AppLang.INSTANCE.GetText(m_capturedText);
 			};
+		}
+
+		void OnDestroy () {
+			AppLang.INSTANCE.onLanguageChange -= m_onLangChanged;
 		}
 	}
 }
