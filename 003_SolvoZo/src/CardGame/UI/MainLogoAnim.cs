@@ -40,10 +40,11 @@ namespace CardGame.UI
                 if (m_timer > litDuration)
                 {
                     m_startState = !m_startState;
+                    bool state = m_startState;
                     foreach (GameObject light in lightObject)
                     {
-                        light.SetActive(m_startState);
-                        m_startState = !m_startState;
+                        light.SetActive(state);
+                        state = !state;
                     }
                     m_timer = 0;
                 }
