@@ -78,7 +78,7 @@ namespace SolvoZo.Game.QQ
 
             for (var i = 0; i < newCards.Count; i++)
             {
-                if (newCards[i] != this[i])
+                if (!newCards[i].Equals(this[i]))
                 {
                     Clear();
                     AddRange(newCards);

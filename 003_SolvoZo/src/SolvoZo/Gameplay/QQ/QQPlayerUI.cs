@@ -103,7 +103,13 @@ namespace SolvoZo.Gameplay.QQ
         }
 
         private bool _isTimerOn;
-        public void StartTimer(int time) { StartCoroutine(Timer(time)); }
+        private Coroutine _timer;
+        public void StartTimer(int time) 
+        {
+            if (_timer != null)
+                StopCoroutine(_timer);
+            _timer = StartCoroutine(Timer(time));
+        }
         public void StopTimer() 
         {
             _isTimerOn = false;
