@@ -73,6 +73,8 @@ namespace CardGame.Admin
             AdminName.text = name;
             gameObject.SetActive(true);
 
+            if (_timer != null)
+                StopCoroutine(_timer);
             _timer = StartCoroutine(Timer());
         }
 

@@ -213,7 +213,7 @@ namespace CardGame.Admin
             for (int i = ChipValue.Length - 1; i >= 0; i--)
             {
                 int ct = (int)(currenChip / ChipValue[i]);
-                currenChip -= ct * ChipValue[i];
+                currenChip -= (long)ct * ChipValue[i];
                 s += ct;
 
                 ct = Mathf.Clamp(ct, 0, 50);
@@ -230,11 +230,13 @@ namespace CardGame.Admin
 
         IEnumerator BidChipAnimation(List<int> chipsList, RectTransform source, RectTransform target)
         {
+            int denomination = chipsList.Count;
             foreach (var chip in chipsList)
             {
+                denomination--;
                 for (int i = 0; i < chip; i++)
                 {
-                    StartCoroutine(ChipAnimation(i, source, target));
+                    StartCoroutine(ChipAnimation(denomination, source, target));
                     AudioSource.PlayOneShot(ChipSound);
                     yield return new WaitForSeconds(0.001f);
                 }

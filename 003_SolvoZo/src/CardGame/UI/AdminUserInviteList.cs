@@ -37,6 +37,11 @@ namespace CardGame.UI
             NetworkManager.GetOnlineList(false);
         }
 
+        private void OnDisable()
+        {
+            NetworkCallback.OnGetOnlineUserList -= OnOnlinePlayers;
+        }
+
         // Use this for initialization
         void Start()
         {
