@@ -20,6 +20,7 @@ namespace NewCardGame
             {
                 if (PhotoDisplay.sprite != null)
                 {
+                    Destroy(PhotoDisplay.sprite.texture);
                     Destroy(PhotoDisplay.sprite);
                 }
                 PhotoDisplay.sprite = value;

@@ -215,6 +215,7 @@ namespace NewCardGame
             Debug.Log("Rect: x:" + x + " y:" + y + " w:" + w + " h:" + h);
 
             Color[] pix = tex.GetPixels(x, y, w, h);
+            Destroy(tex);
 
             Debug.Log("Pixels: " + pix.Length);
 
@@ -226,7 +227,7 @@ namespace NewCardGame
 
             Debug.Log("Photo width:" + destTex.width + " height:" + destTex.height);
 
-            PhotoConfirmation.AvatarSprite = Sprite.Create(destTex, new Rect(0.0f, 0.0f, 512, 512), new Vector2(256, 256));
+            PhotoConfirmation.AvatarSprite = Sprite.Create(destTex, new Rect(0.0f, 0.0f, 512, 512), new Vector2(0.5f, 0.5f));
             PhotoConfirmation.gameObject.SetActive(true);
             Debug.Log("PhotoConfirmation SHOULD be up");
             if (!PhotoConfirmation.isActiveAndEnabled)

@@ -91,7 +91,7 @@ namespace SolvoZo.Game.Data
             while (retry < 10)
             {
                 var url = "http://"+NetworkManager.Instance.Host.Ip()+"/profilepicture/" + Photo;
-                var www = UnityWebRequestTexture.GetTexture(url);
+                using var www = UnityWebRequestTexture.GetTexture(url);
                 www.downloadHandler = new DownloadHandlerTexture(false);
                 yield return www.SendWebRequest();
                 if (www.isNetworkError || www.isHttpError) {
