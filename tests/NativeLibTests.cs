@@ -56,6 +56,13 @@ public unsafe class NativeLibTests
         TweenAgent agent = new TweenAgent(2f, null) { status = TweenStatus.Tween };
         agent.Update(0.5f);
         Assert.Equal(0.25f, agent.progress, 3);
+
+        Tweener<float> bare = new Tweener<float>();
+        bare.StartReverse();
+        bare.Update(0.25f);
+        Assert.Equal(0.75f, bare.progress, 3);
+        bare.Stop();
+        Assert.Equal(TweenStatus.Stop, bare.status);
     }
 
     [Theory]

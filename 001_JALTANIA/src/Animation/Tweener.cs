@@ -3,7 +3,7 @@
  * unless the tween is resuming from Pause or continueProgressMode is on. Pause only changes
  * status, while Stop also clears progress and direction. Both Update overloads advance the base
  * tween only while status is Tween. Start, StartReverse and Stop each push the current value
- * through the generic delegate at once.
+ * through the generic delegate at once, when one is set.
  */
 using JALTANIA;
 using JALTANIA.Animation;
@@ -80,7 +80,7 @@ namespace JALTANIA.Animation {
 
       status = TweenStatus.Tween;
 
-      m_genericDelegate(ref m_value);
+      m_genericDelegate?.Invoke(ref m_value);
     }
 
     /// <summary>
@@ -96,7 +96,7 @@ namespace JALTANIA.Animation {
 
       status = TweenStatus.Tween;
 
-      m_genericDelegate(ref m_value);
+      m_genericDelegate?.Invoke(ref m_value);
     }
 
     /// <summary>
@@ -116,7 +116,7 @@ namespace JALTANIA.Animation {
       }
       // The delegate runs before status becomes Stop, so while it runs, status still reads as
       // before, for example Tween.
-      m_genericDelegate(ref m_value);
+      m_genericDelegate?.Invoke(ref m_value);
       status = TweenStatus.Stop;
     }
 
