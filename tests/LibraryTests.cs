@@ -51,6 +51,12 @@ public class LibraryTests
         Assert.Equal("page?id=7", doc["root"]["a"].FindAttribute("href").content);
         doc.Read("<p>A<x>X</x>B<y>Y</y>C<z>Z</z>D</p>");
         Assert.Equal("AXBYCZD", doc["p"].combinedContent);
+        doc.Read("<!DOCTYPE r><r><item\n\tid=\"x\"\n\tname=\"y\"/></r>");
+        SimpleXMLNode item = doc["r"]["item"];
+        Assert.Equal(("x", "y"), (item.FindAttribute("id").content, item.FindAttribute("name").content));
+        doc.Read("<single/>");
+        Assert.Equal("single", doc[0].name);
+        Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"", new SimpleXMLDoc().WriteToText());
     }
 
     [Fact]

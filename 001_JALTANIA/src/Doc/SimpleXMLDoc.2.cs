@@ -226,7 +226,7 @@ namespace JALTANIA.Doc
 						{
 							// this is declare tag
 							SimpleXMLNode xn_declare = new SimpleXMLNode();
-							readHeaderAndAttrib(currentIndex + 1, i - currentIndex + 3, ref xmlText, xn_declare, "?");
+							readHeaderAndAttrib(currentIndex + 1, i - currentIndex - 1, ref xmlText, xn_declare, "?");
 
 							// Future for read header
 							m_declare.FromXMLNode(xn_declare);
@@ -236,20 +236,27 @@ namespace JALTANIA.Doc
 							// A '/' right before '>' marks a self-closing tag. The span passed on
 							// excludes '<' and the trailing "/>", and the node sits one level
 							// below the open node. Like any other child, it gets a placeholder in
-							// the parent's content.
+							// the parent's content; with no open node it is a root of its own.
 							if(xmlText[i - 1] == '/' && !insideComment)
 							{
 								// Self closing single node one line
 								SimpleXMLNode xn = new SimpleXMLNode();
 								readHeaderAndAttrib(currentIndex + 1, i - currentIndex - 2, ref xmlText, xn, "\n");
 								xn.m_isOneLine = true;
-								xn.m_depth = deepIndex + 1;
+								if(currentNode == null)
+								{
+									m_node.Add(xn);
+								}
+								else
+								{
+									xn.m_depth = deepIndex + 1;
 
-								// Add placeholder on parent for convert xml text to string using ToXmlFormat
-								currentNode.m_content += "¶";
+									// Add placeholder on parent for convert xml text to string using ToXmlFormat
+									currentNode.m_content += "¶";
 
-								// Add to parent
-								currentNode.m_childs.Add(xn);
+									// Add to parent
+									currentNode.m_childs.Add(xn);
+								}
 							}
 							else if(xmlText[currentIndex + 1] == '/' && !insideComment)
 							{
@@ -268,9 +275,9 @@ namespace JALTANIA.Doc
 									}
 								}
 							}
-							else if(xmlText[i - 1] == '-')
+							else if(xmlText[i - 1] == '-' || (insideComment && xmlText[currentIndex + 2] != '-'))
 							{
-								// end comment
+								// end comment; a "<!" that opens no comment, such as a doctype, ends at its first '>'
 								insideComment = false;
 							}
 							else if(!insideComment)
@@ -335,8 +342,8 @@ namespace JALTANIA.Doc
 		{
 			StringBuilder sb = new StringBuilder();
 
-			// Only Read creates m_declare, so a document made with the parameterless constructor
-			// must be read before this runs. The final Trim drops the trailing newline.
+			// A document never read writes the default declaration. The final Trim drops the
+			// trailing newline.
 			sb.Append(m_declare.ToXmlFormat());
 			sb.AppendLine();
 
@@ -377,28 +384,28 @@ namespace JALTANIA.Doc
 		// Private functions
 		private void readHeaderAndAttrib(int startID, int count, ref string txt, SimpleXMLNode node, string ignoreChar)
 		{
-			// Splits a tag span into a name and quoted attributes, skipping characters listed in
-			// ignoreChar by advancing lastID. The first space ends the name. After that, '=' outside quotes
-			// closes an attribute name, and a pair of double quotes bounds its value; the
-			// attribute is added when the closing quote is seen. With no space, the whole span
-			// becomes the name.
+			// Splits a tag span into a name and quoted attributes, skipping a leading character
+			// listed in ignoreChar by advancing lastID. The first whitespace (space or line break)
+			// ends the name. After that, '=' outside quotes closes an attribute name, trimmed, and
+			// a pair of double quotes bounds its value; the attribute is added when the closing
+			// quote is seen. With no whitespace, the whole span becomes the name.
 			int lastID 					= startID;
 			bool insideQuote 		= false;
 			SimpleXMLAttribute xa = null;
 
 			for(int i = startID; i < (count + startID); i++)
 			{
-				if(string.IsNullOrEmpty(ignoreChar)
-				|| isContainChar(ignoreChar, txt[i]))
+				if(i == lastID && (string.IsNullOrEmpty(ignoreChar)
+				|| isContainChar(ignoreChar, txt[i])))
 				{
 					lastID++;
 				}
-				else if(txt[i] == ' ' && xa == null)
+				else if(char.IsWhiteSpace(txt[i]) && xa == null)
 				{
 					// no tag name, provide assign the name
 					if(string.IsNullOrEmpty(node.m_name))
 					{
-						node.m_name = txt.Substring(lastID, i - startID);// Yes, use startID instead of static number 1
+						node.m_name = txt.Substring(lastID, i - lastID);
 					}
 					lastID = i;
 					xa = new SimpleXMLAttribute();
@@ -407,7 +414,7 @@ namespace JALTANIA.Doc
 				{
 					if(txt[i] == '=' && !insideQuote)
 					{
-						xa.m_name = txt.Substring(lastID + 1, i - lastID - 1);
+						xa.m_name = txt.Substring(lastID + 1, i - lastID - 1).Trim();
 					}
 					else if(txt[i] == '"')
 					{
@@ -509,7 +516,7 @@ namespace JALTANIA.Doc
 		}
 
 		// Private variables
-		private SimpleXMLDeclare m_declare;
+		private SimpleXMLDeclare m_declare = new SimpleXMLDeclare();
 		private bool m_autoTrim;
 		/// <summary>
 		/// Root nodes of the document; Read replaces this list.

@@ -47,7 +47,7 @@ namespace JALTANIA.Doc
 
     public class SimpleXMLDeclare {
         public string version = "1.0";
-        public Encoding encoding = new UTF7Encoding();
+        public Encoding encoding = new UTF8Encoding();
         public bool standalone = true;
         public SimpleXMLNode ToXMLNode()
         {
