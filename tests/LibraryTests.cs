@@ -28,6 +28,14 @@ public class LibraryTests
         again.ReadCSV(text, ',');
         Assert.Equal((3, 2), (again.rowCount, again.coloumCount));
         Assert.Equal(new[] { "id", "name", "1", "Doe, J", "7", "Ann" }, Array.ConvertAll(again.GetCSVItems(), i => i.value));
+        again[1, 2] = "x\ny";
+        again.WriteCSV(',', out text);
+        again.ReadCSV(text + "a,", ',');
+        Assert.Equal((4, 2, "x\ny", ""), (again.rowCount, again.coloumCount, again[1, 2], again[1, 3]));
+        again.ReadCSV("a,b,c\n\nd", ',');
+        Assert.Equal((3, 3, "", "d", ""), (again.rowCount, again.coloumCount, again[0, 1], again[0, 2], again[2, 2]));
+        again.ReadCSV("x", ',');
+        Assert.Equal((1, 1), (again.rowCount, again.coloumCount));
     }
 
     [Fact]

@@ -62,6 +62,9 @@ namespace JALTANIA.Doc
         public bool ReadCSV(string text, char delimitter)
         {
             items.Clear();
+            m_maxX = -1;
+            m_maxY = -1;
+            List<int> rowSizes = new List<int>();
             int currentMaxX = 0;
             int currentMaxY = 0;
             int length = text.Length;
@@ -96,6 +99,7 @@ namespace JALTANIA.Doc
                                 {
                                     m_maxX = currentMaxX;
                                 }
+                                rowSizes.Add(currentMaxX + 1);
                                 currentMaxX = 0;
                                 if (i + 1 < length && text[i + 1] == '\r') i++;
                             }                            
@@ -124,17 +128,19 @@ namespace JALTANIA.Doc
                     {
                         m_maxX = currentMaxX;
                     }
+                    rowSizes.Add(currentMaxX + 1);
                     currentMaxX = 0;
                     
                     start = i + 1;
                 }
             }
 
-            // A last line without a newline still makes a row.
-            if (start < length)
+            // A last line without a newline still makes a row, also when it ends in an empty cell.
+            if (start < length || currentMaxX > 0)
             {
                 currentMaxY++;
                 items.Add(text.Substring(start));
+                rowSizes.Add(currentMaxX + 1);
                 if (currentMaxX > m_maxX)
                 {
                     m_maxX = currentMaxX;
@@ -145,6 +151,11 @@ namespace JALTANIA.Doc
                 m_maxY = currentMaxY;
             }
             m_maxX++;
+            // Short rows are padded with empty cells, so every row holds coloumCount cells.
+            for (int r = rowSizes.Count - 1, end = items.Count; r >= 0; end -= rowSizes[r], r--)
+            {
+                for (int k = rowSizes[r]; k < m_maxX; k++) items.Insert(end, "");
+            }
             return true;
         }
 
@@ -159,7 +170,7 @@ namespace JALTANIA.Doc
                     if (!string.IsNullOrEmpty(printItem))
                     {
                         printItem = printItem.Replace("\"", "\"\"");
-                        if (printItem.Contains("\"") || printItem.Contains(delimitter.ToString()))
+                        if (printItem.Contains("\"") || printItem.Contains(delimitter.ToString()) || printItem.Contains("\n"))
                         {
                             printItem = "\"" + printItem + "\"";
                         }
