@@ -137,6 +137,10 @@ public class LibraryTests
         Assert.Equal(Log.encodingMode.UTF8, log.EncodingMode);
         log.WriteNew(new[] { "x" }, Log.encodingMode.ASCII);
         Assert.Equal("x" + Environment.NewLine, File.ReadAllText(file, Encoding.ASCII));
+        string other = TempFile("b.log");
+        File.WriteAllLines(other, new[] { "b" });
+        Assert.True(log.Read(other));
+        Assert.Equal(new[] { "b" }, File.ReadAllLines(other, Encoding.ASCII));
 
         string sev = TempFile("s.log");
         JALTANIALog j = new JALTANIALog(sev);

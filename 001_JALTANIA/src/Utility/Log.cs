@@ -51,10 +51,11 @@ namespace JALTANIA.Utility
             try
             {
                 // myFile is replaced before the read, so it keeps the new path even when reading
-                // fails and false comes back. With autoCompile on, the lines read are written
-                // straight back to that file.
+                // fails and false comes back. The lines read replace the buffer, and with
+                // autoCompile on they are written straight back to that file.
                 this.myFile = new FileInfo(file);
                 string[] myLines = File.ReadAllLines(this.myFile.FullName);
+                this.Reset();
                 this.Write(myLines);
                 return true;
             }
