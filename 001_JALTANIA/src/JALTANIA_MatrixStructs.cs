@@ -1,9 +1,10 @@
 /*
- * Gives the 3×3 and 4×4 float structs their four arithmetic operators without doing any arithmetic
- * here. Each operator builds a zeroed result, then passes the Ptr of both operands and of the
- * result to a UMath routine. It also passes an element count, 9 or 16, equal to the number of
- * float fields. Correctness rests on two things kept in step: the fields being declared in a fixed
- * order, and the count matching how many there are.
+ * Gives the 3×3 and 4×4 float structs their four arithmetic operators. Each operator builds a
+ * zeroed result. +, - and / pass the Ptr of both operands and of the result to a UMath routine,
+ * element by element, with an element count, 9 or 16, equal to the number of float fields; *
+ * forms the row-by-column matrix product through the same pointers. Correctness rests on two
+ * things kept in step: the fields being declared in a fixed order, and the count matching how
+ * many there are.
  */
 namespace JALTANIA
 {
@@ -69,9 +70,11 @@ namespace JALTANIA
         public static unsafe Matrix3x3 operator *(Matrix3x3 a, Matrix3x3 b)
         {
             Matrix3x3 c = new Matrix3x3();
-            // The UMath call receives only three pointers and a count, with no row or column size,
-            // so * pairs up fields by position instead of forming a row-by-column product.
-            UMath.MassMultiply(a.Ptr, b.Ptr, c.Ptr, 9);
+            // Field i of c (row i / 3, column i % 3) sums that row of a times that column of b.
+            float* pa = a.Ptr, pb = b.Ptr, pc = c.Ptr;
+            for (int i = 0; i < 9; i++)
+                for (int k = 0; k < 3; k++)
+                    pc[i] += pa[i / 3 * 3 + k] * pb[k * 3 + i % 3];
             return c;
         }
         /// <summary>
@@ -151,7 +154,11 @@ namespace JALTANIA
         public static unsafe Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
         {
             Matrix4x4 c = new Matrix4x4();
-            UMath.MassMultiply(a.Ptr, b.Ptr, c.Ptr, 16);
+            // As in Matrix3x3, row by column.
+            float* pa = a.Ptr, pb = b.Ptr, pc = c.Ptr;
+            for (int i = 0; i < 16; i++)
+                for (int k = 0; k < 4; k++)
+                    pc[i] += pa[i / 4 * 4 + k] * pb[k * 4 + i % 4];
             return c;
         }
         /// <summary>
