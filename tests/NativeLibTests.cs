@@ -94,10 +94,10 @@ public unsafe class NativeLibTests
         Matrix3x3 sum = JALTANIAMath.AddMatrix(a, b);
         Assert.Equal((5f, 7f, 6f, 3f), (sum.v00, sum.v11, sum.v21, sum.v22));
         Assert.Equal(sum, a + b);
-        Assert.Equal((4f, 10f, 0f), ((a * b).v00, (a * b).v11, (a * b).v21));
+        Assert.Equal((4f, 10f, 18f), ((a * b).v00, (a * b).v11, (a * b).v21));
         Assert.Equal((-3f, -6f), ((a - b).v00, (a - b).v21));
-        Matrix4x4 m = new Matrix4x4 { v00 = 8, v33 = 9 }, d = new Matrix4x4 { v00 = 2, v33 = 3 };
-        Assert.Equal((4f, 3f, 27f, 9f), ((m / d).v00, (m / d).v33, (m * d).v33, (m + m - m).v33));
+        Matrix4x4 m = new Matrix4x4 { v00 = 8, v30 = 1, v33 = 9 }, d = new Matrix4x4 { v00 = 2, v33 = 3 };
+        Assert.Equal((4f, 3f, 27f, 2f, 9f), ((m / d).v00, (m / d).v33, (m * d).v33, (m * d).v30, (m + m - m).v33));
     }
 
     [Fact]
