@@ -28,6 +28,14 @@ public class LibraryTests
         again.ReadCSV(text, ',');
         Assert.Equal((3, 2), (again.rowCount, again.coloumCount));
         Assert.Equal(new[] { "id", "name", "1", "Doe, J", "7", "Ann" }, Array.ConvertAll(again.GetCSVItems(), i => i.value));
+        again[1, 2] = "x\ny";
+        again.WriteCSV(',', out text);
+        again.ReadCSV(text + "a,", ',');
+        Assert.Equal((4, 2, "x\ny", ""), (again.rowCount, again.coloumCount, again[1, 2], again[1, 3]));
+        again.ReadCSV("a,b,c\n\nd", ',');
+        Assert.Equal((3, 3, "", "d", ""), (again.rowCount, again.coloumCount, again[0, 1], again[0, 2], again[2, 2]));
+        again.ReadCSV("x", ',');
+        Assert.Equal((1, 1), (again.rowCount, again.coloumCount));
     }
 
     [Fact]
@@ -51,6 +59,12 @@ public class LibraryTests
         Assert.Equal("page?id=7", doc["root"]["a"].FindAttribute("href").content);
         doc.Read("<p>A<x>X</x>B<y>Y</y>C<z>Z</z>D</p>");
         Assert.Equal("AXBYCZD", doc["p"].combinedContent);
+        doc.Read("<!DOCTYPE r><r><item\n\tid=\"x\"\n\tname=\"y\"/></r>");
+        SimpleXMLNode item = doc["r"]["item"];
+        Assert.Equal(("x", "y"), (item.FindAttribute("id").content, item.FindAttribute("name").content));
+        doc.Read("<single/>");
+        Assert.Equal("single", doc[0].name);
+        Assert.StartsWith("<?xml version=\"1.0\" encoding=\"UTF-8\"", new SimpleXMLDoc().WriteToText());
     }
 
     [Fact]
@@ -123,6 +137,10 @@ public class LibraryTests
         Assert.Equal(Log.encodingMode.UTF8, log.EncodingMode);
         log.WriteNew(new[] { "x" }, Log.encodingMode.ASCII);
         Assert.Equal("x" + Environment.NewLine, File.ReadAllText(file, Encoding.ASCII));
+        string other = TempFile("b.log");
+        File.WriteAllLines(other, new[] { "b" });
+        Assert.True(log.Read(other));
+        Assert.Equal(new[] { "b" }, File.ReadAllLines(other, Encoding.ASCII));
 
         string sev = TempFile("s.log");
         JALTANIALog j = new JALTANIALog(sev);
