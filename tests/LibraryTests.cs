@@ -8,7 +8,7 @@ using JALTANIA.Math;
 using JALTANIA.Utility;
 using Xunit;
 
-// L2–L7: the managed jobs of 001_JALTANIA, through its public classes.
+// L2–L7: the managed jobs of JALTANIA, through its public classes.
 public class LibraryTests
 {
     static string TempFile(string name) => Path.Combine(Directory.CreateTempSubdirectory().FullName, name);

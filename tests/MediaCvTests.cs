@@ -11,7 +11,7 @@ using JALTANIA.Media;
 using JALTANIA.Utility.OpenCV;
 using Xunit;
 
-// L12–L16: media, OpenCV and DirectSound jobs of 001_JALTANIA over the native libraries of stubs/native.
+// L12–L16: media, OpenCV and DirectSound jobs of JALTANIA over the native libraries of stubs/native.
 public class MediaCvTests
 {
     // Made at test time by Debian's ffmpeg program: 10 frames of 64x48 at 10 fps, red left half, blue right half.

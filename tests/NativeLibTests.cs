@@ -13,7 +13,7 @@ using JALTANIA.Lib.OpenCV;
 using JALTANIA.Lib.Yepp;
 using Xunit;
 
-// L1, L8–L11, L17: the 001_JALTANIA jobs that run on the native replacements (stubs/native).
+// L1, L8–L11, L17: the JALTANIA jobs that run on the native replacements (stubs/native).
 public unsafe class NativeLibTests
 {
     static byte[] Bytes(UImage img) => new ReadOnlySpan<byte>(img.imgData, img.length * (int)img.imgFmt).ToArray();

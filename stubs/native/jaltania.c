@@ -1,6 +1,6 @@
 /*
  * Replacement for the native JALTANIA library (libjaltania.so): the library part that
- * 001_JALTANIA/src/Lib/JALTANIALib.cs binds and its public wrappers reach: version info,
+ * JALTANIA/src/Lib/JALTANIALib.cs binds and its public wrappers reach: version info,
  * memory copy, element-wise maths, sums, scalar maths, the 3x3 matrix add and tween easing.
  * The image functions are in jaltania_image.c.
  * Written from the C# callers; integers and bytes wrap, an integer division by zero gives 0.
@@ -65,7 +65,7 @@ float jaltaniaMath_Pow_Single(float v, float e) { return powf(v, e); }
 
 void jaltaniaMath_Matrix3x3_Add2(JMatrix3x3 a, JMatrix3x3 b, JMatrix3x3 *r) { for (int i = 0; i < 9; i++) r->v[i] = a.v[i] + b.v[i]; }
 
-/* TweenType (001_JALTANIA/src/Animation/TweenType.cs): Linear only */
+/* TweenType (JALTANIA/src/Animation/TweenType.cs): Linear only */
 float jaltaniaAnim_Tween(float start, float end, float t, int32_t type)
 {
 	return start + (end - start) * t;

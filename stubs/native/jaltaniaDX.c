@@ -1,6 +1,6 @@
 /*
  * Stand-in for the native DirectSound wrapper (libjaltaniaDX.so) that
- * 001_JALTANIA/src/Lib/DX/DirectSound/DirectSound.cs binds: there is no DirectSound here, so
+ * JALTANIA/src/Lib/DX/DirectSound/DirectSound.cs binds: there is no DirectSound here, so
  * DSnd_Create gives a plain device record for a window handle, failing as DirectSound's cooperative
  * level does for a null handle, and DSnd_GetError gives the last failure's name (empty when none
  * failed). No sound is played.

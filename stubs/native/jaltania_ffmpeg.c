@@ -1,6 +1,6 @@
 /*
  * Replacement for the native FFmpeg wrapper (libjaltania_ffmpeg.so) that
- * 001_JALTANIA/src/Lib/FFMPEG/FFMPEG.cs binds: the functions its public classes reach, written from
+ * JALTANIA/src/Lib/FFMPEG/FFMPEG.cs binds: the functions its public classes reach, written from
  * the C# callers over Debian's FFmpeg 5.1 (libavformat, libavcodec, libswscale, libavutil).
  * A media id is a slot of the table below; a stream id is the stream's index in its file.
  * Pixel formats cross in the C# numbering (jaltania_pixfmt.h). Output is converted for video

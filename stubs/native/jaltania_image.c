@@ -1,6 +1,6 @@
 /*
  * Replacement for the image part of the native JALTANIA library (libjaltania.so), as
- * 001_JALTANIA/src/Lib/JALTANIAImage.cs and JALTANIAImageFilter.cs call it.
+ * JALTANIA/src/Lib/JALTANIAImage.cs and JALTANIAImageFilter.cs call it.
  * A format's value is its bytes per pixel (Gray 1, RGB 3, RGBA 4); channels are in R,G,B(,A) order.
  * Written from the C# callers.
  */

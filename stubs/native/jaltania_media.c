@@ -1,6 +1,6 @@
 /*
  * Replacement for the media part of the native JALTANIA library (libjaltania.so): the
- * jaltaniaMedia_* functions that 001_JALTANIA/src/Media/MediaSource.cs reaches, written from that
+ * jaltaniaMedia_* functions that JALTANIA/src/Media/MediaSource.cs reaches, written from that
  * caller over Debian's FFmpeg 5.1 (libavformat, libavcodec). A media's id is a slot of the table
  * below. Stream info gives FFmpeg's media type and codec id, and pixel formats in the C# numbering
  * (jaltania_pixfmt.h); no output is set up here, so the destination size and format are the source's.

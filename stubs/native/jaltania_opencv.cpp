@@ -1,6 +1,6 @@
 /*
  * Replacement for the native OpenCV wrapper (libjaltania_opencv.so) that
- * 001_JALTANIA/src/Lib/OpenCV/OpenCV.cs binds: the functions its public classes reach, written from
+ * JALTANIA/src/Lib/OpenCV/OpenCV.cs binds: the functions its public classes reach, written from
  * the C# callers as C exports over Debian's OpenCV 4.6 (core, imgproc, objdetect, imgcodecs).
  * No window can open here, so showImg writes the image to "<window name>.png" in the current
  * folder instead, and Test shows the image file it is given the same way.

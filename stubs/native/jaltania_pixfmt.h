@@ -1,5 +1,5 @@
 /*
- * Part of the FFmpeg replacements (libjaltania_ffmpeg.so and the media part of libjaltania.so): pixel-format numbers between the C# AVPixelFormat (001_JALTANIA/src/Lib/FFMPEG/FFMPEG.cs, which
+ * Part of the FFmpeg replacements (libjaltania_ffmpeg.so and the media part of libjaltania.so): pixel-format numbers between the C# AVPixelFormat (JALTANIA/src/Lib/FFMPEG/FFMPEG.cs, which
  * numbers them as an older FFmpeg did) and Debian's FFmpeg 5.1, shared by jaltania_ffmpeg.c and
  * jaltania_media.c. The C# members are listed by FFmpeg name in C# order ("-" where 5.1 has none):
  * C# values 0..119, then 295..332.

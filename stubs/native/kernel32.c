@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Windows host's kernel32 (libkernel32.so): the three calls that
- * 001_JALTANIA/src/Lib/Native.cs binds, over dlopen/dlclose. A Windows path "folder\name.dll"
+ * JALTANIA/src/Lib/Native.cs binds, over dlopen/dlclose. A Windows path "folder\name.dll"
  * is loaded as "folder/libname.so"; a name without a folder is looked for in the folder that
  * SetDllDirectory was last given. As on Windows, where later loads then find that folder's DLLs,
  * SetDllDirectory loads each lib*.so of the folder, so .NET's later dlopen("lib<name>.so") finds it

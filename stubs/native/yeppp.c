@@ -1,6 +1,6 @@
 /*
  * Replacement for the Yeppp! 1.0 library (libyeppp.so): only the 40 functions that
- * 001_JALTANIA/src/Lib/Yepp/YeppLib.cs and YeppMath.cs reach, as plain loops.
+ * JALTANIA/src/Lib/Yepp/YeppLib.cs and YeppMath.cs reach, as plain loops.
  * Written from the C# callers. IV marks the operand written in place, S a scalar; integers wrap.
  */
 #include <stdint.h>
