@@ -31,7 +31,7 @@ public abstract class UnityTest
     protected static void Near(Vector3 e, Vector3 a) => Assert.True((e - a).magnitude < 1e-4f, $"{e} != {a}");
 }
 
-// U1–U4: the jobs of 002_JALTANIAUnity on the Unity stand-in.
+// U1–U4: the jobs of JALTANIAUnity on the Unity stand-in.
 [Collection("Unity")]
 public class UnityJobTests : UnityTest
 {

@@ -1,6 +1,6 @@
 /*
  * Replacement for the render-plugin part of the native JALTANIA library (libjaltania.so), the
- * jaltaniaUnity_* calls of 002_JALTANIAUnity/src/Utility/TextureUtility.cs. SetupTexture names a
+ * jaltaniaUnity_* calls of JALTANIAUnity/src/Utility/TextureUtility.cs. SetupTexture names a
  * texture's pixel memory (Texture.GetNativeTexturePtr), a buffer and a direction; the render
  * event that RendFunct returns, issued through GL.IssuePluginEvent, copies the bytes buffer to
  * texture (write) or texture to buffer (read). Written from the C# callers.
