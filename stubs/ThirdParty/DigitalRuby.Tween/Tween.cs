@@ -1,5 +1,5 @@
 // Replacement for the core of DigitalRuby.Tween, of which the game holds only the tail
-// (003_SolvoZo/src/DigitalRuby/Tween, whose tweens TweenFactory makes, so this file is compiled into SolvoZo as the
+// (SolvoZo/src/DigitalRuby/Tween, whose tweens TweenFactory makes, so this file is compiled into SolvoZo as the
 // asset's files are in Unity): TweenFactory starts tweens and advances them once a frame, from a hidden
 // object's Update on the Unity stand-in's clock; a tween blends its start value to its end value over its duration
 // through the scale function and its type's lerp, calls progress every frame and completion at the end.
