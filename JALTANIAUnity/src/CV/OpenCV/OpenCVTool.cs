@@ -27,7 +27,7 @@ namespace JALTANIA.Unity.CV.OpenCV
             TextureUtility.UnsafeGetPixels(texPtr, texWidth, texHeight, mat.data, mat.width * mat.height * 4);
             
             cv.CvtColor(mat, mat, ColorCvtCode.RGBA2BGRA, 0);
-            cv.Flip(mat, mat, 0);
+            cv.Flip(mat, mat, FlipCode.Y);
         }
 
         public static unsafe void MatToTexture(IntPtr texPtr, int texWidth, int texHeight, cv.Mat mat)
@@ -35,9 +35,9 @@ namespace JALTANIA.Unity.CV.OpenCV
             if (mat.type != MatType.U8C4)
                 throw new OpenCVException("Mat type is not suitable for Texture");
 
-            cv.Mat outMat = new cv.Mat(mat.width, mat.height, (int)mat.type);
+            cv.Mat outMat = new cv.Mat(mat.width, mat.height, mat.type);
 
-            cv.Flip(mat, outMat, 0);
+            cv.Flip(mat, outMat, FlipCode.Y);
             cv.CvtColor(outMat, outMat, ColorCvtCode.RGBA2BGRA, 0);
             TextureUtility.UnsafeSetPixels(texPtr, texWidth, texHeight, outMat.data, outMat.width * outMat.height * 4);
 
