@@ -16,7 +16,7 @@ namespace JALTANIA.Unity.Utility
                 tex.width,
                 tex.height,
                 img.imgData,
-                (int)img.length * (int)img.imgFmt
+                img.length * (int)img.imgFmt
                 );
         }
 
