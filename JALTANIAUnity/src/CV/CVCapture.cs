@@ -54,13 +54,13 @@ namespace JALTANIA.Unity.CV
                     {
                         m_img = new CVImage(camWidth, camHeight);
 
-                        var field = m_img.GetType().GetMethod("SetImgPtr", 
+                        var method = m_img.GetType().GetMethod("SetImgPtr", 
                             System.Reflection.BindingFlags.Instance |
                             System.Reflection.BindingFlags.Static |
                             System.Reflection.BindingFlags.NonPublic);
                         
-                        if (field != null)
-                            field.Invoke(m_img, new object[] {(IntPtr)ptr});
+                        if (method != null)
+                            method.Invoke(m_img, new object[] {(IntPtr)ptr});
 
                         return m_img;
                     }
