@@ -29,16 +29,16 @@ public class Bank : MonoBehaviour
     {
         if(jumlah.text.Length > 0)
         {
-            long j = long.Parse(jumlah.text);
+            long amount = long.Parse(jumlah.text);
             if (simpan.isOn)
             {
-                if (j <= bankAccount.Chips)
-                    NetworkManager.SimpanAmbil(j, simpan.isOn);
+                if (amount <= bankAccount.Chips)
+                    NetworkManager.SimpanAmbil(amount, simpan.isOn);
             }
             else
             {
-                if (j <= bankAccount.Bank)
-                    NetworkManager.SimpanAmbil(j, simpan.isOn);
+                if (amount <= bankAccount.Bank)
+                    NetworkManager.SimpanAmbil(amount, simpan.isOn);
             }
         }
     }
@@ -47,23 +47,23 @@ public class Bank : MonoBehaviour
     {
         if(jumlah.text.Length > 0)
         {
-            long j = long.Parse(jumlah.text);
+            long amount = long.Parse(jumlah.text);
 
             if (simpan.isOn)
             {
-                if(j > bankAccount.Chips)
+                if(amount > bankAccount.Chips)
                 {
-                    j = bankAccount.Chips;
-                    jumlah.text = j.ToString();
+                    amount = bankAccount.Chips;
+                    jumlah.text = amount.ToString();
                 }
             }
             else
             {
-                if (j > bankAccount.Bank)
+                if (amount > bankAccount.Bank)
                 {
                     Debug.Log(jumlah.text);
-                    j = bankAccount.Bank;
-                    jumlah.text = j.ToString();
+                    amount = bankAccount.Bank;
+                    jumlah.text = amount.ToString();
                 }
             }
         }
