@@ -101,8 +101,8 @@ namespace SolvoZo.Game.Data
                 }
 
                 try {
-                    var t = ((DownloadHandlerTexture)www.downloadHandler).texture;
-                    Avatar = Sprite.Create(t, new Rect(0, 0, t.width, t.height),
+                    var texture = ((DownloadHandlerTexture)www.downloadHandler).texture;
+                    Avatar = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height),
                         Vector2.zero);
                     break;
                 } catch (System.Exception) 
