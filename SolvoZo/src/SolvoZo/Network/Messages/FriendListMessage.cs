@@ -18,10 +18,10 @@ namespace SolvoZo.Network.Messages
         protected override void LoadData(SFSObject data)
         {
             Friends = new List<UserData>();
-            var temp = data.GetSFSArray("friendList");
+            var array = data.GetSFSArray("friendList");
             // An empty array gives an empty list; on error Friends stays null.
-            for (var i = 0; i < temp.Size(); i++)
-                Friends.Add(new UserData(temp.GetSFSObject(i)));
+            for (var i = 0; i < array.Size(); i++)
+                Friends.Add(new UserData(array.GetSFSObject(i)));
         }
     }
 }

@@ -19,9 +19,9 @@ namespace SolvoZo.Network.Messages
         {
             Messages = new List<Msg>();
             // Messages stays null when the reply holds an error, since LoadData never runs.
-            var temp = data.GetSFSArray("message");
-            for (var i = 0; i < temp.Size(); i++)
-                Messages.Add(new Msg(temp.GetSFSObject(i)));
+            var array = data.GetSFSArray("message");
+            for (var i = 0; i < array.Size(); i++)
+                Messages.Add(new Msg(array.GetSFSObject(i)));
         }
     }
 
