@@ -313,9 +313,9 @@ namespace SolvoZo.Gameplay.QQ
 
             for (var i = 0; i < cards.Count; i++)
             {
-                var g = cardsResult.Find(x => x.name.Equals(cards[i].Name)).gameObject;
-                g.transform.SetParent(cardResultBase[i]);
-                g.transform.localPosition = Vector3.zero;
+                var cardObject = cardsResult.Find(x => x.name.Equals(cards[i].Name)).gameObject;
+                cardObject.transform.SetParent(cardResultBase[i]);
+                cardObject.transform.localPosition = Vector3.zero;
             }
 
             resultLeft.text = cards.Left.ToString();
