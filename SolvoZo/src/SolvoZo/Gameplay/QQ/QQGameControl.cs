@@ -238,11 +238,11 @@ namespace SolvoZo.Gameplay.QQ
             List<int> chips = new List<int>();
             for (int i = chipValue.Length - 1; i >= 0; i--)
             {
-                var x = (int)(currenChip / chipValue[i]);
-                currenChip -= x * chipValue[i];
-                sum += x;
-                x = Mathf.Clamp(x, 0, 2);
-                chips.Add(x);
+                var count = (int)(currenChip / chipValue[i]);
+                currenChip -= count * chipValue[i];
+                sum += count;
+                count = Mathf.Clamp(count, 0, 2);
+                chips.Add(count);
             }
 
 
