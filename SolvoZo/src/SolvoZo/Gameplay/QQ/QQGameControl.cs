@@ -76,8 +76,7 @@ namespace SolvoZo.Gameplay.QQ
             chipValue = new int[gameUI.chips.Length];
             for (int i = 0; i < chipValue.Length; i++)
             {
-                var value = (int)Math.Pow(10, i + 1);
-                chipValue[i] = value;
+                chipValue[i] = (int)Math.Pow(10, i + 1);
             }
 
             // Callbacks
@@ -163,8 +162,7 @@ namespace SolvoZo.Gameplay.QQ
         public void OnGameUpdate(QqUpdateMessage msg)
         {
             LoadingPanel.Instance.HidePanel();
-            var data = msg.Data;
-            Game.Update(data);
+            Game.Update(msg.Data);
             gameUI.HideResult();
             gameUI.HideWinner();
 
