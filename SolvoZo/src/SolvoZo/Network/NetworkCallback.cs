@@ -117,8 +117,7 @@ namespace SolvoZo.Network
 
 					for (var idx = 0; idx < roomList.Size(); idx ++)
 					{
-						var room = roomList.GetSFSObject(idx);
-						list.Add(new QqRoom(room));
+						list.Add(new QqRoom(roomList.GetSFSObject(idx)));
 					}
 
 					NetworkManager.Rooms = list;
