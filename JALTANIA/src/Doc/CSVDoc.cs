@@ -83,16 +83,16 @@ namespace JALTANIA.Doc
                     }
                     else
                     {
-                        bool currentValueoutC = i + 1 < length && text[i + 1] == delimitter;
-                        bool currentValuoutCTailRow = i + 1 >= length || text[i + 1] == '\r' || text[i + 1] == '\n';
-                        if (currentValueoutC || currentValuoutCTailRow)
+                        bool quoteEndsCell = i + 1 < length && text[i + 1] == delimitter;
+                        bool quoteEndsRow = i + 1 >= length || text[i + 1] == '\r' || text[i + 1] == '\n';
+                        if (quoteEndsCell || quoteEndsRow)
                         {
                             items.Add(text.Substring(start, i - start).Replace("\"\"","\""));
-                            if (currentValueoutC)
+                            if (quoteEndsCell)
                             {
                                 currentMaxX++;
                             }
-                            else if (currentValuoutCTailRow)
+                            else if (quoteEndsRow)
                             {
                                 currentMaxY++;
                                 if (currentMaxX > m_maxX)
