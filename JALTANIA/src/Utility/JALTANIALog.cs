@@ -81,8 +81,8 @@ namespace JALTANIA.Utility
             string procName = procList[procList.Count - 1];
             string nowDateTime = System.DateTime.UtcNow.ToShortDateString() + " " +
                 System.DateTime.UtcNow.TimeOfDay.ToString();
-            string isSucc_failed = isSuccess ? "ok" : "failed";
-            Write("[" + nowDateTime + "] " + procName + "..." + isSucc_failed);
+            string outcome = isSuccess ? "ok" : "failed";
+            Write("[" + nowDateTime + "] " + procName + "..." + outcome);
             procList.RemoveAt(procList.Count - 1);
         }
     }
