@@ -40,11 +40,11 @@ namespace JALTANIA.Lib.FFMPEG
 
         public static bool SetLibPath(string libPath)
         {
-            bool _isLibAvail = Native.SetDllDirectory(libPath);
-            if (_isLibAvail)
+            bool success = Native.SetDllDirectory(libPath);
+            if (success)
                 InitializeLib();
 
-            return _isLibAvail;
+            return success;
         }
 
         public static bool LoadLib(string libPath)
