@@ -20,9 +20,9 @@ namespace JALTANIA.Lib
             JALTANIALib.jaltaniaImage_copyChannel(srcChannel, srcImgFmt, srcImgPtr, dstChannel, dstImgFormat, dstImagePtr, dCount);
         }
 
-        public unsafe static void UnsafeExtractChannel(int channel, ImageFormat imgFmt, byte* imgPtr, byte* buff, int imgData)
+        public unsafe static void UnsafeExtractChannel(int channel, ImageFormat imgFmt, byte* imgPtr, byte* buff, int dCount)
         {
-            JALTANIALib.jaltaniaImage_extractChannel(channel, imgFmt, imgPtr, buff, imgData);
+            JALTANIALib.jaltaniaImage_extractChannel(channel, imgFmt, imgPtr, buff, dCount);
         }
 
         public unsafe static void UnsafeExtractImageData(ImageFormat imgFmt, byte* srcData, int* idxPos, int idxCount, byte* dstData)
