@@ -122,7 +122,7 @@ namespace JALTANIA.Lib.Yepp
 		internal static extern YeppStatus yepLibrary_Release();
 
 		[DllImport("yeppp", CallingConvention = CallingConvention.Cdecl)]
-		internal static extern YeppStatus yepLibrary_GetString(YeppEnum enumeration, uint value, YeppStringType stringTypeType, IntPtr buffer, ref UIntPtr length);
+		internal static extern YeppStatus yepLibrary_GetString(YeppEnum enumeration, uint value, YeppStringType stringType, IntPtr buffer, ref UIntPtr length);
 
 		[DllImport("yeppp", CallingConvention = CallingConvention.Cdecl)]
 		[return: MarshalAs(UnmanagedType.SysInt)]
