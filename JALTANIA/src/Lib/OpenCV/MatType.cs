@@ -64,7 +64,7 @@ namespace JALTANIA.Lib.OpenCV
         }
 
         public int Depth => Value & 7;
-        public bool IsInteger => Depth < 5;
+        public bool IsInteger => Depth < F32;
         public int Channels => (Value >> CN_SHIFT) + 1;
 
         public bool Equals(MatType other)
@@ -192,7 +192,7 @@ namespace JALTANIA.Lib.OpenCV
                 throw new OpenCVException("Channels count should be 1.." + (CN_MAX - 1));
             if (depth < 0 || depth >= DEPTH_MAX)
                 throw new OpenCVException("Data type depth should be 0.." + (DEPTH_MAX - 1));
-            return (MatType)((depth & 7) + ((channels - 1) << 3));
+            return (MatType)((depth & 7) + ((channels - 1) << CN_SHIFT));
         }
 
     }
