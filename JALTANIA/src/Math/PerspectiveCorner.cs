@@ -34,12 +34,11 @@ namespace JALTANIA.Math {
 			Vector2 center = default(Vector2);
 			foreach (Point2D coordinate in coor)
 			{
-				Vector2 summand = (Vector2)coordinate;
-				center += summand;
+				center += (Vector2)coordinate;
 			}
 			// An empty array gives a NaN centre, the loop never runs, and every corner stays
 			// default.
-			center /= (float)count;
+			center /= count;
 			for (int j = 0; j < count; j++)
 			{
 				Vector2 point = (Vector2)coor[j];
