@@ -71,13 +71,13 @@ namespace JALTANIA.Utility.OpenCV {
         }
 
         public static unsafe void ToUImage(this Mat mat,UImage img){
-            if(!checkFmt((int)mat.type,img.imgFmt)){
+            if(!checkFmt(mat.type,img.imgFmt)){
                 throw new JALTANIAImageException($"cv.Mat is not suitable with UImage (type={mat.type})");
             }
 
             // The flip and channel swap that ToMat applies are undone in a copy of the Mat, and its
             // bytes are copied.
-            var t = new Mat(mat.width, mat.height, (int)mat.type);
+            var t = new Mat(mat.width, mat.height, mat.type);
             cv.Flip(mat, t, FlipCode.Y);
             if(img.imgFmt == ImageFormat.RGB){
                 cv.CvtColor(t, t, ColorCvtCode.BgrToRgb);
@@ -97,7 +97,7 @@ namespace JALTANIA.Utility.OpenCV {
             // Only 8-bit one-, three- and four-channel matrices have a UImage counterpart; any
             // other type falls through to the throw.
             if(mat.type == MatType.U8C1 || mat.type == MatType.U8C3 || mat.type == MatType.U8C4){
-                var img = new UImage(mat.width,mat.height,MatType2ImgFmt((int)mat.type));
+                var img = new UImage(mat.width,mat.height,MatType2ImgFmt(mat.type));
                 mat.ToUImage(img);
                 return img;
             }
@@ -108,11 +108,11 @@ namespace JALTANIA.Utility.OpenCV {
         public static int ImgFmt2MatType(ImageFormat imgfmt){
             switch(imgfmt){
                 case ImageFormat.Gray:
-                    return (int)MatType.U8C1;
+                    return MatType.U8C1;
                 case ImageFormat.RGB:
-                    return (int)MatType.U8C3;
+                    return MatType.U8C3;
                 case ImageFormat.RGBA:
-                    return (int)MatType.U8C4;
+                    return MatType.U8C4;
                 default:
                     return -1;
             }
