@@ -39,7 +39,7 @@ namespace JALTANIA.Lib.OpenCV
             }
             public int width => _width;
             public int height => _height;
-            public MatType type => (MatType)_type;
+            public MatType type => _type;
 
             public Mat()
             {

@@ -192,7 +192,7 @@ namespace JALTANIA.Lib.OpenCV
                 throw new OpenCVException("Channels count should be 1.." + (CN_MAX - 1));
             if (depth < 0 || depth >= DEPTH_MAX)
                 throw new OpenCVException("Data type depth should be 0.." + (DEPTH_MAX - 1));
-            return (MatType)((depth & 7) + ((channels - 1) << CN_SHIFT));
+            return (depth & 7) + ((channels - 1) << CN_SHIFT);
         }
 
     }
