@@ -106,10 +106,10 @@ namespace CardGame.UI
             _waitProgressTween = new UTweener<float>()
             {
                 tweenSetting = waitProgressSetting,
-                tweenDelegate = (ref float node1) =>
+                tweenDelegate = (ref float fill) =>
                 {
-                    node1 = 0 + Tween.DoTween(0, 1, _waitProgressTween.progress, TweenType.LinearTween);
-                    loadingProgressImage.fillAmount = node1;
+                    fill = Tween.DoTween(0, 1, _waitProgressTween.progress, TweenType.LinearTween);
+                    loadingProgressImage.fillAmount = fill;
                 }
             };
         }
