@@ -62,8 +62,7 @@ namespace CardGame.UI
                 {
                     if (_maxNameCharCount > 0)
                     {
-                        int length = value.Length;
-                        if (length <= _maxNameCharCount)
+                        if (value.Length <= _maxNameCharCount)
                             m_playerName.text = value;
                         else
                             m_playerName.text = value.Substring(0, _maxNameCharCount - 3) + "...";
@@ -194,22 +193,22 @@ namespace CardGame.UI
 
         private void OnUpdate()
         {
-            UserData st = NetworkManager.UserData;
+            UserData userData = NetworkManager.UserData;
 
-            PlayerName = st.Name;
-            PlayerChip = st.Chip.ToString("#,##0");
-            PlayerWin = st.Win.ToString();
-            PlayerLose = st.Lose.ToString();
-            PlayerPlayCount = (st.Win + st.Lose).ToString();
+            PlayerName = userData.Name;
+            PlayerChip = userData.Chip.ToString("#,##0");
+            PlayerWin = userData.Win.ToString();
+            PlayerLose = userData.Lose.ToString();
+            PlayerPlayCount = (userData.Win + userData.Lose).ToString();
 
-            PlayerMaxChip = st.MaxChip.ToString();
+            PlayerMaxChip = userData.MaxChip.ToString();
 
-            if (st.Avatar != null)
+            if (userData.Avatar != null)
             {
-                PlayerAvatar = st.Avatar;
+                PlayerAvatar = userData.Avatar;
             }
 
-            VipLabel.SetActive(st.IsVip);
+            VipLabel.SetActive(userData.IsVip);
         }
 
         public void SetPlayerChipUnConverted(string chipNum)
