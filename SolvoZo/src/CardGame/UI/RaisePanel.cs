@@ -63,17 +63,17 @@ namespace CardGame.UI
             gameObject.SetActive(true);
             base.ShowPanel(forceExe);
 
-            var g = QQGameControl.Instance.Game;
-            var p = QQGameControl.Instance.Me;
-            numMin = g.Blind + g.Bid;
-            if(numMin > p.Chip)
+            var game = QQGameControl.Instance.Game;
+            var me = QQGameControl.Instance.Me;
+            numMin = game.Blind + game.Bid;
+            if(numMin > me.Chip)
             {
                 HidePanel();
                 return;
             }
-            numMax = p.Chip;
-            Pot = g.Bid;
-            Bid = p.Bid;
+            numMax = me.Chip;
+            Pot = game.Bid;
+            Bid = me.Bid;
             thisSlider.minValue = numMin;
             thisSlider.maxValue = numMax;
             thisSlider.value = numMin;
