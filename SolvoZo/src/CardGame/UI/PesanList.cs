@@ -45,13 +45,13 @@ namespace CardGame.UI
         public EnhancedScrollerCellView GetCellView (EnhancedScroller scroller, int dataIndex, int cellIndex) {
 
             PesanItem cellView = _scroller.GetCellView (_cellPrefabs) as PesanItem;
-            Msg inbox = _inbox [dataIndex];
+            Msg message = _inbox [dataIndex];
 
-            cellView.message = inbox;
-            cellView.pesan.text = inbox.Message;
+            cellView.message = message;
+            cellView.pesan.text = message.Message;
 
-            if (inbox.Type == "chip") {
-                cellView.claim.gameObject.SetActive (!inbox.IsRead ());
+            if (message.Type == "chip") {
+                cellView.claim.gameObject.SetActive (!message.IsRead ());
             } else {
                 cellView.claim.gameObject.SetActive (false);
             }
