@@ -55,7 +55,7 @@ namespace CardGame.UI {
                 {
                     m_numOfPlayer = m_numOfPlayer < 0 ? 0 : value;
 
-                    for (int i = m_playerCountImg.Length, j = 0; j < i; j++)
+                    for (int count = m_playerCountImg.Length, j = 0; j < count; j++)
                     {
                         m_playerCountImg[j].sprite = j < m_numOfPlayer ? m_playerOn : m_playerOff;
                     }
