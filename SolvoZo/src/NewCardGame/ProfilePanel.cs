@@ -71,7 +71,7 @@ namespace NewCardGame
 
             photo.sprite        = profilePicture;
 
-            float winRatio      = player.Play > 0 ? (float)player.Win / (float)player.Play * 100f : 0f;
+            float winRatio      = player.Play > 0 ? (float)player.Win / player.Play * 100f : 0f;
 
             statistics.text     = LanguageManager.Locale == LanguageManager.Language.Indonesia ?
             "Menang Terbesar : " + player.MaxChip.ToString("#,##0") +
