@@ -138,9 +138,9 @@ namespace NewCardGame.Scene
             var datas = message.Leaderboard;
 
             var addData = false;
-            foreach (var d in datas)
+            foreach (var player in datas)
             {
-                if (playerRank.playerRankData.Exists(x => x.Name == d.Name && x.Chip == d.Chip && x.Win == d.Win) == false)
+                if (playerRank.playerRankData.Exists(x => x.Name == player.Name && x.Chip == player.Chip && x.Win == player.Win) == false)
                     addData = true;
             }
 
@@ -151,8 +151,8 @@ namespace NewCardGame.Scene
 
                 playerRank.playerRankData.Clear();
 
-                foreach (var d in datas)
-                    playerRank.playerRankData.Add(d);
+                foreach (var player in datas)
+                    playerRank.playerRankData.Add(player);
             }
 
             LoadingPanel.Instance.HidePanel();
@@ -169,8 +169,8 @@ namespace NewCardGame.Scene
 
             friendList.playerRankData.Clear();
 
-            foreach (var d in datas)
-                friendList.playerRankData.Add(d);
+            foreach (var player in datas)
+                friendList.playerRankData.Add(player);
 
             LoadingPanel.Instance.HidePanel();
             friendListObject.SetActive(true);
