@@ -96,7 +96,7 @@ namespace CardGame.Admin
             NetworkCallback.OnTransferConfirm = OnTransferConfirm;
             NetworkCallback.OnGetFriendList = OnGetFriends;
 
-            CancelAnimationEvent.OnEventFired = (string s) =>
+            CancelAnimationEvent.OnEventFired = (string type) =>
             {
                 TransferCancelled.SetActive(false);
             };
@@ -207,20 +207,20 @@ namespace CardGame.Admin
 
         public void SpawnChip(long currenChip, AdminPlayerUI source, AdminPlayerUI target)
         {
-            int s = 0;
+            int total = 0;
 
             List<int> chips = new List<int>();
             for (int i = ChipValue.Length - 1; i >= 0; i--)
             {
                 int ct = (int)(currenChip / ChipValue[i]);
                 currenChip -= (long)ct * ChipValue[i];
-                s += ct;
+                total += ct;
 
                 ct = Mathf.Clamp(ct, 0, 50);
                 chips.Add(ct);
             }
 
-            if (s == 0)
+            if (total == 0)
             {
                 chips.Add(1);
             }
@@ -243,12 +243,12 @@ namespace CardGame.Admin
             }
         }
 
-        IEnumerator ChipAnimation(int i, RectTransform chipSource, RectTransform chipTarget)
+        IEnumerator ChipAnimation(int chipIndex, RectTransform chipSource, RectTransform chipTarget)
         {
-            if (i >= Chips.Length)
-                i = Chips.Length - 1;
+            if (chipIndex >= Chips.Length)
+                chipIndex = Chips.Length - 1;
 
-            GameObject newChip = Instantiate(Chips[i].gameObject, chipSource);
+            GameObject newChip = Instantiate(Chips[chipIndex].gameObject, chipSource);
             newChip.SetActive(true);
             newChip.name = "Chip " + Id;
 
@@ -258,9 +258,9 @@ namespace CardGame.Admin
 
             Vector3 target = UnityEngine.Random.insideUnitCircle * 5;
             newChip.Tween("Chip " + Id, chipTransform.anchoredPosition3D, target, 0.5f, TweenScaleFunctions.Linear,
-                delegate (ITween<Vector3> obj)
+                delegate (ITween<Vector3> tween)
                 {
-                    chipTransform.anchoredPosition3D = obj.CurrentValue;
+                    chipTransform.anchoredPosition3D = tween.CurrentValue;
                     return;
                 },
                 delegate (ITween<Vector3> tween)
