@@ -25,11 +25,10 @@ namespace JALTANIA.Animation {
   }
 
   /// <summary>
-  /// The curve that jaltaniaAnim_Tween computes: linear; LinearTween is another name for Linear.
+  /// The curve that jaltaniaAnim_Tween computes: linear.
   /// </summary>
   public enum TweenType {
-    Linear,
-    LinearTween = Linear
+    Linear
   }
 
   /// <summary>

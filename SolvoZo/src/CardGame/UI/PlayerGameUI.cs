@@ -108,7 +108,7 @@ namespace CardGame.UI
                 tweenSetting = waitProgressSetting,
                 tweenDelegate = (ref float fill) =>
                 {
-                    fill = Tween.DoTween(0, 1, _waitProgressTween.progress, TweenType.LinearTween);
+                    fill = Tween.DoTween(0, 1, _waitProgressTween.progress, TweenType.Linear);
                     loadingProgressImage.fillAmount = fill;
                 }
             };
